@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class StalkLocationAsset : MonoBehaviour {
+
+	public NPCGuardPlacement[] guardPlacement;
+
+	public NPCGuardPlacement[] suspectPlacement;
+}

@@ -1,0 +1,35 @@
+public enum ReactHitGuard  {
+	Left,Right
+}
+
+public class GuardHitBehaviour : ABehaviour <NPCBehaviourType> {
+	
+	private string _reactType;
+	private float _crossfadeTime;
+	private float _speedTime;
+	
+	public override void AOnEnable ()
+	{
+		((NPCGuard)manager).npcAnimation[_reactType].speed = _speedTime;
+		((NPCGuard)manager).npcAnimation.CrossFade(_reactType, _crossfadeTime);
+		
+		ATimer.TimedFunction(((NPCGuard)manager).npcAnimation[_reactType].length - 0.2f, ()=>{
+			manager.ChangeToBehaviour( NPCBehaviourType.WalkingIdle,true );
+		});
+	}
+	
+	public void SetReactType(ReactHitGuard p_reactHit){
+		switch (p_reactHit) {
+			case ReactHitGuard.Left:
+				_reactType ="ReactHeadF";
+				_crossfadeTime = 0.15f;
+				_speedTime = 0.7f;
+				break;
+			case ReactHitGuard.Right:
+				_reactType ="ReactHeadF";
+				_crossfadeTime = 0.15f;
+				_speedTime = 0.7f;
+				break;
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class StalkLocationModelData {
+
+
+	public NPCGuardModelData[] guardsData;
+	public NPCGuardModelData suspectData;
+
+}

@@ -1,0 +1,10 @@
+/// <summary>
+	/// Camera location manager.
+	/// </summary>
+	using UnityEngine;
+	
+	public class CameraLocationManager : ACameraManager<CameraLocationBehaviour>
+	{
+
+
+	}	

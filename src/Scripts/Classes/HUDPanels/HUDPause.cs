@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class HUDPause : ABehaviour<HudBehaviour> 
+{
+	public HUDPause()
+	{
+		
+	}
+}
