@@ -121,7 +121,7 @@ public class HUDStalkLocation : ABehaviour<HudBehaviour>
 			
 			switch(_currentState)
 			{
-			case StalkManager.StalkState.IDLE:
+			case StalkManager.StalkState.Stalking:
 				
 				//Crouch button
 				_rectCrouch = new Rect(AScreen.width - 130, AScreen.height - (_crouchStyle.textureNormal.height + 20), _crouchStyle.textureNormal.width, _crouchStyle.textureNormal.height);

@@ -53,7 +53,7 @@ public class SuspectManager : NPCGuard {
 	}
 
 	public override void SetAppearance(NPCBody body){
-		if (body.gender == SuspectGender.MALE) {
+		if (body.gender == NPCGender.Male) {
 			maleSkin.enabled = true;
 			femaleSkin.enabled = false;
 			

@@ -124,7 +124,7 @@ public class NPCGuard : NPCManager {
 					if(collider.tag == "Player") {
 						Vector3 dexterPosition;
 
-						if(_dexter.currentState == DexterBehaviour.Crawl) {
+						if(_dexter.currentState == DexterState.Stealth) {
 							dexterPosition = new Vector3(0, 1.8f, 0);
 						} else {
 							dexterPosition = new Vector3(0, 0.4f, 0);
@@ -143,7 +143,7 @@ public class NPCGuard : NPCManager {
 					}
 				}
 
-				if(_dexter.currentState == DexterBehaviour.Crawl) {
+				if(_dexter.currentState == DexterState.Stealth) {
 
 					if(Vector3.Distance(transform.position, _dexter.transform.position+new Vector3(0, 1.8f, 0)) < 6) {
 						if(Physics.Raycast(new Ray(transform.position, _dexter.transform.position+new Vector3(0, 1.8f, 0) - transform.position), out _raycastHit, float.PositiveInfinity, layerRaycast)) {

@@ -1,5 +1,5 @@
 public enum ReactHitGuard  {
-	Left,Right
+	Left,Right,Front=Right
 }
 
 public class GuardHitBehaviour : ABehaviour <NPCBehaviourType> {

@@ -63,7 +63,7 @@ public class HUDFollowSuspect : ABehaviour<HudBehaviour>
         break;
       case FollowSuspectProximity.Far:
         GameAlerts.ShowAlert("Getting too far away.", false);
-        if (GameModel.Instance.currentCase.killerBody.gender == BodyGender.MALE)
+        if (GameModel.Instance.currentCase.killerBody.gender == NPCGender.Male)
         {
           clip = ADataManager.GetAudio(this._VOsFollowTooFarMale.GetRandom());
         }
@@ -136,7 +136,7 @@ public class HUDFollowSuspect : ABehaviour<HudBehaviour>
     }
     else
     {
-      if (GameModel.Instance.currentCase.killerBody.gender == BodyGender.MALE)
+      if (GameModel.Instance.currentCase.killerBody.gender == NPCGender.Male)
       {
         a[0] = ADataManager.GetAudio("Audio/VOs/202/There he is");
         a[1] = ADataManager.GetAudio("Audio/VOs/Names/" + fn);

@@ -368,7 +368,7 @@ public class HUDLaboratory : ABehaviour<HudBehaviour>
     }
     else
     {
-      if (GameModel.Instance.currentCase.killerBody.gender == BodyGender.MALE)
+      if (GameModel.Instance.currentCase.killerBody.gender == NPCGender.Male)
       {
         a[0] = ADataManager.GetAudio("Audio/VOs/301/He's the one, the code has been satisfied");
         count += 1;

@@ -1,0 +1,77 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class Scenes
+{
+	private static readonly List<GameObject> _built = new List<GameObject>();
+
+	public static void Register()
+	{
+		EngineHost.RegisterScene("Logos", BuildLogos);
+		EngineHost.RegisterScene("MainMenu", BuildMainMenu);
+		EngineHost.RegisterScene("LoadScene", BuildLoadScene);
+	}
+
+	#region Scenes
+
+	private static void BuildLogos()
+	{
+		GameObject root = Create("LogosScreenManager");
+		root.AddComponent<LogosScreenManager>();
+		AddBehaviour<LogosBehaviour, LogoBehaviour>(root, LogoBehaviour.Logos);
+		Activate();
+	}
+
+	private static void BuildMainMenu()
+	{
+		GameObject root = Create("MenuSceneManager");
+		root.AddComponent<MenuSceneManager>();
+		AddBehaviour<MainMenu, MenuBehaviour>(root, MenuBehaviour.MainScreen);
+		AddBehaviour<LoadingMenu, MenuBehaviour>(root, MenuBehaviour.Loading);
+		AddBehaviour<LoadGameMenu, MenuBehaviour>(root, MenuBehaviour.LoadGame);
+		AddBehaviour<OptionsMenu, MenuBehaviour>(root, MenuBehaviour.Options);
+		AddBehaviour<HelpScreen, MenuBehaviour>(root, MenuBehaviour.HelpScreen);
+		Activate();
+	}
+
+	private static void BuildLoadScene()
+	{
+		Create("LoadLevelManager").AddComponent<LoadLevelManager>();
+		Activate();
+	}
+
+	#endregion
+
+	#region Helpers
+
+	private static GameObject Create(string name, GameObject parent = null)
+	{
+		GameObject go = new GameObject(name);
+		if (parent != null)
+		{
+			go.transform.parent = parent.transform;
+		}
+		else
+		{
+			go.SetActive(false);
+			_built.Add(go);
+		}
+		return go;
+	}
+
+	private static T AddBehaviour<T, K>(GameObject root, K key) where T : ABehaviour<K>
+	{
+		T behaviour = Create(typeof(T).Name, root).AddComponent<T>();
+		behaviour.behaviour = key;
+		return behaviour;
+	}
+
+	private static void Activate()
+	{
+		foreach (GameObject go in _built)
+			go.SetActive(true);
+		_built.Clear();
+	}
+
+	#endregion
+}

@@ -1,0 +1,6 @@
+namespace Lormemex.Voxel
+{
+	internal static class VoxelNamespace
+	{
+	}
+}

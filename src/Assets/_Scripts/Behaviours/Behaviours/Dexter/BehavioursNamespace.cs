@@ -1,0 +1,6 @@
+namespace Manager.Behaviours
+{
+	internal static class BehavioursNamespace
+	{
+	}
+}

@@ -1,0 +1,6 @@
+public enum AcceptedEvidence
+{
+	Weapon_Knife,
+	Weapon_Blunt,
+	Shoe
+}

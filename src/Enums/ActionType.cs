@@ -1,0 +1,8 @@
+public enum ActionType
+{
+	UseDuster,
+	TakePicture,
+	DNA,
+	Ballistics,
+	Pickup
+}

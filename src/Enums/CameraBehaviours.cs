@@ -1,0 +1,6 @@
+public enum CameraBehaviours
+{
+	Dexter,
+	Static,
+	Driving
+}

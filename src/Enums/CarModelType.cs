@@ -1,0 +1,8 @@
+public enum CarModelType
+{
+	Escape,
+	Fury,
+	Mova,
+	Hunter,
+	Taurus
+}

@@ -1,0 +1,5 @@
+public enum CarSoundType
+{
+	Default,
+	MusicLibrary
+}

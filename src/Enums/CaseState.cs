@@ -1,0 +1,21 @@
+public enum CaseState
+{
+	None,
+	NotStarted,
+	Menu,
+	WaitingACall,
+	Calling,
+	GoingToCrimeScene,
+	CollectingClues,
+	GoingToLaboratoryAnalyzeClues,
+	AnalyzingClues,
+	FoundOutAddress,
+	FollowSuspect,
+	GoingToSuspectLocation,
+	CollectingEvidences,
+	GoingToLaboratoryMatchEvidences,
+	MatchingEvidences,
+	GoingToStalkLocation,
+	Stalking,
+	Killing
+}

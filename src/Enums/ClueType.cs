@@ -1,0 +1,7 @@
+public enum ClueType
+{
+	DeadBody,
+	BloodSplatter,
+	Gunshot,
+	Footprint
+}

@@ -1,0 +1,5 @@
+public enum CompassTargetType
+{
+	Target,
+	Suspect
+}

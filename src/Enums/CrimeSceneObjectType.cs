@@ -1,0 +1,7 @@
+public enum CrimeSceneObjectType
+{
+	DeadBody,
+	BloodSplatter,
+	Gunshot,
+	Footprint
+}

@@ -1,0 +1,9 @@
+public enum CrimeSceneType
+{
+	Warehouse,
+	InteriorWarehouse,
+	InteriorRunDownApartment,
+	InteriorLuxuryApartment,
+	InteriorApartment,
+	BaskteballArena
+}

@@ -1,0 +1,6 @@
+public enum DexterOnLadderStage
+{
+	GoingUp,
+	GoingDown,
+	JumpingDown
+}

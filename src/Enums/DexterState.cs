@@ -1,0 +1,6 @@
+public enum DexterState
+{
+	Normal,
+	Walk = Normal,
+	Stealth
+}

@@ -1,0 +1,5 @@
+public enum DriveType
+{
+	Accelerometer,
+	DirectionalPad
+}

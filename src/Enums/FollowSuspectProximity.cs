@@ -1,0 +1,7 @@
+public enum FollowSuspectProximity
+{
+	None,
+	Perfect,
+	Near,
+	Far
+}

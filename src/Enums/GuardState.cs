@@ -1,0 +1,7 @@
+public enum GuardState
+{
+	Guarding,
+	WaitingFight,
+	AtackingDexter,
+	Dead
+}

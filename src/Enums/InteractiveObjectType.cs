@@ -1,0 +1,10 @@
+public enum InteractiveObjectType
+{
+	CrimeSceneObject,
+	LaboratoryTool,
+	SuspectLocationObject,
+	Car,
+	Treasure,
+	KillRoomSelectWeapon,
+	KillArea
+}

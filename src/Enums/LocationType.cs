@@ -1,0 +1,10 @@
+public enum LocationType
+{
+	Map,
+	CrimeScene,
+	Laboratory,
+	SuspectLocation,
+	StalkLocation,
+	KillRoom,
+	DexterApartment
+}

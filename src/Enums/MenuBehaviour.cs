@@ -1,0 +1,8 @@
+public enum MenuBehaviour
+{
+	MainScreen,
+	Options,
+	LoadGame,
+	HelpScreen,
+	Loading
+}

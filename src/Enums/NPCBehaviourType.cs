@@ -1,0 +1,12 @@
+public enum NPCBehaviourType
+{
+	Idle,
+	Walking,
+	WalkingIdle,
+	Running,
+	Fighting,
+	WaitFight,
+	Hit,
+	Inject,
+	Dead
+}

@@ -1,0 +1,6 @@
+public enum NPCCopType
+{
+	Debra,
+	Angel,
+	Masuka
+}

@@ -1,0 +1,6 @@
+public enum StalkLocationType
+{
+	CubanRestaurant,
+	Club,
+	Bank
+}

@@ -1,0 +1,8 @@
+public enum SuspectLocationType
+{
+	InteriorTruckKillerApartment,
+	InteriorTravisApartment,
+	InteriorChurchBasement,
+	InteriorAbandonedBoxingGim,
+	Aquarium
+}

@@ -1,0 +1,6 @@
+public enum WeaponKillRoomType
+{
+	Knife,
+	Machete,
+	Saw
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ACameraBehaviour<T> : ABehaviour<T>
+{
+	public Camera currentCamera;
+}

@@ -1,0 +1,8 @@
+public enum ATweenEase
+{
+	Linear,
+	CubicIn,
+	CubicOut,
+	CubicInOut,
+	Spring
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ChieldLink : MonoBehaviour
+{
+	public GameObject mainChield;
+}

@@ -1,0 +1,12 @@
+public class MarkEventTrigger : ATriggerEnterDetector
+{
+	public void Show()
+	{
+		gameObject.SetActiveRecursively(true);
+	}
+
+	public void Hide()
+	{
+		gameObject.SetActiveRecursively(false);
+	}
+}

@@ -1,0 +1,40 @@
+// Stand-in for the iOS media-player plugin (the iPod library): the library has no playlists; only the play/pause state is kept.
+using System.Collections.Generic;
+
+public static class MediaPlayerBinding
+{
+	private static bool _playing;
+
+	public static void useApplicationMusicPlayer(bool useApplicationMusicPlayer)
+	{
+	}
+
+	public static bool isPlaying()
+	{
+		return _playing;
+	}
+
+	public static void play()
+	{
+		_playing = true;
+	}
+
+	public static void pause()
+	{
+		_playing = false;
+	}
+
+	public static void showMediaPicker()
+	{
+	}
+
+	public static List<object> getPlaylists()
+	{
+		return new List<object>();
+	}
+
+	internal static void Reset()
+	{
+		_playing = false;
+	}
+}
