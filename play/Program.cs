@@ -83,7 +83,8 @@ public class Session
 					break;
 				case "key":
 					float seconds = words.Length > 2 ? Number(words, 2) : EngineHost.FrameTime;
-					EngineHost.Key((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true), seconds);
+					foreach (string key in words[1].Split('+'))
+						EngineHost.Key((KeyCode)Enum.Parse(typeof(KeyCode), key, true), seconds);
 					EngineHost.Run(seconds + EngineHost.FrameTime);
 					break;
 				case "screen":

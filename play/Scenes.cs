@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
 	private static readonly List<GameObject> _built = new List<GameObject>();
 
@@ -10,6 +10,15 @@ public static class Scenes
 		EngineHost.RegisterScene("Logos", BuildLogos);
 		EngineHost.RegisterScene("MainMenu", BuildMainMenu);
 		EngineHost.RegisterScene("LoadScene", BuildLoadScene);
+		EngineHost.RegisterScene("DexterApartment", BuildDexterApartment);
+		Art("MenuScene_01/menu_loadgame_bg", 780, 520);
+		Art("MenuScene_01/helpscreen", 780, 560);
+		Art("MenuScene_01/loadgame_scrollbar", 24, 250);
+		Art("MenuScene_01/loadgame_scrollba_top", 24, 24);
+		Art("MenuScene_01/loadgame_scrollba_down", 24, 24);
+		Art("MenuScene_01/loadgame_scrollbar_button", 24, 40);
+		Art("LoadingScene_01/Background01", 1024, 768);
+		Art("LoadingScene_01/RedDot", 12, 12);
 	}
 
 	#region Scenes
@@ -43,6 +52,13 @@ public static class Scenes
 	#endregion
 
 	#region Helpers
+
+	private static void Art(string path, int width, int height)
+	{
+		Texture2D texture = new Texture2D(width, height);
+		texture.name = path.Substring(path.LastIndexOf('/') + 1);
+		EngineHost.RegisterPrefab(path, texture);
+	}
 
 	private static GameObject Create(string name, GameObject parent = null)
 	{

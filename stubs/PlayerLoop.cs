@@ -124,7 +124,7 @@ namespace UnityEngine
 			return list;
 		}
 
-		// The started, enabled scripts of active objects that have this message.
+		// The scripts of the scene's active objects that have this message.
 		private static List<MonoBehaviour> Scripts(string message)
 		{
 			List<MonoBehaviour> list = new List<MonoBehaviour>();
@@ -290,62 +290,8 @@ namespace UnityEngine
 			Coroutine c = new Coroutine(owner, routine);
 			owner.coroutines.Add(c);
 			_coroutines.Add(c);
-			Advance(c);
+			c.Advance();
 			return c;
-		}
-
-		private static void Advance(Coroutine c)
-		{
-			c.lastFrame = frameCount;
-			while (!c.done && c.stack.Count > 0)
-			{
-				IEnumerator top = c.stack.Peek();
-				bool moved;
-				try
-				{
-					moved = top.MoveNext();
-				}
-				catch (Exception e)
-				{
-					LogException(e);
-					break;
-				}
-				if (!moved)
-				{
-					c.stack.Pop();
-					continue;
-				}
-				if (top.Current is IEnumerator nested)
-				{
-					c.stack.Push(nested);
-					continue;
-				}
-				c.waitFor = top.Current;
-				if (c.waitFor is WaitForSeconds w)
-				{
-					c.resumeAt = Time.time + w.seconds;
-				}
-				return;
-			}
-			c.done = true;
-			c.owner.coroutines.Remove(c);
-		}
-
-		private static bool Ready(Coroutine c)
-		{
-			switch (c.waitFor)
-			{
-				case WaitForSeconds _:
-					return Time.time >= c.resumeAt - 1e-4f;
-				case WWW www:
-					return www.isDone;
-				case AsyncOperation operation:
-					return operation.isDone;
-				case Coroutine other:
-					return other.done;
-				default:
-					return true;
-			}
 		}
 
 		private static void StepCoroutines()
@@ -361,9 +307,9 @@ namespace UnityEngine
 				{
 					_coroutines.Remove(c);
 				}
-				else if (c.lastFrame != frameCount && Ready(c))
+				else if (c.lastFrame != frameCount && c.ready)
 				{
-					Advance(c);
+					c.Advance();
 				}
 			}
 		}

@@ -2,5 +2,5 @@ public enum DexterOnLadderStage
 {
 	GoingUp,
 	GoingDown,
-	JumpingDown
+	JumpingDown = GoingDown
 }

@@ -10,6 +10,7 @@ public class ABehaviourManager<T> : MonoBehaviour
 	#region Initialization
 	public virtual void AInitialize()
 	{
+		List<ABehaviour<T>> startBehaviours = currentActiveBehaviours;
 		_behaviours = new List<ABehaviour<T>>(GetComponentsInChildren<ABehaviour<T>>(true));
 		currentActiveBehaviours = new List<ABehaviour<T>>();
 
@@ -21,6 +22,14 @@ public class ABehaviourManager<T> : MonoBehaviour
 		foreach (ABehaviour<T> behaviour in _behaviours)
 		{
 			behaviour.AInitialize();
+		}
+
+		foreach (ABehaviour<T> behaviour in startBehaviours)
+		{
+			if (_behaviours.Contains(behaviour) && !currentActiveBehaviours.Contains(behaviour))
+			{
+				Activate(behaviour, false, null);
+			}
 		}
 	}
 	#endregion

@@ -28,6 +28,13 @@ public class Play
 		return this;
 	}
 
+	public Play WaitFor(string text)
+	{
+		for (int frame = 0; frame < 600 && !Shows(text); frame++)
+			Do("frames 1");
+		return this;
+	}
+
 	public IList<string> Screen
 	{
 		get { return EngineHost.ScreenLines; }
@@ -46,6 +53,15 @@ public class Play
 		int[] xy = words[at].Split(',').Select(int.Parse).ToArray();
 		int[] wh = words[at + 1].Split('x').Select(int.Parse).ToArray();
 		return new int[] { xy[0], xy[1], wh[0], wh[1] };
+	}
+
+	public string LastLoad
+	{
+		get
+		{
+			string line = output.Last((l) => l.StartsWith("load: ") || l.StartsWith("error: Scene '"));
+			return line.StartsWith("load: ") ? line.Substring(6) : line.Split('\'')[1];
+		}
 	}
 
 	public float Alpha(string texture)

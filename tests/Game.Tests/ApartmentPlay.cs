@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public static class ApartmentPlay
+{
+	public static Play ToApartment(this Play play)
+	{
+		return play.Do("wait 11", "tap 92 226", "wait 3");
+	}
+
+	public static Play Keys(this Play play, float seconds, params KeyCode[] keys)
+	{
+		foreach (KeyCode key in keys)
+			EngineHost.Key(key, seconds);
+		return play.Do("wait " + (seconds + EngineHost.FrameTime).ToString(System.Globalization.CultureInfo.InvariantCulture));
+	}
+
+	public static DexterManager dexter
+	{
+		get { return DexterManager.instance; }
+	}
+
+	public static CameraDexterBehaviour dexterCamera
+	{
+		get { return (CameraDexterBehaviour)ACameraManager<CameraBehaviours>.Instance.GetBehaviour(CameraBehaviours.Dexter); }
+	}
+
+	public static AudioSource Sound(string clip)
+	{
+		foreach (AudioSource source in GameObject.Find("FrameworkCore").GetComponents<AudioSource>())
+		{
+			if (source.isPlaying && source.clip.name == clip)
+				return source;
+		}
+		return null;
+	}
+}
