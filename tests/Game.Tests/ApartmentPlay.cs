@@ -7,13 +7,6 @@ public static class ApartmentPlay
 		return play.Do("wait 11", "tap 92 226", "wait 3");
 	}
 
-	public static Play Keys(this Play play, float seconds, params KeyCode[] keys)
-	{
-		foreach (KeyCode key in keys)
-			EngineHost.Key(key, seconds);
-		return play.Do("wait " + (seconds + EngineHost.FrameTime).ToString(System.Globalization.CultureInfo.InvariantCulture));
-	}
-
 	public static DexterManager dexter
 	{
 		get { return DexterManager.instance; }

@@ -31,18 +31,18 @@ public class ApartmentTests
 		Vector3 forward = Flat(camera.forward), right = Flat(camera.right);
 		Vector3 at = ApartmentPlay.dexter.transform.position;
 
-		play.Keys(0.5f, KeyCode.W);
+		play.Do("key W 0.5");
 		Vector3 walked = ApartmentPlay.dexter.transform.position - at;
 		Assert.InRange(Vector3.Dot(walked, forward), 1.4f, 1.6f);
 
 		at = ApartmentPlay.dexter.transform.position;
-		play.Keys(0.5f, KeyCode.D, KeyCode.LeftShift);
+		play.Do("key D+LeftShift 0.5");
 		Vector3 ran = ApartmentPlay.dexter.transform.position - at;
 		Assert.InRange(Vector3.Dot(ran, right), 3.0f, 3.3f);
 		Assert.InRange(Vector3.Dot(ran, forward), -0.1f, 0.1f);
 
 		at = ApartmentPlay.dexter.transform.position;
-		play.Keys(0.5f, KeyCode.LeftArrow, KeyCode.LeftControl);
+		play.Do("key LeftArrow+LeftControl 0.5");
 		Assert.InRange(Vector3.Dot(ApartmentPlay.dexter.transform.position - at, -right), 1.1f, 1.3f);
 	}
 
@@ -136,7 +136,6 @@ public class ApartmentTests
 		Assert.True(play.Shows("Complete Missions: 1") && play.Shows("Total score: 1700"));
 
 		play.Tap("texture btn_vehicles").Do("frames 1");
-		foreach (string l in play.Screen) System.Console.WriteLine(l);
 		Assert.True(play.Shows("\"Fury available.\""));
 		Assert.True(play.Shows("\"Derka unavailable. (8 missions to unlock)\""));
 
