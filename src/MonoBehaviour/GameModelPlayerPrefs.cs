@@ -141,7 +141,6 @@ public class GameModelPlayerPrefs{
 		SaveVector3 (caseIDKey + "STALK_ENTRANCE_ROTATION", currentCase.stalkEntranceRotation);
 		
 		PlayerPrefs.SetString (caseIDKey + "DATE_TIME", System.DateTime.Now.ToString ());
-		PlayerPrefs.SetString (caseIDKey + "LAST_LOADED_SCENE", Application.loadedLevelName);
 		
 		PlayerPrefs.SetInt (caseIDKey + "FINISHED", (currentCase.caseFinished) ? 1 : 0);
 		
