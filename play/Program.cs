@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using UnityEngine;
@@ -87,6 +88,9 @@ public class Session
 						EngineHost.Key((KeyCode)Enum.Parse(typeof(KeyCode), key, true), seconds);
 					EngineHost.Run(seconds + EngineHost.FrameTime);
 					break;
+				case "look":
+					Look();
+					break;
 				case "screen":
 					foreach (string line in EngineHost.ScreenLines)
 						output?.Invoke("  " + line);
@@ -108,6 +112,35 @@ public class Session
 			return false;
 		}
 		return true;
+	}
+
+	private void Look()
+	{
+		Camera camera = Camera.main;
+		DexterManager dexter = DexterManager.instance;
+		if (camera == null || dexter == null)
+		{
+			output?.Invoke("nothing to look at");
+			return;
+		}
+		Vector3 at = dexter.transform.position;
+		output?.Invoke(string.Format(CultureInfo.InvariantCulture, "dexter at {0:0.0},{1:0.0},{2:0.0} facing {3:0}", at.x, at.y, at.z, dexter.transform.eulerAngles.y));
+		Vector3 ahead = new Vector3(camera.transform.forward.x, 0f, camera.transform.forward.z).normalized;
+		Vector3 right = new Vector3(ahead.z, 0f, -ahead.x);
+		List<KeyValuePair<float, string>> seen = new List<KeyValuePair<float, string>>();
+		foreach (GameObject go in EngineHost.SceneObjects)
+		{
+			Collider collider = go.GetComponent<Collider>();
+			bool trigger = collider != null && collider.enabled && collider.isTrigger && go.transform.root.GetComponent<Rigidbody>() == null;
+			bool moving = go.GetComponent<NavMeshAgent>() != null || go.GetComponent<DriveableCar>() != null;
+			Vector3 way = go.transform.position - at;
+			way.y = 0f;
+			if ((trigger || moving) && go != dexter.gameObject && way.magnitude <= 30f)
+				seen.Add(new KeyValuePair<float, string>(way.magnitude, string.Format(CultureInfo.InvariantCulture, "  {0} {1:0.0} ahead {2:0.0} right", go.name, Vector3.Dot(way, ahead), Vector3.Dot(way, right))));
+		}
+		seen.Sort((a, b) => a.Key.CompareTo(b.Key));
+		foreach (KeyValuePair<float, string> line in seen)
+			output?.Invoke(line.Value);
 	}
 
 	private static float Number(string[] words, int index)

@@ -116,6 +116,9 @@ namespace UnityEngine
 
 		#region Output
 
+		// The scene's active objects, for the host's view of the world.
+		public static IEnumerable<GameObject> SceneObjects => GameObject.all.FindAll(go => go.inScene && go.activeInHierarchy);
+
 		// What the last frame's OnGUI drew, one line per call.
 		public static IList<string> ScreenLines => GUI.lines;
 

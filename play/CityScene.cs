@@ -1,0 +1,252 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public static partial class Scenes
+{
+	private static readonly string[] _looks = { "Head", "Hair", "Pants", "Shirt", "Shoes" };
+
+	#region Game
+
+	private static void BuildGame()
+	{
+		Box("Floor", null, new Vector3(0f, -0.5f, 0f), new Vector3(600f, 1f, 600f), false);
+
+		DexterManager dexter = BuildDexter(Vector3.zero, 0f);
+		dexter.pointer = Create("Pointer", dexter.gameObject).transform;
+		CameraManager cameraManager = BuildCameraManager(dexter.transform);
+		HUD hud = BuildHUD();
+		HUDCompass compass = AddBehaviour<HUDCompass, HudBehaviour>(hud.gameObject, HudBehaviour.Compass);
+		compass.arrow = Create("CompassArrow", compass.gameObject);
+		compass.arrowCamera = Create("CompassCamera", compass.gameObject).AddComponent<Camera>();
+		AddBehaviour<HUDFollowSuspect, HudBehaviour>(hud.gameObject, HudBehaviour.FollowSuspect);
+		AddBehaviour<HUDCarDrive, HudBehaviour>(hud.gameObject, HudBehaviour.CarDrive);
+
+		GameObject controllerObject = Create("GameController");
+		GameController controller = controllerObject.AddComponent<GameController>();
+		controller.dexter = dexter;
+		controller.levelManager = BuildLevelManager();
+		controller.suspect = (SuspectManager)BuildNPC<SuspectManager>("Suspect", new Vector3(200f, 0f, 200f), null);
+		controller.performanceManager = Create("PerformanceManager", controllerObject).AddComponent<PerformanceManager>();
+		controller.performanceManager.disableObjectIPhone4 = new GameObject[0];
+		controller.performanceManager.cameras = new Camera[0];
+		FollowSuspectManager follow = Create("FollowSuspectManager", controllerObject).AddComponent<FollowSuspectManager>();
+		follow.markTargetTrigger = Box("MarkTarget", follow.gameObject, new Vector3(0f, 1f, 60f), new Vector3(4f, 2f, 4f), true).AddComponent<MarkEventTrigger>();
+		follow.suspectSpawnLocation = Point("SuspectSpawn", follow.gameObject, new Vector3(0f, 0f, 70f));
+		controller.followSuspectManager = follow;
+
+		GameObject root = Create("GameSceneManager");
+		root.AddComponent<GameSceneManager>();
+		GameBehaviour game = AddBehaviour<GameBehaviour, GameSceneBehaviour>(root, GameSceneBehaviour.Game);
+		game.controller = controller;
+		game.hud = hud;
+		game.caseGenerator = BuildCaseGenerator();
+		game.cameraManager = cameraManager;
+		Activate();
+	}
+
+	#endregion
+
+	#region Level
+
+	private static LevelManager BuildLevelManager()
+	{
+		GameObject go = Create("LevelManager");
+		LevelManager level = go.AddComponent<LevelManager>();
+		level.holdPosition = Point("HoldPosition", go, new Vector3(0f, -50f, 0f));
+		level.carsPrefab = new GameObject[] { Prefab("Prefabs/City/TrafficCar", BuildTrafficCar()) };
+		level.citizensPrefab = new GameObject[] { Prefab("Prefabs/City/Pedestrian", BuildNPC<CivilianManager>("Pedestrian", Vector3.zero, null).gameObject) };
+		level.carPaths = new Paths[] { BuildPath("CarPath", go, 40f) };
+		level.citizenPaths = new Paths[] { BuildPath("SidewalkPath", go, 30f) };
+
+		TrafficLightManager lights = Create("TrafficLightManager", go).AddComponent<TrafficLightManager>();
+		lights.group_1 = new TrafficLight[] { BuildTrafficLight(lights.gameObject, 20f) };
+		lights.group_2 = new TrafficLight[] { BuildTrafficLight(lights.gameObject, -20f) };
+		lights.group3 = new TrafficLight[0];
+		lights.group4 = new TrafficLight[0];
+		level.trafficLightManagers = new TrafficLightManager[] { lights };
+
+		level.locationManager = Create("LocationManager", go).AddComponent<LocationManager>();
+		BuildEntrance(level.locationManager, LocationType.DexterApartment, new Vector3(0f, 0f, -4f), new Vector3(0f, 0f, 4f));
+		BuildEntrance(level.locationManager, LocationType.Laboratory, new Vector3(10f, 0f, 10f), new Vector3(0f, 0f, -4f));
+		BuildEntrance(level.locationManager, LocationType.CrimeScene, new Vector3(-10f, 0f, 10f), new Vector3(0f, 0f, -4f));
+		BuildEntrance(level.locationManager, LocationType.SuspectLocation, new Vector3(10f, 0f, -10f), new Vector3(0f, 0f, 4f));
+		BuildEntrance(level.locationManager, LocationType.StalkLocation, new Vector3(-10f, 0f, -10f), new Vector3(0f, 0f, 4f));
+
+		level.interactiveManager = Create("InteractiveObjectManager", go).AddComponent<InteractiveObjectManager>();
+		level.interactiveManager.interactiveObjects = new InteractiveObject[0];
+		level.treasureManager = Create("TreasureManager", go).AddComponent<TreasureManager>();
+		level.treasureManager.treasureList = new Treasure[0];
+		return level;
+	}
+
+	private static Paths BuildPath(string name, GameObject parent, float half)
+	{
+		Paths path = Create(name, parent).AddComponent<Paths>();
+		List<Transform> nodes = new List<Transform>();
+		for (int side = 0; side < 4; side++)
+		{
+			for (int step = 0; step < 2; step++)
+			{
+				float along = step * half - half;
+				Vector3 local = side == 0 ? new Vector3(along, 0f, -half) : side == 1 ? new Vector3(half, 0f, along) : side == 2 ? new Vector3(-along, 0f, half) : new Vector3(-half, 0f, -along);
+				GameObject node = Create(name + "Node" + nodes.Count, path.gameObject);
+				node.transform.position = local;
+				node.AddComponent<PathsNode>();
+				nodes.Add(node.transform);
+			}
+		}
+		path.pathNodes = nodes.ToArray();
+		return path;
+	}
+
+	private static TrafficLight BuildTrafficLight(GameObject parent, float z)
+	{
+		GameObject go = Create("TrafficLight", parent);
+		go.transform.position = new Vector3(40f, 0f, z);
+		TrafficLight light = go.AddComponent<TrafficLight>();
+		GameObject lamps = Create("LShapedTrafficLights", Create("sema", go));
+		foreach (string lamp in new string[] { "LightGreen", "LightYellow", "LightRed" })
+			Create(lamp, lamps).AddComponent<MeshRenderer>();
+		GameObject carStop = Box("CarSemaphore", go, new Vector3(0f, 1f, -6f), new Vector3(8f, 2f, 1f), true);
+		carStop.tag = "CarSemaphore";
+		light.carTrafficLight = carStop.GetComponent<Collider>();
+		GameObject walkStop = Box("CivilianSemaphore", go, new Vector3(-10f, 1f, 0f), new Vector3(1f, 2f, 4f), true);
+		walkStop.tag = "CivilianSemaphore";
+		light.civilianTrafficLight = new Collider[] { walkStop.GetComponent<Collider>() };
+		return light;
+	}
+
+	private static void BuildEntrance(LocationManager manager, LocationType type, Vector3 position, Vector3 exit)
+	{
+		GameObject go = Create(type + "Entrance", manager.gameObject);
+		go.transform.position = position;
+		LocationEntrance entrance = go.AddComponent<LocationEntrance>();
+		entrance.type = type;
+		entrance.triggerEntrance = Box(type + "Door", go, Vector3.up, new Vector3(3f, 2f, 1f), true).AddComponent<MarkEventTrigger>();
+		entrance.transfExitToDexter = Point(type + "Exit", go, exit);
+		entrance.transfExitToDexter.forward = exit.normalized;
+	}
+
+	#endregion
+
+	#region Traffic and people
+
+	private static GameObject BuildTrafficCar()
+	{
+		GameObject go = Create("TrafficCar");
+		go.tag = "Car";
+		Rigidbody body = go.AddComponent<Rigidbody>();
+		body.isKinematic = true;
+		body.useGravity = false;
+		BoxCollider shape = go.AddComponent<BoxCollider>();
+		shape.center = new Vector3(0f, 0.75f, 0f);
+		shape.size = new Vector3(2f, 1.5f, 4f);
+		Box("TriggerForOtherCars", go, new Vector3(0f, 0.75f, 0f), new Vector3(2f, 1.5f, 4f), true).tag = "TriggerForOtherCars";
+		go.transform.Find("TriggerForOtherCars").gameObject.AddComponent<ChieldLink>().mainChield = go;
+		CarBehaviour car = go.AddComponent<CarBehaviour>();
+		car.navMeshAgent = go.AddComponent<NavMeshAgent>();
+		car.navMeshAgent.speed = 5.5f;
+		car.frontTrigger = Box("FrontTrigger", go, new Vector3(0f, 1f, 4f), new Vector3(2f, 2f, 3f), true).AddComponent<CarTriggerManager>();
+		car.centerOfMass = Point("CenterOfMass", go, new Vector3(0f, 0.4f, 0f));
+		car.frontWheels = new Transform[] { Point("WheelFL", go, new Vector3(-0.8f, 0.3f, 1.3f)), Point("WheelFR", go, new Vector3(0.8f, 0.3f, 1.3f)) };
+		car.rearWheels = new Transform[] { Point("WheelRL", go, new Vector3(-0.8f, 0.3f, -1.3f)), Point("WheelRR", go, new Vector3(0.8f, 0.3f, -1.3f)) };
+		car.carModels = new GameObject[2];
+		for (int i = 0; i < car.carModels.Length; i++)
+		{
+			car.carModels[i] = Create("Model" + i, go);
+			car.carModels[i].AddComponent<CarMainRenderer>().mainRenderer = car.carModels[i].AddComponent<MeshRenderer>();
+		}
+		return go;
+	}
+
+	private static NPCManager BuildNPC<T>(string name, Vector3 position, Paths path) where T : NPCManager
+	{
+		GameObject go = Create(name);
+		go.tag = typeof(T) == typeof(CivilianManager) ? "Civilian" : "Untagged";
+		go.transform.position = position;
+		go.AddComponent<Rigidbody>().isKinematic = true;
+		BoxCollider shape = go.AddComponent<BoxCollider>();
+		shape.center = new Vector3(0f, 0.9f, 0f);
+		shape.size = new Vector3(0.6f, 1.8f, 0.6f);
+		T npc = go.AddComponent<T>();
+		npc.pathToFollow = path;
+		npc.navMeshAgent = go.AddComponent<NavMeshAgent>();
+		npc.navMeshAgent.speed = 1.5f;
+		npc.npcAnimation = go.AddComponent<Animation>();
+		npc.detector = Box("Detector", go, new Vector3(0f, 1f, 1.5f), new Vector3(1f, 2f, 2f), true).AddComponent<ATriggerStayDetector>();
+		npc.rendererSkin = Create("Skin", go).AddComponent<SkinnedMeshRenderer>();
+		npc.heads = Looks(go, _looks[0]);
+		npc.hairs = Looks(go, _looks[1]);
+		npc.pants = Looks(go, _looks[2]);
+		npc.shirts = Looks(go, _looks[3]);
+		npc.shoes = Looks(go, _looks[4]);
+
+		if (npc is CivilianManager)
+		{
+			npc.currentActiveBehaviours = new List<ABehaviour<NPCBehaviourType>> { AddBehaviour<CivilianWalkingBehaviour, NPCBehaviourType>(go, NPCBehaviourType.Walking) };
+			AddBehaviour<CiviliandIdleBehaviour, NPCBehaviourType>(go, NPCBehaviourType.WalkingIdle);
+			AddBehaviour<CivilianRunningBehaviour, NPCBehaviourType>(go, NPCBehaviourType.Running).pointer = Create("Pointer", go).transform;
+		}
+		else if (npc is NPCGuard)
+		{
+			AddBehaviour<GuardIdleBehaviour, NPCBehaviourType>(go, NPCBehaviourType.Idle);
+			AddBehaviour<GuardWalkingBehaviour, NPCBehaviourType>(go, NPCBehaviourType.Walking);
+			AddBehaviour<GuardWalkingIdleBehaviour, NPCBehaviourType>(go, NPCBehaviourType.WalkingIdle);
+			AddBehaviour<GuardRunningBehaviour, NPCBehaviourType>(go, NPCBehaviourType.Running).pointer = Create("Pointer", go).transform;
+			GuardCombatAction combat = AddBehaviour<GuardCombatAction, NPCBehaviourType>(go, NPCBehaviourType.Fighting);
+			combat.rightHand = new Hand[] { BuildHand(go, "RightHand") };
+			combat.leftHand = new Hand[] { BuildHand(go, "LeftHand") };
+			AddBehaviour<GuardWaitFightBehaviour, NPCBehaviourType>(go, NPCBehaviourType.WaitFight);
+			AddBehaviour<GuardHitBehaviour, NPCBehaviourType>(go, NPCBehaviourType.Hit);
+			AddBehaviour<GuardInjectedBehaviour, NPCBehaviourType>(go, NPCBehaviourType.Inject);
+			AddBehaviour<GuardDeadBehaviour, NPCBehaviourType>(go, NPCBehaviourType.Dead);
+		}
+
+		if (npc is SuspectManager suspect)
+		{
+			suspect.maleSkin = npc.rendererSkin as SkinnedMeshRenderer;
+			suspect.femaleSkin = Create("FemaleSkin", go).AddComponent<SkinnedMeshRenderer>();
+			suspect.maleAnimation = npc.npcAnimation;
+			suspect.femaleAnimation = npc.npcAnimation;
+			suspect.femaleHeads = Looks(go, "Female" + _looks[0]);
+			suspect.femaleHairs = Looks(go, "Female" + _looks[1]);
+			suspect.femalePants = Looks(go, "Female" + _looks[2]);
+			suspect.femaleShirts = Looks(go, "Female" + _looks[3]);
+			suspect.femaleShoes = Looks(go, "Female" + _looks[4]);
+		}
+		return npc;
+	}
+
+	private static SkinnedMeshRenderer[] Looks(GameObject go, string part)
+	{
+		return new SkinnedMeshRenderer[] { Create(part + "0", go).AddComponent<SkinnedMeshRenderer>(), Create(part + "1", go).AddComponent<SkinnedMeshRenderer>() };
+	}
+
+	private static Hand BuildHand(GameObject go, string name)
+	{
+		GameObject handObject = Box(name, go, new Vector3(0f, 1.3f, 0.5f), new Vector3(0.3f, 0.3f, 0.3f), true);
+		Hand hand = handObject.AddComponent<Hand>();
+		hand.handCollider = handObject.GetComponent<Collider>();
+		return hand;
+	}
+
+	private static CaseGenerator BuildCaseGenerator()
+	{
+		CaseGenerator generator = Create("CaseGenerator").AddComponent<CaseGenerator>();
+		generator.firstMaleNames = new string[] { "Carl", "Frank", "Victor", "Oscar" };
+		generator.firstFemaleNames = new string[] { "Maria", "Linda", "Rosa" };
+		generator.secondNames = new string[] { "Harlow", "Mendez", "Quist", "Barrow" };
+		generator.suspectPrefab = ((GameObject)Resources.Load("Prefabs/Suspect")).GetComponent<NPCManager>();
+		return generator;
+	}
+
+	private static GameObject Prefab(string path, GameObject go)
+	{
+		_built.Remove(go);
+		EngineHost.RegisterPrefab(path, go);
+		go.SetActive(true);
+		return go;
+	}
+
+	#endregion
+}

@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public static class CityPlay
+{
+	public const int Accept = 86;
+	public const int Decline = 268;
+
+	public static Play ToCity(this Play play)
+	{
+		return play.ToApartment().WaitFor("Welcome to Miami").Do("key Return", "key W+LeftShift 1", "wait 3");
+	}
+
+	public static Play AnswerCall(this Play play, int button)
+	{
+		play.Do("wait 14").WaitFor("Calling...").WaitFor("Calling...").Do("wait 1");
+		return play.Do("tap " + (play.Rect("texture protoCall")[0] + button) + " 646");
+	}
+
+	public static Play AcceptCall(this Play play)
+	{
+		return play.AnswerCall(Accept).Do("tap " + (play.Rect("texture protoCall")[0] + Accept) + " 646", "wait 1");
+	}
+
+	public static LocationEntrance Entrance(LocationType type)
+	{
+		return Active<GameController>().Single().levelManager.GetLocationEntranceData(type);
+	}
+
+	public static List<T> Active<T>() where T : Component
+	{
+		return EngineHost.SceneObjects.Select((go) => go.GetComponent<T>()).Where((c) => c != null).ToList();
+	}
+}
