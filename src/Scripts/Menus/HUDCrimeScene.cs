@@ -167,7 +167,7 @@ public class HUDCrimeScene : ABehaviour<HudBehaviour>
 			GUI.Label(new Rect(200f, 324f, 100f, 100f), "Pickup\nItem", _textGuiStyle);
 			if (AGUI.Button(_pickUpBtnRect, _pickUpBtn))
 			{
-				
+				ConfirmCollectOfClue(ActionType.Pickup, (CrimeSceneObject) _currentInteractiveObject);
 			}
 			
 			
