@@ -11,6 +11,8 @@ public static partial class Scenes
 		EngineHost.RegisterScene("MainMenu", BuildMainMenu);
 		EngineHost.RegisterScene("LoadScene", BuildLoadScene);
 		EngineHost.RegisterScene("DexterApartment", BuildDexterApartment);
+		EngineHost.RegisterScene("CrimeScene", BuildCrimeScene);
+		EngineHost.RegisterScene("Laboratory", BuildLaboratory);
 		Art("MenuScene_01/menu_loadgame_bg", 780, 520);
 		Art("MenuScene_01/helpscreen", 780, 560);
 		Art("MenuScene_01/loadgame_scrollbar", 24, 250);
@@ -19,6 +21,8 @@ public static partial class Scenes
 		Art("MenuScene_01/loadgame_scrollbar_button", 24, 40);
 		Art("LoadingScene_01/Background01", 1024, 768);
 		Art("LoadingScene_01/RedDot", 12, 12);
+		Art("PoliceLab_02/analyze_backing_nomatch", 600, 130);
+		Art("PoliceLab_02/analyze_backing", 600, 130);
 	}
 
 	#region Scenes
