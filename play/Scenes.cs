@@ -12,6 +12,8 @@ public static partial class Scenes
 		EngineHost.RegisterScene("LoadScene", BuildLoadScene);
 		EngineHost.RegisterScene("DexterApartment", BuildDexterApartment);
 		EngineHost.RegisterScene("Game", BuildGame);
+		EngineHost.RegisterScene("CrimeScene", BuildCrimeScene);
+		EngineHost.RegisterScene("Laboratory", BuildLaboratory);
 		Prefab("Prefabs/Suspect", BuildNPC<NPCManager>("SuspectPrefab", Vector3.zero, null).gameObject);
 		Art("MenuScene_01/menu_loadgame_bg", 780, 520);
 		Art("MenuScene_01/helpscreen", 780, 560);
@@ -22,6 +24,8 @@ public static partial class Scenes
 		Art("LoadingScene_01/Background01", 1024, 768);
 		Art("LoadingScene_01/RedDot", 12, 12);
 		Art("HUDInGame_01/protoCall", 360, 600);
+		Art("PoliceLab_02/analyze_backing_nomatch", 600, 130);
+		Art("PoliceLab_02/analyze_backing", 600, 130);
 	}
 
 	#region Scenes
