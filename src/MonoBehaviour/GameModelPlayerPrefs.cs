@@ -191,6 +191,7 @@ public class GameModelPlayerPrefs{
 				PlayerPrefs.SetInt (caseIDKey + "CRIME_SCENE_COLLECTED_CLUES_TYPE_" + i.ToString (), (int)GameModel.Instance.crimeSceneModelData.listCollectedClues [i].type);
 				PlayerPrefs.SetInt (caseIDKey + "CRIME_SCENE_COLLECTED_CLUES_GROUPTYPE_" + i.ToString (), (int)GameModel.Instance.crimeSceneModelData.listCollectedClues [i].groupType);
 				PlayerPrefs.SetInt (caseIDKey + "CRIME_SCENE_COLLECTED_CLUES_ANALYZED_" + i.ToString (), GameModel.Instance.crimeSceneModelData.listCollectedClues[i].analyze ? 1 : 0);
+				PlayerPrefs.SetInt (caseIDKey + "CRIME_SCENE_COLLECTED_CLUES_MATCHED_" + i.ToString (), GameModel.Instance.crimeSceneModelData.listCollectedClues[i].isMatched ? 1 : 0);
 				PlayerPrefs.SetInt (caseIDKey + "CRIME_SCENE_COLLECTED_CLUES_ACCEPTED_EVIDENCE_" + i.ToString (), (int)GameModel.Instance.crimeSceneModelData.listCollectedClues[i].acceptedEvidence);
 				PlayerPrefs.SetInt (caseIDKey + "CRIME_SCENE_COLLECTED_CLUES_ACTION_TYPE_" + i.ToString (), (int)GameModel.Instance.crimeSceneModelData.listCollectedClues [i].actionType);
 				PlayerPrefs.SetInt (caseIDKey + "CRIME_SCENE_COLLECTED_CLUES_ANALYZE_TEXT_TYPE_" + i.ToString (), (int)GameModel.Instance.crimeSceneModelData.listCollectedClues [i].analyseTextType);
@@ -377,6 +378,7 @@ public class GameModelPlayerPrefs{
 				Clue clue = new Clue(clueType);
 				clue.groupType = (ClueGroupType)PlayerPrefs.GetInt (caseIDKey + "CRIME_SCENE_COLLECTED_CLUES_GROUPTYPE_" + i.ToString ());
 				clue.analyze = (PlayerPrefs.GetInt (caseIDKey + "CRIME_SCENE_COLLECTED_CLUES_ANALYZED_" + i.ToString()) == 1)?true:false;
+				clue.isMatched = (PlayerPrefs.GetInt (caseIDKey + "CRIME_SCENE_COLLECTED_CLUES_MATCHED_" + i.ToString()) == 1)?true:false;
 				clue.acceptedEvidence = (AcceptedEvidence)PlayerPrefs.GetInt (caseIDKey + "CRIME_SCENE_COLLECTED_CLUES_ACCEPTED_EVIDENCE_" + i.ToString ());
 				clue.actionType = (ActionType)PlayerPrefs.GetInt (caseIDKey + "CRIME_SCENE_COLLECTED_CLUES_ACTION_TYPE_" + i.ToString ());
 				clue.analyseTextType = (ClueAnalyseTextType)PlayerPrefs.GetInt (caseIDKey + "CRIME_SCENE_COLLECTED_CLUES_ANALYZE_TEXT_TYPE_" + i.ToString ());

@@ -193,7 +193,7 @@ public class GameController : MonoBehaviour
 
             ChangeCaseState(CaseState.GoingToLaboratoryMatchEvidences);
         }
-        if (GameModel.Instance.currentGameState == CaseState.CollectingEvidences)
+        if (GameModel.Instance.currentGameState == CaseState.GoingToSuspectLocation || GameModel.Instance.currentGameState == CaseState.CollectingEvidences)
         {
 
             ChangeCaseState(CaseState.GoingToSuspectLocation);
