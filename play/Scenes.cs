@@ -15,6 +15,7 @@ public static partial class Scenes
 		EngineHost.RegisterScene("CrimeScene", BuildCrimeScene);
 		EngineHost.RegisterScene("Laboratory", BuildLaboratory);
 		Prefab("Prefabs/Suspect", BuildNPC<NPCManager>("SuspectPrefab", Vector3.zero, null).gameObject);
+		EngineHost.RegisterScene("SuspectLocation", BuildSuspectLocation);
 		Art("MenuScene_01/menu_loadgame_bg", 780, 520);
 		Art("MenuScene_01/helpscreen", 780, 560);
 		Art("MenuScene_01/loadgame_scrollbar", 24, 250);
