@@ -30,9 +30,10 @@ public static partial class Scenes
 		controller.performanceManager.disableObjectIPhone4 = new GameObject[0];
 		controller.performanceManager.cameras = new Camera[0];
 		FollowSuspectManager follow = Create("FollowSuspectManager", controllerObject).AddComponent<FollowSuspectManager>();
-		follow.markTargetTrigger = Box("MarkTarget", follow.gameObject, new Vector3(0f, 1f, 60f), new Vector3(4f, 2f, 4f), true).AddComponent<MarkEventTrigger>();
-		follow.suspectSpawnLocation = Point("SuspectSpawn", follow.gameObject, new Vector3(0f, 0f, 70f));
+		follow.markTargetTrigger = Box("MarkTarget", follow.gameObject, new Vector3(5f, 1f, 10f), new Vector3(4f, 2f, 4f), true).AddComponent<MarkEventTrigger>();
+		follow.suspectSpawnLocation = Point("SuspectSpawn", follow.gameObject, new Vector3(25f, 0f, 28f));
 		controller.followSuspectManager = follow;
+		BuildSuspectPaths(controller);
 
 		GameObject root = Create("GameSceneManager");
 		root.AddComponent<GameSceneManager>();

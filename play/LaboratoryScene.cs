@@ -27,6 +27,10 @@ public static partial class Scenes
 		foreach (ClueType type in Enum.GetValues(typeof(ClueType)))
 			clueImages.Add(new HUDLaboratory.ClueImage { objectType = type, resourceName = "clue_" + type });
 		laboratory.clueLocationImages = clueImages.ToArray();
+		List<HUDLaboratory.SuspectLocationObjectImage> evidenceImages = new List<HUDLaboratory.SuspectLocationObjectImage>();
+		foreach (SuspectLocationObjectType type in Enum.GetValues(typeof(SuspectLocationObjectType)))
+			evidenceImages.Add(new HUDLaboratory.SuspectLocationObjectImage { objectType = type, resourceName = "evidence_" + type });
+		laboratory.suspectLocationImages = evidenceImages.ToArray();
 		CaseGenerator caseGenerator = BuildCaseGenerator();
 		GameObject exit = Box("TriggerExit", null, new Vector3(0f, 1f, -3f), new Vector3(2f, 2f, 1f), true);
 
