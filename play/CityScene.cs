@@ -25,6 +25,7 @@ public static partial class Scenes
 		GameController controller = controllerObject.AddComponent<GameController>();
 		controller.dexter = dexter;
 		controller.levelManager = BuildLevelManager();
+		BuildDexterCarManager(controller.levelManager, hud, dexter, cameraManager);
 		controller.suspect = (SuspectManager)BuildNPC<SuspectManager>("Suspect", new Vector3(200f, 0f, 200f), null);
 		controller.performanceManager = Create("PerformanceManager", controllerObject).AddComponent<PerformanceManager>();
 		controller.performanceManager.disableObjectIPhone4 = new GameObject[0];
@@ -73,9 +74,9 @@ public static partial class Scenes
 		BuildEntrance(level.locationManager, LocationType.StalkLocation, new Vector3(-10f, 0f, -10f), new Vector3(0f, 0f, 4f));
 
 		level.interactiveManager = Create("InteractiveObjectManager", go).AddComponent<InteractiveObjectManager>();
-		level.interactiveManager.interactiveObjects = new InteractiveObject[0];
+		level.interactiveManager.interactiveObjects = BuildDexterCars(level.interactiveManager.gameObject);
 		level.treasureManager = Create("TreasureManager", go).AddComponent<TreasureManager>();
-		level.treasureManager.treasureList = new Treasure[0];
+		level.treasureManager.treasureList = BuildTreasures(level.treasureManager.gameObject);
 		return level;
 	}
 

@@ -1,4 +1,5 @@
-// Stand-in for the iOS media-player plugin (the iPod library): the library has no playlists; only the play/pause state is kept.
+// Stand-in for the iOS media-player plugin (the iPod library): the library has no playlists; only the play/pause state is kept,
+// and showing the picker, playing and pausing print a log line.
 using System.Collections.Generic;
 
 public static class MediaPlayerBinding
@@ -16,16 +17,19 @@ public static class MediaPlayerBinding
 
 	public static void play()
 	{
+		UnityEngine.Debug.Log("music library: play");
 		_playing = true;
 	}
 
 	public static void pause()
 	{
+		UnityEngine.Debug.Log("music library: pause");
 		_playing = false;
 	}
 
 	public static void showMediaPicker()
 	{
+		UnityEngine.Debug.Log("music library: picker shown");
 	}
 
 	public static List<object> getPlaylists()

@@ -189,7 +189,7 @@ public class HUDMapManager {
 		
 		if (_currentCar != null && !_currentCar.dexterIsInside)
 		{
-			if (GUI.Button(new Rect(AScreen.halfWidth - _dexterCarMarker.width*relativeNumber*0.5f - _dexterCarMarkerPosition.x, AScreen.halfHeight - _dexterCarMarker.height*relativeNumber + _dexterCarMarkerPosition.y, _dexterCarMarker.width*relativeNumber, _dexterCarMarker.height*relativeNumber), string.Empty, GUIStyle.none))
+			if (GUI.Button(new Rect(AScreen.halfWidth - _dexterCarMarker.width*relativeNumber*0.5f - _dexterCarMarkerPosition.x, AScreen.halfHeight - _dexterCarMarker.height*relativeNumber*0.5f + _dexterCarMarkerPosition.y, _dexterCarMarker.width*relativeNumber, _dexterCarMarker.height*relativeNumber), string.Empty, GUIStyle.none))
 			{
 				TeleportDexterToCar();
 			}
