@@ -1,4 +1,8 @@
 // Stand-in for UnityEngine.Component: a part of a GameObject, with Unity's shortcuts to its siblings.
+using System;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+
 namespace UnityEngine
 {
 	public class Component : Object
@@ -33,6 +37,24 @@ namespace UnityEngine
 
 		internal virtual void Tick(float dt)
 		{
+		}
+
+		// As Unity, a script class with no parameterless constructor is made without calling one of its own.
+		internal static Component Create(Type type)
+		{
+			const BindingFlags Instance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+			if (type.GetConstructor(Instance, null, Type.EmptyTypes, null) != null)
+			{
+				return (Component)Activator.CreateInstance(type, true);
+			}
+			Component c = (Component)RuntimeHelpers.GetUninitializedObject(type);
+			Type engine = type.BaseType;
+			while (engine.Assembly != typeof(Component).Assembly)
+			{
+				engine = engine.BaseType;
+			}
+			engine.GetConstructor(Instance, null, Type.EmptyTypes, null).Invoke(c, null);
+			return c;
 		}
 	}
 }

@@ -120,7 +120,7 @@ namespace UnityEngine
 
 		public Component AddComponent(Type componentType)
 		{
-			Component c = (Component)Activator.CreateInstance(componentType, true);
+			Component c = Component.Create(componentType);
 			c.attachedObject = this;
 			components.Add(c);
 			PlayerLoop.Activate(c);

@@ -63,7 +63,7 @@ namespace UnityEngine
 					{
 						continue;
 					}
-					Component cc = (Component)Activator.CreateInstance(sc.GetType(), true);
+					Component cc = Component.Create(sc.GetType());
 					cc.attachedObject = c;
 					c.components.Add(cc);
 					map[sc] = cc;

@@ -187,6 +187,10 @@ public class GameAlerts
 		if (Input.GetKeyDown(KeyCode.Return) || Input.GetKeyDown(KeyCode.Escape))
 		{
 			activated = false;
+			if (OnCloseAlert != null)
+			{
+				OnCloseAlert();
+			}
 		}
 		
 		Vector2 size = new Vector2(_sizeTextGameAlert, Mathf.Clamp(_textSizeUp + 30, 100, 500));

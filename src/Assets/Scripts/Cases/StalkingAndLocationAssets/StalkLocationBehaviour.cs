@@ -101,6 +101,7 @@ public class StalkLocationBehaviour : LocationGameBehaviour {
 
 		_dictSuspectPlacement = new Dictionary<int, NPCGuardPlacement>();
 		for (int i = 0; i < _assetStalkLocation.suspectPlacement.Length; i++) {
+			_assetStalkLocation.suspectPlacement[i].SetIndex(i);
 			_dictSuspectPlacement.Add(_assetStalkLocation.suspectPlacement[i].index, _assetStalkLocation.suspectPlacement[i]);
 		}
 

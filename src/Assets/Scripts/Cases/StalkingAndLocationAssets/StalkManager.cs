@@ -48,7 +48,7 @@ public class StalkManager {
 			}
 
 			foreach(NPCGuard g in _guardsAtackingDexter) {
-				g.ChangeToBehaviour(NPCBehaviourType.WalkingIdle);
+				g.ChangeToBehaviour(NPCBehaviourType.WalkingIdle, false);
 				g.state = GuardState.Guarding;
 			}
 		};
