@@ -11,6 +11,10 @@ public static partial class Scenes
 		EngineHost.RegisterScene("MainMenu", BuildMainMenu);
 		EngineHost.RegisterScene("LoadScene", BuildLoadScene);
 		EngineHost.RegisterScene("DexterApartment", BuildDexterApartment);
+		EngineHost.RegisterScene("StalkLocation_Club", BuildStalkLocation);
+		EngineHost.RegisterScene("StalkLocation_Bank", BuildStalkLocation);
+		EngineHost.RegisterScene("StalkLocation_CubanRestaurant", BuildStalkLocation);
+		EngineHost.RegisterScene("KillRoom", BuildKillRoom);
 		Art("MenuScene_01/menu_loadgame_bg", 780, 520);
 		Art("MenuScene_01/helpscreen", 780, 560);
 		Art("MenuScene_01/loadgame_scrollbar", 24, 250);
