@@ -3,8 +3,6 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	private static readonly string[] _looks = { "Head", "Hair", "Pants", "Shirt", "Shoes" };
-
 	#region Game
 
 	private static void BuildGame()
@@ -26,7 +24,7 @@ public static partial class Scenes
 		controller.dexter = dexter;
 		controller.levelManager = BuildLevelManager();
 		BuildDexterCarManager(controller.levelManager, hud, dexter, cameraManager);
-		controller.suspect = (SuspectManager)BuildNPC<SuspectManager>("Suspect", new Vector3(200f, 0f, 200f), null);
+		controller.suspect = BuildSuspect();
 		controller.performanceManager = Create("PerformanceManager", controllerObject).AddComponent<PerformanceManager>();
 		controller.performanceManager.disableObjectIPhone4 = new GameObject[0];
 		controller.performanceManager.cameras = new Camera[0];
@@ -56,7 +54,7 @@ public static partial class Scenes
 		LevelManager level = go.AddComponent<LevelManager>();
 		level.holdPosition = Point("HoldPosition", go, new Vector3(0f, -50f, 0f));
 		level.carsPrefab = new GameObject[] { Prefab("Prefabs/City/TrafficCar", BuildTrafficCar()) };
-		level.citizensPrefab = new GameObject[] { Prefab("Prefabs/City/Pedestrian", BuildNPC<CivilianManager>("Pedestrian", Vector3.zero, null).gameObject) };
+		level.citizensPrefab = new GameObject[] { Prefab("Prefabs/City/Pedestrian", BuildPedestrian()) };
 		level.carPaths = new Paths[] { BuildPath("CarPath", go, 40f) };
 		level.citizenPaths = new Paths[] { BuildPath("SidewalkPath", go, 30f) };
 
@@ -161,75 +159,25 @@ public static partial class Scenes
 		return go;
 	}
 
-	private static NPCManager BuildNPC<T>(string name, Vector3 position, Paths path) where T : NPCManager
+	private static GameObject BuildPedestrian()
 	{
-		GameObject go = Create(name);
-		go.tag = typeof(T) == typeof(CivilianManager) ? "Civilian" : "Untagged";
-		go.transform.position = position;
+		GameObject go = Create("Pedestrian");
+		go.tag = "Civilian";
 		go.AddComponent<Rigidbody>().isKinematic = true;
 		BoxCollider shape = go.AddComponent<BoxCollider>();
 		shape.center = new Vector3(0f, 0.9f, 0f);
 		shape.size = new Vector3(0.6f, 1.8f, 0.6f);
-		T npc = go.AddComponent<T>();
-		npc.pathToFollow = path;
+		CivilianManager npc = go.AddComponent<CivilianManager>();
 		npc.navMeshAgent = go.AddComponent<NavMeshAgent>();
 		npc.navMeshAgent.speed = 1.5f;
 		npc.npcAnimation = go.AddComponent<Animation>();
 		npc.detector = Box("Detector", go, new Vector3(0f, 1f, 1.5f), new Vector3(1f, 2f, 2f), true).AddComponent<ATriggerStayDetector>();
 		npc.rendererSkin = Create("Skin", go).AddComponent<SkinnedMeshRenderer>();
-		npc.heads = Looks(go, _looks[0]);
-		npc.hairs = Looks(go, _looks[1]);
-		npc.pants = Looks(go, _looks[2]);
-		npc.shirts = Looks(go, _looks[3]);
-		npc.shoes = Looks(go, _looks[4]);
-
-		if (npc is CivilianManager)
-		{
-			npc.currentActiveBehaviours = new List<ABehaviour<NPCBehaviourType>> { AddBehaviour<CivilianWalkingBehaviour, NPCBehaviourType>(go, NPCBehaviourType.Walking) };
-			AddBehaviour<CiviliandIdleBehaviour, NPCBehaviourType>(go, NPCBehaviourType.WalkingIdle);
-			AddBehaviour<CivilianRunningBehaviour, NPCBehaviourType>(go, NPCBehaviourType.Running).pointer = Create("Pointer", go).transform;
-		}
-		else if (npc is NPCGuard)
-		{
-			AddBehaviour<GuardIdleBehaviour, NPCBehaviourType>(go, NPCBehaviourType.Idle);
-			AddBehaviour<GuardWalkingBehaviour, NPCBehaviourType>(go, NPCBehaviourType.Walking);
-			AddBehaviour<GuardWalkingIdleBehaviour, NPCBehaviourType>(go, NPCBehaviourType.WalkingIdle);
-			AddBehaviour<GuardRunningBehaviour, NPCBehaviourType>(go, NPCBehaviourType.Running).pointer = Create("Pointer", go).transform;
-			GuardCombatAction combat = AddBehaviour<GuardCombatAction, NPCBehaviourType>(go, NPCBehaviourType.Fighting);
-			combat.rightHand = new Hand[] { BuildHand(go, "RightHand") };
-			combat.leftHand = new Hand[] { BuildHand(go, "LeftHand") };
-			AddBehaviour<GuardWaitFightBehaviour, NPCBehaviourType>(go, NPCBehaviourType.WaitFight);
-			AddBehaviour<GuardHitBehaviour, NPCBehaviourType>(go, NPCBehaviourType.Hit);
-			AddBehaviour<GuardInjectedBehaviour, NPCBehaviourType>(go, NPCBehaviourType.Inject);
-			AddBehaviour<GuardDeadBehaviour, NPCBehaviourType>(go, NPCBehaviourType.Dead);
-		}
-
-		if (npc is SuspectManager suspect)
-		{
-			suspect.maleSkin = npc.rendererSkin as SkinnedMeshRenderer;
-			suspect.femaleSkin = Create("FemaleSkin", go).AddComponent<SkinnedMeshRenderer>();
-			suspect.maleAnimation = npc.npcAnimation;
-			suspect.femaleAnimation = npc.npcAnimation;
-			suspect.femaleHeads = Looks(go, "Female" + _looks[0]);
-			suspect.femaleHairs = Looks(go, "Female" + _looks[1]);
-			suspect.femalePants = Looks(go, "Female" + _looks[2]);
-			suspect.femaleShirts = Looks(go, "Female" + _looks[3]);
-			suspect.femaleShoes = Looks(go, "Female" + _looks[4]);
-		}
-		return npc;
-	}
-
-	private static SkinnedMeshRenderer[] Looks(GameObject go, string part)
-	{
-		return new SkinnedMeshRenderer[] { Create(part + "0", go).AddComponent<SkinnedMeshRenderer>(), Create(part + "1", go).AddComponent<SkinnedMeshRenderer>() };
-	}
-
-	private static Hand BuildHand(GameObject go, string name)
-	{
-		GameObject handObject = Box(name, go, new Vector3(0f, 1.3f, 0.5f), new Vector3(0.3f, 0.3f, 0.3f), true);
-		Hand hand = handObject.AddComponent<Hand>();
-		hand.handCollider = handObject.GetComponent<Collider>();
-		return hand;
+		Dress(npc, go);
+		npc.currentActiveBehaviours = new List<ABehaviour<NPCBehaviourType>> { AddBehaviour<CivilianWalkingBehaviour, NPCBehaviourType>(go, NPCBehaviourType.Walking) };
+		AddBehaviour<CiviliandIdleBehaviour, NPCBehaviourType>(go, NPCBehaviourType.WalkingIdle);
+		AddBehaviour<CivilianRunningBehaviour, NPCBehaviourType>(go, NPCBehaviourType.Running).pointer = Create("Pointer", go).transform;
+		return go;
 	}
 
 	private static CaseGenerator BuildCaseGenerator()

@@ -9,6 +9,9 @@ public static partial class Scenes
 	private static void BuildSuspectPaths(GameController controller)
 	{
 		controller.suspect.gameObject.tag = "Enemy";
+		controller.suspect.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+		controller.suspect.transform.position = new Vector3(200f, 0f, 200f);
+		controller.suspect.layerRaycast = 0;
 		controller.followSuspectManager.layerRaycast = 1 << BuildingLayer;
 		Box("Building", null, new Vector3(0f, 2f, 34f), new Vector3(8f, 4f, 4f), false).layer = BuildingLayer;
 

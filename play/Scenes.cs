@@ -14,8 +14,13 @@ public static partial class Scenes
 		EngineHost.RegisterScene("Game", BuildGame);
 		EngineHost.RegisterScene("CrimeScene", BuildCrimeScene);
 		EngineHost.RegisterScene("Laboratory", BuildLaboratory);
-		Prefab("Prefabs/Suspect", BuildNPC<NPCManager>("SuspectPrefab", Vector3.zero, null).gameObject);
 		EngineHost.RegisterScene("SuspectLocation", BuildSuspectLocation);
+		EngineHost.RegisterScene("StalkLocation_Club", BuildStalkLocation);
+		EngineHost.RegisterScene("StalkLocation_Bank", BuildStalkLocation);
+		EngineHost.RegisterScene("StalkLocation_CubanRestaurant", BuildStalkLocation);
+		EngineHost.RegisterScene("KillRoom", BuildKillRoom);
+		GameObject look = Create("NPCLook");
+		Prefab("Prefabs/Suspect", Dress(look.AddComponent<NPCManager>(), look).gameObject);
 		Art("MenuScene_01/menu_loadgame_bg", 780, 520);
 		Art("MenuScene_01/helpscreen", 780, 560);
 		Art("MenuScene_01/loadgame_scrollbar", 24, 250);
