@@ -131,7 +131,7 @@ public class Session
 		foreach (GameObject go in EngineHost.SceneObjects)
 		{
 			Collider collider = go.GetComponent<Collider>();
-			bool trigger = collider != null && collider.enabled && collider.isTrigger && go.transform.root.GetComponent<Rigidbody>() == null;
+			bool trigger = collider != null && collider.enabled && collider.isTrigger && go.transform.root.GetComponent<Rigidbody>() == null && go.transform.root.GetComponent<NavMeshAgent>() == null;
 			bool moving = go.GetComponent<NavMeshAgent>() != null || go.GetComponent<DriveableCar>() != null;
 			Vector3 way = go.transform.position - at;
 			way.y = 0f;
