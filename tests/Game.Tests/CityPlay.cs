@@ -23,6 +23,19 @@ public static class CityPlay
 		return play.AnswerCall(Accept).Do("tap " + (play.Rect("texture protoCall")[0] + Accept) + " 646", "wait 1");
 	}
 
+	public static Play Reenter(this Play play, CaseState state, LocationType from)
+	{
+		GameModel.Instance.ChangeState(state);
+		GameModel.Instance.SetLocation(from);
+		LoadLevelManager.LoadLevel("Game");
+		return play.Do("wait 3");
+	}
+
+	public static Transform compassTarget
+	{
+		get { return Active<HUDCompass>().Single().target; }
+	}
+
 	public static LocationEntrance Entrance(LocationType type)
 	{
 		return Active<GameController>().Single().levelManager.GetLocationEntranceData(type);

@@ -24,8 +24,9 @@ public class CrimeSceneTests
 		Assert.Equal(CaseState.GoingToLaboratoryAnalyzeClues, GameModel.Instance.currentGameState);
 		Assert.True(GameModel.Instance.currentCase.perfectCrimeScene);
 
-		play.Do("key Return").At(GameObject.Find("Exit").transform.position).Do("wait 1");
+		play.Do("key Return").At(GameObject.Find("Exit").transform.position).Do("wait 2");
 		Assert.Equal("Game", play.LastLoad);
+		Assert.Same(CityPlay.Entrance(LocationType.Laboratory).triggerEntrance.transform, CityPlay.compassTarget);
 	}
 
 	[Fact]
