@@ -19,21 +19,27 @@ public static partial class Scenes
 		CaseGenerator caseGenerator = Create("CaseGenerator").AddComponent<CaseGenerator>();
 		GameObject exit = Box("TriggerExit", null, new Vector3(5f, 1f, 0f), new Vector3(1f, 2f, 2f), true);
 
-		GameObject root = Create("InternalLocationSceneManager");
-		root.AddComponent<InternalLocationSceneManager>();
-		DexterApartmentBehaviour location = AddBehaviour<DexterApartmentBehaviour, InternalLocationBehaviour>(root, InternalLocationBehaviour.Location);
-		location.locationType = LocationType.DexterApartment;
-		location.dexter = dexter;
-		location.hud = hud;
-		location.caseGenerator = caseGenerator;
-		location.cameraManager = cameraManager;
-		location.triggerExit = exit.AddComponent<ATriggerEnterDetector>();
+		DexterApartmentBehaviour location = BuildLocation<DexterApartmentBehaviour>(LocationType.DexterApartment, dexter, hud, caseGenerator, cameraManager, exit);
 		Activate();
 	}
 
 	#endregion
 
 	#region Dexter, camera and HUD
+
+	private static T BuildLocation<T>(LocationType type, DexterManager dexter, HUD hud, CaseGenerator caseGenerator, CameraManager cameraManager, GameObject exit) where T : LocationGameBehaviour
+	{
+		GameObject root = Create("InternalLocationSceneManager");
+		root.AddComponent<InternalLocationSceneManager>();
+		T location = AddBehaviour<T, InternalLocationBehaviour>(root, InternalLocationBehaviour.Location);
+		location.locationType = type;
+		location.dexter = dexter;
+		location.hud = hud;
+		location.caseGenerator = caseGenerator;
+		location.cameraManager = cameraManager;
+		location.triggerExit = exit != null ? exit.AddComponent<ATriggerEnterDetector>() : null;
+		return location;
+	}
 
 	private static DexterManager BuildDexter(Vector3 position, float yaw)
 	{

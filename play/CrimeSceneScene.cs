@@ -39,15 +39,7 @@ public static partial class Scenes
 		GameObject exit = Create("Exit");
 		GameObject triggerExit = Box("TriggerExit", exit, new Vector3(0f, 1f, 0f), new Vector3(2f, 2f, 1f), true);
 
-		GameObject root = Create("InternalLocationSceneManager");
-		root.AddComponent<InternalLocationSceneManager>();
-		CrimeSceneBehaviour location = AddBehaviour<CrimeSceneBehaviour, InternalLocationBehaviour>(root, InternalLocationBehaviour.Location);
-		location.locationType = LocationType.CrimeScene;
-		location.dexter = dexter;
-		location.hud = hud;
-		location.caseGenerator = caseGenerator;
-		location.cameraManager = cameraManager;
-		location.triggerExit = triggerExit.AddComponent<ATriggerEnterDetector>();
+		CrimeSceneBehaviour location = BuildLocation<CrimeSceneBehaviour>(LocationType.CrimeScene, dexter, hud, caseGenerator, cameraManager, triggerExit);
 		location.pathParentResource = CrimeScenePath;
 		location.crimeSceneResources = scenes.ToArray();
 		location.pathParentCopResource = CopPath;

@@ -25,14 +25,7 @@ public static partial class Scenes
 		Camera selectWeapon = view.AddComponent<Camera>();
 		selectWeapon.enabled = false;
 
-		GameObject root = Create("InternalLocationSceneManager");
-		root.AddComponent<InternalLocationSceneManager>();
-		KillRoom room = AddBehaviour<KillRoom, InternalLocationBehaviour>(root, InternalLocationBehaviour.Location);
-		room.locationType = LocationType.KillRoom;
-		room.dexter = dexter;
-		room.hud = hud;
-		room.caseGenerator = BuildCaseGenerator();
-		room.cameraManager = cameraManager;
+		KillRoom room = BuildLocation<KillRoom>(LocationType.KillRoom, dexter, hud, BuildCaseGenerator(), cameraManager, null);
 		room.cameraSelectWeaponReference = selectWeapon;
 		room.interactiveTriggerWeapons = Interactive("WeaponTable", new Vector3(0f, 1f, 3f), new Vector3(3f, 2f, 1.5f), InteractiveObjectType.KillRoomSelectWeapon);
 		room.interactiveKill = Interactive("KillTable", new Vector3(5f, 1f, 3f), new Vector3(2f, 2f, 2f), InteractiveObjectType.KillArea);

@@ -34,15 +34,7 @@ public static partial class Scenes
 		CaseGenerator caseGenerator = BuildCaseGenerator();
 		GameObject exit = Box("TriggerExit", null, new Vector3(0f, 1f, -3f), new Vector3(2f, 2f, 1f), true);
 
-		GameObject root = Create("InternalLocationSceneManager");
-		root.AddComponent<InternalLocationSceneManager>();
-		LaboratorySceneBehaviour location = AddBehaviour<LaboratorySceneBehaviour, InternalLocationBehaviour>(root, InternalLocationBehaviour.Location);
-		location.locationType = LocationType.Laboratory;
-		location.dexter = dexter;
-		location.hud = hud;
-		location.caseGenerator = caseGenerator;
-		location.cameraManager = cameraManager;
-		location.triggerExit = exit.AddComponent<ATriggerEnterDetector>();
+		LaboratorySceneBehaviour location = BuildLocation<LaboratorySceneBehaviour>(LocationType.Laboratory, dexter, hud, caseGenerator, cameraManager, exit);
 		location.laboratoryInteractiveTool = laboratoryTool;
 		location.cops = cops;
 		Activate();

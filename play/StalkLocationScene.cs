@@ -32,15 +32,7 @@ public static partial class Scenes
 			Placement(asset, 90f, new Vector3(6f, 0f, 0f))
 		};
 
-		GameObject root = Create("InternalLocationSceneManager");
-		root.AddComponent<InternalLocationSceneManager>();
-		StalkLocationBehaviour location = AddBehaviour<StalkLocationBehaviour, InternalLocationBehaviour>(root, InternalLocationBehaviour.Location);
-		location.locationType = LocationType.StalkLocation;
-		location.dexter = dexter;
-		location.hud = hud;
-		location.caseGenerator = BuildCaseGenerator();
-		location.cameraManager = cameraManager;
-		location.triggerExit = exit.AddComponent<ATriggerEnterDetector>();
+		StalkLocationBehaviour location = BuildLocation<StalkLocationBehaviour>(LocationType.StalkLocation, dexter, hud, BuildCaseGenerator(), cameraManager, exit);
 		location.stalkLocationScenes = Array.ConvertAll((StalkLocationType[])Enum.GetValues(typeof(StalkLocationType)), (type) => new StalkLocationBehaviour.StalkLocationAssetGroup { type = type, sceneName = "StalkLocation_" + type });
 		location.prefabGuard = BuildGuard<NPCGuard>(Create("NPCGuard")).gameObject;
 		EngineHost.RegisterPrefab("StalkLocation/NPCGuard", location.prefabGuard);

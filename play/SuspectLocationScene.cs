@@ -52,15 +52,7 @@ public static partial class Scenes
 		GameObject exit = Create("Exit");
 		GameObject exitTrigger = Box("TriggerExit", exit, new Vector3(0f, 1f, 0f), new Vector3(1f, 2f, 3f), true);
 
-		GameObject root = Create("InternalLocationSceneManager");
-		root.AddComponent<InternalLocationSceneManager>();
-		SuspectLocationBehaviour location = AddBehaviour<SuspectLocationBehaviour, InternalLocationBehaviour>(root, InternalLocationBehaviour.Location);
-		location.locationType = LocationType.SuspectLocation;
-		location.dexter = dexter;
-		location.hud = hud;
-		location.caseGenerator = caseGenerator;
-		location.cameraManager = cameraManager;
-		location.triggerExit = exitTrigger.AddComponent<ATriggerEnterDetector>();
+		SuspectLocationBehaviour location = BuildLocation<SuspectLocationBehaviour>(LocationType.SuspectLocation, dexter, hud, caseGenerator, cameraManager, exitTrigger);
 		location.pathParentResource = SuspectLocationPrefabs + "locations/";
 		Array types = Enum.GetValues(typeof(SuspectLocationType));
 		location.suspectLocationResources = new SuspectLocationBehaviour.SuspectLocationAssetGroup[types.Length];
