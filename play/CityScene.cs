@@ -190,13 +190,5 @@ public static partial class Scenes
 		return generator;
 	}
 
-	private static GameObject Prefab(string path, GameObject go)
-	{
-		_built.Remove(go);
-		EngineHost.RegisterPrefab(path, go);
-		go.SetActive(true);
-		return go;
-	}
-
 	#endregion
 }

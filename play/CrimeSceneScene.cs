@@ -15,13 +15,13 @@ public static partial class Scenes
 		List<CrimeSceneBehaviour.CrimeSceneAssetGroup> scenes = new List<CrimeSceneBehaviour.CrimeSceneAssetGroup>();
 		foreach (CrimeSceneType type in Enum.GetValues(typeof(CrimeSceneType)))
 		{
-			EngineHost.RegisterPrefab(CrimeScenePath + "crimeScene_" + type, BuildCrimeSceneAsset("crimeScene_" + type));
+			Prefab(CrimeScenePath + "crimeScene_" + type, BuildCrimeSceneAsset("crimeScene_" + type));
 			scenes.Add(new CrimeSceneBehaviour.CrimeSceneAssetGroup { type = type, resourceName = "crimeScene_" + type, lightmaps = new Texture2D[] { new Texture2D(64, 64) } });
 		}
 		List<CrimeSceneBehaviour.NPCCopsResources> cops = new List<CrimeSceneBehaviour.NPCCopsResources>();
 		foreach (NPCCopType type in Enum.GetValues(typeof(NPCCopType)))
 		{
-			EngineHost.RegisterPrefab(CopPath + "cop_" + type, BuildCop("cop_" + type, type, Vector3.zero));
+			Prefab(CopPath + "cop_" + type, BuildCop("cop_" + type, type, Vector3.zero));
 			cops.Add(new CrimeSceneBehaviour.NPCCopsResources { copType = type, resourceName = "cop_" + type });
 		}
 		BuildCrimeObject("deadBody", CrimeSceneObjectType.DeadBody);
@@ -84,7 +84,7 @@ public static partial class Scenes
 		crimeObject.interactiveType = InteractiveObjectType.CrimeSceneObject;
 		crimeObject.objectType = type;
 		crimeObject.placedClue = new Clue((ClueType)type);
-		EngineHost.RegisterPrefab(CrimeObjectPath + name, go);
+		Prefab(CrimeObjectPath + name, go);
 	}
 
 	private static GameObject BuildCop(string name, NPCCopType type, Vector3 position)

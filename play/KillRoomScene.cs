@@ -53,7 +53,7 @@ public static partial class Scenes
 		Weapon weapon = go.AddComponent<Weapon>();
 		weapon.type = type;
 		weapon.name = type.ToString();
-		EngineHost.RegisterPrefab(WeaponsFolder + type, go);
+		Prefab(WeaponsFolder + type, go);
 	}
 
 	#endregion

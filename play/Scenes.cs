@@ -73,6 +73,14 @@ public static partial class Scenes
 		EngineHost.RegisterPrefab(path, texture);
 	}
 
+	private static GameObject Prefab(string path, GameObject go)
+	{
+		_built.Remove(go);
+		EngineHost.RegisterPrefab(path, go);
+		go.SetActive(true);
+		return go;
+	}
+
 	private static GameObject Create(string name, GameObject parent = null)
 	{
 		GameObject go = new GameObject(name);

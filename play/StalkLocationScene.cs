@@ -34,8 +34,7 @@ public static partial class Scenes
 
 		StalkLocationBehaviour location = BuildLocation<StalkLocationBehaviour>(LocationType.StalkLocation, dexter, hud, BuildCaseGenerator(), cameraManager, exit);
 		location.stalkLocationScenes = Array.ConvertAll((StalkLocationType[])Enum.GetValues(typeof(StalkLocationType)), (type) => new StalkLocationBehaviour.StalkLocationAssetGroup { type = type, sceneName = "StalkLocation_" + type });
-		location.prefabGuard = BuildGuard<NPCGuard>(Create("NPCGuard")).gameObject;
-		EngineHost.RegisterPrefab("StalkLocation/NPCGuard", location.prefabGuard);
+		location.prefabGuard = Prefab("StalkLocation/NPCGuard", BuildGuard<NPCGuard>(Create("NPCGuard")).gameObject);
 		location.suspect = BuildSuspect();
 		Activate();
 	}

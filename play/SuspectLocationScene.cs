@@ -83,7 +83,7 @@ public static partial class Scenes
 		asset.parentObjectPlacement = Point("Placements", go, Vector3.zero);
 		for (int i = 1; i <= 3; i++)
 			Point("Placement" + i, asset.parentObjectPlacement.gameObject, new Vector3(3f * i, 0f, 0f)).gameObject.AddComponent<SuspectLocationObjectPlacement>();
-		EngineHost.RegisterPrefab(path, go);
+		Prefab(path, go);
 	}
 
 	private static void BuildEvidenceObject(SuspectLocationObjectType type)
@@ -99,7 +99,7 @@ public static partial class Scenes
 		glow.material = new Material();
 		glow.startColor = new Color(0.5f, 0.5f, 0.5f, 1f);
 		evidence.materialsGlow = new InteractiveObject.InteractiveMaterialGlow[] { glow };
-		EngineHost.RegisterPrefab(SuspectLocationPrefabs + "objects/" + go.name, go);
+		Prefab(SuspectLocationPrefabs + "objects/" + go.name, go);
 	}
 
 	#endregion
