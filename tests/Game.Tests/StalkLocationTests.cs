@@ -24,7 +24,7 @@ public class StalkLocationTests
 	}
 
 	[Fact]
-	public void DexterBlocksCountersInTheWindowAndThreeHitsDownAGuard()
+	public void DexterBlocksCountersInTheWindowAndThreeHitsDownAGuardForGood()
 	{
 		Play play = new Play().ToStalkLocation().Do("key W 0.7").Until(() => dexter.IsActive(DexterBehaviour.Fight));
 		NPCGuard guard = StalkPlay.GuardNear(dexter.transform.position);
@@ -41,10 +41,13 @@ public class StalkLocationTests
 		for (int hits = 2; hits <= 3; hits++)
 		{
 			Assert.NotEqual(GuardState.Dead, guard.state);
-			play.Until(() => !guard.IsActive(NPCBehaviourType.Hit)).Until(() => dexter.IsActive(DexterBehaviour.Fight)).Tap("texture btn_fight");
-			play.Until(() => guard.IsActive(NPCBehaviourType.Hit) || guard.state == GuardState.Dead, limit: 60);
+			play.Until(() => hits == 3 || !guard.IsActive(NPCBehaviourType.Hit)).Until(() => hits == 3 || dexter.IsActive(DexterBehaviour.Fight)).Tap("texture btn_fight");
+			play.Until(() => guard.IsActive(NPCBehaviourType.Hit) == (hits == 2) || guard.state == GuardState.Dead, limit: 60);
 		}
+		play.Do("wait 3");
+		Assert.True(guard.IsActive(NPCBehaviourType.Dead));
 		Assert.Equal(GuardState.Dead, guard.state);
+		Assert.Equal(1f, dexter.life);
 		Assert.Equal(1, GameModel.Instance.stalkLocationModelData.guardsData.Count((g) => g.isDead));
 	}
 

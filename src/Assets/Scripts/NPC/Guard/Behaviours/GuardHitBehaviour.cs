@@ -14,7 +14,8 @@ public class GuardHitBehaviour : ABehaviour <NPCBehaviourType> {
 		((NPCGuard)manager).npcAnimation.CrossFade(_reactType, _crossfadeTime);
 		
 		ATimer.TimedFunction(((NPCGuard)manager).npcAnimation[_reactType].length - 0.2f, ()=>{
-			manager.ChangeToBehaviour( NPCBehaviourType.WalkingIdle,true );
+			if(((NPCGuard)manager).state != GuardState.Dead)
+				manager.ChangeToBehaviour( NPCBehaviourType.WalkingIdle,true );
 		});
 	}
 	
