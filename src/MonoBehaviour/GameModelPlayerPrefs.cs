@@ -545,7 +545,7 @@ public class GameModelPlayerPrefs{
 		} else {
 			PlayerPrefs.SetInt ("QUALITY_LEVEL", QualitySettings.GetQualityLevel ());
 			PlayerPrefs.SetInt ("FULL_SCREEN", (Screen.fullScreen) ? 1 : 0);
-			PlayerPrefs.SetString ("CURRENT_RESOLUTION", Screen.currentResolution.width + "x" + Screen.currentResolution.height);
+			PlayerPrefs.SetString ("CURRENT_RESOLUTION", Screen.width + "x" + Screen.height);
 		}
 	}
 	

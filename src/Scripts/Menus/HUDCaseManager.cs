@@ -538,6 +538,7 @@ public class HUDCaseManager : ABehaviour<HudBehaviour>
 					OnCallCancelled();
 				}
 
+				_currentState = State.FinishingCall;
 				ATween.FloatTo(_posXProtoCall, 0f, 0.6f, ATweenEase.CubicIn, 0f, (valueTween) => 
 				               {
 					_posXProtoCall = valueTween;

@@ -163,8 +163,8 @@ public class InGamePauseMenu {
 				new Rect(
 					AScreen.width/2-164,
 					AScreen.height/2+160,
-					_buttonSettings.textureNormal.width,
-					_buttonSettings.textureNormal.height
+					_buttonMainMenu.textureNormal.width,
+					_buttonMainMenu.textureNormal.height
 					),
 				_buttonMainMenu)) {
 				LoadLevelManager.LoadLevel("MainMenu");

@@ -181,7 +181,7 @@ public class CharacterProfileManager
 			}
 		}
 		
-		if(AGUI.RepeatButton(new Rect(AScreen.halfWidth - 440, AScreen.halfHeight - 200 + 78,_buttonLandmarks.textureNormal.width, _buttonLandmarks.textureNormal.height), _buttonBloodSlides))
+		if(AGUI.RepeatButton(new Rect(AScreen.halfWidth - 440, AScreen.halfHeight - 200 + 78,_buttonBloodSlides.textureNormal.width, _buttonBloodSlides.textureNormal.height), _buttonBloodSlides))
 		{
 			_activatedMissionScore = false;
 			_activatedCollectibles = false;

@@ -77,7 +77,7 @@ public class GameAlerts
 	/// <param name="timeToAutoClose">Time to auto close.</param>
 	public static void ShowAlert(string alertToShow, float timeToAutoClose)
 	{
-		ShowAlert(alertToShow, true, timeToAutoClose);
+		ShowAlert(alertToShow, false, timeToAutoClose);
 	}
 	
 	/// <summary>

@@ -101,6 +101,7 @@ public class InGameMenuManager : AMonoBehaviour {
 			_drawLabelVehicle = false;
 			_activatedMission = false;
 			_activatedCollectibles = false;
+			_activatedLandmarks = false;
 			_activatedVehicle = false;
 			_activatedKillWeapons = false;
 			_activatedBloodSlides = false;

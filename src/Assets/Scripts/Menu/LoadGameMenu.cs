@@ -150,6 +150,9 @@ public class LoadGameMenu : ABehaviour<MenuBehaviour>
 	
 	private void SaveSelected(int saveID)
 	{
+		if (_buttonClicked)
+			return;
+		_buttonClicked = true;
 		SetModelCase(saveID);
 		
 		PrepareToDisable(MenuBehaviour.Loading);

@@ -84,6 +84,7 @@ public class LogosBehaviour : ABehaviour<LogoBehaviour>
 			if (www.error != null)
 			{
 				Debug.Log("Load error!");
+				downloadFinished = false;
 			}
 			else
 			{

@@ -85,7 +85,7 @@ public class HUDStalkLocation : ABehaviour<HudBehaviour>
 			_counterNormal = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(textureAtlas, "btn_counter");
 			_counterOver = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(textureAtlas, "btn_counter_selected");
 			_counterStyle.textureNormal = _counterNormal;
-			_counterStyle.textureDown = _counterNormal;
+			_counterStyle.textureDown = _counterOver;
 			
 			
 			//Blood

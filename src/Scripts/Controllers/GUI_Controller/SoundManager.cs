@@ -148,7 +148,7 @@ public class SoundManager : AMonoBehaviour {
 			while (volumeSlowed) {
 				if (_instance._dexterSoundsToPlay.Count < 1 && !_nodulePlaying.isPlaying && volumeSlowed) {
 
-					ATween.FloatTo(originalVolume * 0.5f, originalVolume, 0.5f, delegate (float newFloat) {
+					ATween.FloatTo(originalVolume * 0.2f, originalVolume, 0.5f, delegate (float newFloat) {
 						_instance._backgroundSoundNodule.SetVolume(newFloat);
 
 						if (_instance._carSoundNodule != null) {
@@ -181,10 +181,10 @@ public class SoundManager : AMonoBehaviour {
 	{
 		if (!_dexterImportantSoundPlaying && _dexterSoundsToPlay.Count > 0) {
 			
-			if (!_soundSlowed && !_coroutineCheckerActivated) {
+			if (!_soundSlowed && !_coroutineCheckerActivated && _backgroundSoundNodule != null) {
 				StartCoroutine(instance.SlowVolumeChecker());
 			}
-			else if(_soundSlowed)
+			else if(_soundSlowed || _backgroundSoundNodule == null)
 			{
 				AudioClip clip = _dexterSoundsToPlay[0];
 				_dexterSoundsToPlay.RemoveAt(0);

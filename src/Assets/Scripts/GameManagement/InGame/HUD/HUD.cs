@@ -451,7 +451,7 @@ public class HUD : ABehaviourManager<HudBehaviour>
 	
 	public void FadeOut(float duration)
 	{
-		ATween.FloatTo(0f, 1f, 1f, (p_value) => {
+		ATween.FloatTo(0f, 1f, duration, (p_value) => {
 			_alphaFade = p_value;
 		});
 	}

@@ -172,11 +172,11 @@ public class HUDCarDrive : ABehaviour<HudBehaviour>
 	
 	public override void AUpdate ()
 	{
+		_acceleratorTextureRect = new Rect (AScreen.width - 15f - _styleAcceleratorTexture.textureNormal.width, AScreen.height - 15f - _styleAcceleratorTexture.textureNormal.height, _styleAcceleratorTexture.textureNormal.width, _styleAcceleratorTexture.textureNormal.height);
+		
 		_brakeTextureRect = new Rect (_acceleratorTextureRect.x, _acceleratorTextureRect.y - (10f + _styleBrakeTexture.textureNormal.height), _styleBrakeTexture.textureNormal.width, _styleBrakeTexture.textureNormal.height);
 		
 		_handbrakeTextureRect = new Rect (_acceleratorTextureRect.x - _styleHandbrakeTexture.textureNormal.width - 15f, _acceleratorTextureRect.y, _styleHandbrakeTexture.textureNormal.width, _styleHandbrakeTexture.textureNormal.height);
-		
-		_acceleratorTextureRect = new Rect (AScreen.width - 15f - _styleAcceleratorTexture.textureNormal.width, AScreen.height - 15f - _styleAcceleratorTexture.textureNormal.height, _styleAcceleratorTexture.textureNormal.width, _styleAcceleratorTexture.textureNormal.height);
 		
 		_goOutTextureRect = new Rect(_brakeTextureRect.x + 1f, _brakeTextureRect.y - (10f + _styleGoOutTexture.textureNormal.height), _styleGoOutTexture.textureNormal.width, _styleGoOutTexture.textureNormal.height);
 		

@@ -95,6 +95,7 @@ public class HUDDexterMovement : MonoBehaviour
       {
         this._isMoving = false;
         this._touchID = -1;
+        InputManager.Instance.shiftPressed = false;
       }
     }
     else

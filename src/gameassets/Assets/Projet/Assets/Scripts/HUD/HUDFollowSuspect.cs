@@ -79,7 +79,7 @@ public class HUDFollowSuspect : ABehaviour<HudBehaviour>
   public void FoundSuspectLocation()
   {
     this._currentProximity = FollowSuspectProximity.None;
-    GameAlerts.ShowAlert("He went inside that building.  That's where to find the evidence you need to vet " + GameModel.Instance.currentCase.killerFirstName + " " + GameModel.Instance.currentCase.killerLastName + ".", false);
+    GameAlerts.ShowAlert((GameModel.Instance.currentCase.killerBody.gender == NPCGender.Male ? "He" : "She") + " went inside that building.  That's where to find the evidence you need to vet " + GameModel.Instance.currentCase.killerFirstName + " " + GameModel.Instance.currentCase.killerLastName + ".", false);
     GameModel.Instance.SetCurrentTask(
         "I followed the " + GameModel.Instance.currentCase.killerFirstName + " " + GameModel.Instance.currentCase.killerLastName + ". There must be something to hide in that building."
     );
