@@ -15,13 +15,14 @@ public class Skidmarks : MonoBehaviour
 	int _indexShift, _numMarks;
 	MarkSection[] _skidmarks;
 	bool _updated;
-	private int _lastIndex;
+	private int[] _lastIndex;
 	private float _minDistanceCounter;
 
 	void Awake () {
 		_skidmarks = new MarkSection[maxMarks];
 		for (int i = 0; i < maxMarks; i++)
 			_skidmarks[i] = new MarkSection();
+		_lastIndex = new int[currentDexterCarWheels.Length];
 
 		if (GetComponent<MeshFilter>().mesh == null)
 			GetComponent<MeshFilter>().mesh = new Mesh();
@@ -67,15 +68,17 @@ public class Skidmarks : MonoBehaviour
 			
 			_numMarks++;
 			_updated = true;
+			return _numMarks-1;
 		}
-		return _numMarks-1;
+		return lastIndex;
 	}
 	
 	void LateUpdate () 
 	{
 		particles.emit = false;
-		foreach(var wheel in currentDexterCarWheels)
+		for(int i = 0; i < currentDexterCarWheels.Length; i++)
 		{
+			var wheel = currentDexterCarWheels[i];
 			WheelHit _wheelHit;
 
 			wheel.GetGroundHit(out _wheelHit);
@@ -84,11 +87,11 @@ public class Skidmarks : MonoBehaviour
 			   || InputManager.Instance.GetSpaceKey() && wheel.rpm > 50
 			   || _wheelHit.sidewaysSlip < -SleepToDraw || _wheelHit.forwardSlip < -SleepToDraw)
 			{
-				_lastIndex = AddSkidMark (_wheelHit.point - Vector3.up * 0.01f + wheel.transform.forward * .5f, wheel.transform.up, 1f, _lastIndex);
+				_lastIndex[i] = AddSkidMark (_wheelHit.point - Vector3.up * 0.01f + wheel.transform.forward * .5f, wheel.transform.up, 1f, _lastIndex[i]);
 			}
 			else
 			{
-				_numMarks = 0;
+				_lastIndex[i] = -1;
 			}
 		}
 		

@@ -103,7 +103,7 @@ public abstract class DriveableCar : InteractiveObject
 	{
 		if(rigidbody.velocity.magnitude > 4 && dexterIsInside)
 		{
-			if(_oldPositionsList.Count > MaxRecordListSize)
+			if(_oldPositionsList.Count >= MaxRecordListSize)
 			{
 				var _positionToRemove = _oldPositionsList[0];
 				_oldPositionsList.Remove(_positionToRemove);

@@ -7,6 +7,7 @@ public static class ASound
 	private static List<AudioSource> _freeSources = new List<AudioSource>();
 	private static Dictionary<int, float> _layerVolumes = new Dictionary<int, float>();
 	private static ASoundNodule _backgroundMusic;
+	private static float _lastRealTime;
 
 	#region Playing
 	public static ASoundNodule Play2D(AudioClip clip, int layer)
@@ -16,7 +17,7 @@ public static class ASound
 
 	public static ASoundNodule Play2D(AudioClip clip, bool loop, Channel channel)
 	{
-		return Play(clip, -1, loop);
+		return Play(clip, (int)channel, loop);
 	}
 
 	public static ASoundNodule PlayBackgroundMusic(AudioClip clip, float fadeTime, ATweenEase ease, int layer)
@@ -101,7 +102,8 @@ public static class ASound
 
 	internal static void UpdateCore()
 	{
-		float realDeltaTime = Time.timeScale > 0f ? Time.deltaTime / Time.timeScale : 0f;
+		float realDeltaTime = Time.realtimeSinceStartup - _lastRealTime;
+		_lastRealTime = Time.realtimeSinceStartup;
 
 		foreach (ASoundNodule nodule in _nodules.ToArray())
 		{
@@ -116,6 +118,7 @@ public static class ASound
 		_freeSources = new List<AudioSource>();
 		_layerVolumes = new Dictionary<int, float>();
 		_backgroundMusic = null;
+		_lastRealTime = Time.realtimeSinceStartup;
 	}
 	#endregion
 }

@@ -15,6 +15,7 @@ public class ATweenNodule
 
 	private float _elapsed;
 	private float _createdAt;
+	private float _lastRealTime;
 	private bool _alive;
 
 	public event Action onFinished;
@@ -33,6 +34,7 @@ public class ATweenNodule
 		_apply = apply;
 		_applyEnd = applyEnd;
 		_createdAt = Time.time;
+		_lastRealTime = Time.realtimeSinceStartup;
 		_alive = true;
 	}
 
@@ -48,7 +50,7 @@ public class ATweenNodule
 
 	internal void Advance()
 	{
-		if (!_alive || Time.time == _createdAt)
+		if (!_alive || (_ignoreTimeScale ? Time.realtimeSinceStartup == _lastRealTime : Time.time == _createdAt))
 		{
 			return;
 		}
@@ -56,7 +58,8 @@ public class ATweenNodule
 		float deltaTime = Time.deltaTime;
 		if (_ignoreTimeScale)
 		{
-			deltaTime = Time.timeScale > 0f ? Time.deltaTime / Time.timeScale : 0f;
+			deltaTime = Time.realtimeSinceStartup - _lastRealTime;
+			_lastRealTime = Time.realtimeSinceStartup;
 		}
 
 		if (_delay > 0f)

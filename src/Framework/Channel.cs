@@ -1,4 +1,4 @@
 public enum Channel
 {
-	World
+	World = SoundLayers.SoundEffects1
 }

@@ -36,7 +36,7 @@ public class LocationManager : MonoBehaviour
                 Debug.LogError("Two locations with same tag!");
 
             locations[a].AInitialize();
-            _dictLocations.Add(locations[a].type, locations[a]);
+            _dictLocations[locations[a].type] = locations[a];
         }
     }
 

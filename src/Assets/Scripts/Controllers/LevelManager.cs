@@ -130,9 +130,9 @@ public class LevelManager : MonoBehaviour
         foreach (TrafficLightManager trafficLight in trafficLightManagers)
             trafficLight.AInitialize();
 
-        interactiveManager.OnDexterEnter += OnDexterEnterInteractive;
-        interactiveManager.OnDexterExit += OnDexterExitInteractive;
-        interactiveManager.OnDexterUse += OnDexterUseInteractive;
+        interactiveManager.OnDexterEnter += (iObj) => { if (OnDexterEnterInteractive != null) OnDexterEnterInteractive(iObj); };
+        interactiveManager.OnDexterExit += (iObj) => { if (OnDexterExitInteractive != null) OnDexterExitInteractive(iObj); };
+        interactiveManager.OnDexterUse += (iObj) => { if (OnDexterUseInteractive != null) OnDexterUseInteractive(iObj); };
         interactiveManager.AInitialize();
 
         _processedPathsCars = new List<ProcessedPath>();
@@ -146,9 +146,9 @@ public class LevelManager : MonoBehaviour
         locationManager.AInitialize();
 
         treasureManager.AInitialize();
-        treasureManager.onDexterUse += OnDexterUseInteractive;
-        treasureManager.onDexterLeave += OnDexterExitInteractive;
-        treasureManager.onDexterEnter += OnDexterEnterInteractive;
+        treasureManager.onDexterUse += (iObj) => { if (OnDexterUseInteractive != null) OnDexterUseInteractive(iObj); };
+        treasureManager.onDexterLeave += (iObj) => { if (OnDexterExitInteractive != null) OnDexterExitInteractive(iObj); };
+        treasureManager.onDexterEnter += (iObj) => { if (OnDexterEnterInteractive != null) OnDexterEnterInteractive(iObj); };
 
         //Cars pools
         _carsInactiveOnScene = new List<CarBehaviour>();

@@ -93,7 +93,7 @@ public class CarBehaviour : MonoBehaviour
 			_wasHitted = true;
 			navMeshAgent.enabled = false;
 
-			if(_whoHittedMe != null && _whoHittedMe.tag != "DexterCar")
+			if(_whoHittedMe == null || _whoHittedMe.tag != "DexterCar")
 			{
 				_whoHittedMe = collision.gameObject;
 			}

@@ -11,9 +11,9 @@ public class InteractiveObjectManager : MonoBehaviour {
 		
 		foreach(InteractiveObject i in interactiveObjects){
 			i.AInitialize();
-			i.OnDexterEnter += OnDexterEnter;
-			i.OnDexterExit += OnDexterExit;
-			i.OnDexterUse += OnDexterUse;
+			i.OnDexterEnter += (iObj) => { if (OnDexterEnter != null) OnDexterEnter(iObj); };
+			i.OnDexterExit += (iObj) => { if (OnDexterExit != null) OnDexterExit(iObj); };
+			i.OnDexterUse += (iObj) => { if (OnDexterUse != null) OnDexterUse(iObj); };
 		}
 	}
 	

@@ -86,9 +86,6 @@ public class DexterOnLadderBehaviour : ABehaviour<DexterBehaviour> {
 
 	private void JumpInLadder()
 	{
-		//Animate the slide
-		this.SlideDown();
-
 		this.manager.animation.CrossFade( "LadderMountTop" );
 
 		ATimer.TimedFunction( this.manager.animation["LadderMountTop"].length - 0.3f, delegate {
@@ -98,6 +95,8 @@ public class DexterOnLadderBehaviour : ABehaviour<DexterBehaviour> {
 				this.manager.transform.position = newPos;
 			}).onFinished += delegate {
 
+				//Animate the slide
+				this.SlideDown();
 			};
 		});
 

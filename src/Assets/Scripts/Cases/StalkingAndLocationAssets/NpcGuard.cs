@@ -138,6 +138,7 @@ public class NPCGuard : NPCManager {
 									onDexterDetected();
 								}
 								ChangeToBehaviour(NPCBehaviourType.Fighting);
+								return;
 							}
 						}
 					}

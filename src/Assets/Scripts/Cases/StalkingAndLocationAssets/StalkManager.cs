@@ -51,6 +51,7 @@ public class StalkManager {
 				g.ChangeToBehaviour(NPCBehaviourType.WalkingIdle, false);
 				g.state = GuardState.Guarding;
 			}
+			_guardsAtackingDexter.Clear();
 		};
 
 		_dexterManager.OnHitEnemy += (NPCGuard npcGuard, ReactHitGuard reactType) => {

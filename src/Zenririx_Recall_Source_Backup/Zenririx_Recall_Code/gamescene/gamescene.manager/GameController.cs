@@ -160,18 +160,18 @@ public class GameController : MonoBehaviour
                 ChangeCaseState(CaseState.WaitingACall);
 
         }
-        if (GameModel.Instance.currentGameState == CaseState.GoingToCrimeScene || GameModel.Instance.currentGameState == CaseState.CollectingClues)
+        else if (GameModel.Instance.currentGameState == CaseState.GoingToCrimeScene || GameModel.Instance.currentGameState == CaseState.CollectingClues)
         {
 
             ChangeCaseState(CaseState.GoingToCrimeScene);
         }
-        if (GameModel.Instance.currentGameState == CaseState.GoingToLaboratoryAnalyzeClues ||
+        else if (GameModel.Instance.currentGameState == CaseState.GoingToLaboratoryAnalyzeClues ||
             GameModel.Instance.currentGameState == CaseState.AnalyzingClues)
         {
 
             ChangeCaseState(CaseState.GoingToLaboratoryAnalyzeClues);
         }
-        if (GameModel.Instance.currentGameState == CaseState.FollowSuspect)
+        else if (GameModel.Instance.currentGameState == CaseState.FollowSuspect)
         {
             ChangeCaseState(CaseState.FollowSuspect);
             if (GameModel.Instance.isFollowingSuspect)
@@ -187,23 +187,23 @@ public class GameController : MonoBehaviour
             }
 
         }
-        if (GameModel.Instance.currentGameState == CaseState.GoingToLaboratoryMatchEvidences ||
+        else if (GameModel.Instance.currentGameState == CaseState.GoingToLaboratoryMatchEvidences ||
              GameModel.Instance.currentGameState == CaseState.MatchingEvidences)
         {
 
             ChangeCaseState(CaseState.GoingToLaboratoryMatchEvidences);
         }
-        if (GameModel.Instance.currentGameState == CaseState.GoingToSuspectLocation || GameModel.Instance.currentGameState == CaseState.CollectingEvidences)
+        else if (GameModel.Instance.currentGameState == CaseState.GoingToSuspectLocation || GameModel.Instance.currentGameState == CaseState.CollectingEvidences)
         {
 
             ChangeCaseState(CaseState.GoingToSuspectLocation);
         }
-        if (GameModel.Instance.currentGameState == CaseState.GoingToStalkLocation || GameModel.Instance.currentGameState == CaseState.Stalking)
+        else if (GameModel.Instance.currentGameState == CaseState.GoingToStalkLocation || GameModel.Instance.currentGameState == CaseState.Stalking)
         {
 
             ChangeCaseState(CaseState.GoingToStalkLocation);
         }
-        if (GameModel.Instance.currentGameState == CaseState.Killing)
+        else if (GameModel.Instance.currentGameState == CaseState.Killing)
         {
             ChangeCaseState(CaseState.WaitingACall);
         }

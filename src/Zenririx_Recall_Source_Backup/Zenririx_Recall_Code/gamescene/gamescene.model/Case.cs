@@ -399,7 +399,7 @@ public class Case
     public string lastPlayedTime
     {
 
-        get { return string.Format("{0:00}", _savedDateTime.TimeOfDay.Hours % 12) + ":" + string.Format("{0:00}", _savedDateTime.TimeOfDay.Minutes); }
+        get { return string.Format("{0:00}", _savedDateTime.TimeOfDay.Hours) + ":" + string.Format("{0:00}", _savedDateTime.TimeOfDay.Minutes); }
     }
 
     #endregion

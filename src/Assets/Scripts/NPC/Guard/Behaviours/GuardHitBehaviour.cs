@@ -7,16 +7,22 @@ public class GuardHitBehaviour : ABehaviour <NPCBehaviourType> {
 	private string _reactType;
 	private float _crossfadeTime;
 	private float _speedTime;
+	private ATimerNodule _timerReaction;
 	
 	public override void AOnEnable ()
 	{
 		((NPCGuard)manager).npcAnimation[_reactType].speed = _speedTime;
 		((NPCGuard)manager).npcAnimation.CrossFade(_reactType, _crossfadeTime);
 		
-		ATimer.TimedFunction(((NPCGuard)manager).npcAnimation[_reactType].length - 0.2f, ()=>{
+		_timerReaction = ATimer.TimedFunction(((NPCGuard)manager).npcAnimation[_reactType].length - 0.2f, ()=>{
 			if(((NPCGuard)manager).state != GuardState.Dead)
 				manager.ChangeToBehaviour( NPCBehaviourType.WalkingIdle,true );
 		});
+	}
+	
+	public override void AOnDisable ()
+	{
+		_timerReaction.Stop();
 	}
 	
 	public void SetReactType(ReactHitGuard p_reactHit){

@@ -160,6 +160,7 @@ public class DexterPunchBehaviour : ABehaviour<DexterBehaviour>
 	{
 		if(_timerEnableTrigger != null) _timerEnableTrigger.Stop();
 		if(_timerFight != null) _timerFight.Stop();
+		if(_timerToMakeCombo != null) _timerToMakeCombo.Stop();
 		triggerRightHand.collider.enabled = false;
 		triggerLeftHand.collider.enabled = false;
 		_currentComboNumber = 0;
