@@ -83,7 +83,14 @@ public class ApartmentTests
 		Assert.True(ApartmentPlay.dexter.IsActive(DexterBehaviour.Idle));
 		Assert.InRange(ApartmentPlay.dexter.transform.position.y, 2.9f, 3.1f);
 
-		play.Do("key W 0.3", "wait 3");
+		play.Do("key W 0.3");
+		float lowest = ApartmentPlay.dexter.transform.position.y;
+		for (int frame = 0; frame < 180; frame++)
+		{
+			play.Do("frames 1");
+			Assert.True(ApartmentPlay.dexter.transform.position.y <= lowest + 0.01f);
+			lowest = Mathf.Min(lowest, ApartmentPlay.dexter.transform.position.y);
+		}
 		Assert.True(ApartmentPlay.dexter.IsActive(DexterBehaviour.Idle));
 		Assert.InRange(ApartmentPlay.dexter.transform.position.y, -0.1f, 0.1f);
 	}
@@ -97,6 +104,12 @@ public class ApartmentTests
 		play.Tap("texture btn_exit_sm").Do("frames 1");
 		Assert.False(play.Shows("Case Update"));
 		Assert.True(ApartmentPlay.dexterCamera.canMove);
+
+		GameAlerts.ShowAlert("Blood spatter timed", 1f);
+		play.Do("frames 1");
+		Assert.True(play.Shows("\"Blood spatter timed\"") && !play.Shows("texture btn_exit_sm"));
+		play.Do("wait 1");
+		Assert.False(play.Shows("Blood spatter"));
 
 		foreach (string key in new[] { "Return", "Escape" })
 		{
@@ -168,5 +181,14 @@ public class ApartmentTests
 
 		play.Do("wait 2");
 		Assert.Equal(0.5f, ApartmentPlay.Sound("Apartment").volume, 3);
+	}
+
+	[Fact]
+	public void AVoiceLinePlaysWhereNoMusicPlays()
+	{
+		Play play = new Play(false).Do("wait 1");
+		SoundManager.PlaySound(ADataManager.GetAudio("Audio/VOs/Every minute that passes", true), SoundLayer.DexterImportant);
+		play.Do("frames 2");
+		Assert.NotNull(ApartmentPlay.Sound("Every minute that passes"));
 	}
 }

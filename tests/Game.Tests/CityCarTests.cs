@@ -23,7 +23,12 @@ public class CityCarTests
 	{
 		Play play = new Play().ToCity();
 		GameModel.Instance.carSoundType = CarSoundType.Default;
+		LevelManager level = CityPlay.Active<GameController>()[0].levelManager;
+		InteractiveObject entered = null, used = null;
+		level.OnDexterEnterInteractive += (iObj) => entered = iObj;
+		level.interactiveManager.OnDexterUse += (iObj) => used = iObj;
 		IntoTheCar(play);
+		Assert.True(entered == Car && used == Car);
 		Assert.True(ApartmentPlay.dexter.IsActive(DexterBehaviour.Driving) && Car.ableToGo);
 		Assert.True(ACameraManager<CameraBehaviours>.Instance.IsActive(CameraBehaviours.Driving));
 		Assert.Contains(play.output, (l) => l.StartsWith("sound: car0"));

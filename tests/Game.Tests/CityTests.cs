@@ -50,6 +50,22 @@ public class CityTests
 	}
 
 	[Fact]
+	public void ATrafficCarHitByDexterSCarStaysTillThatCarIsFarAway()
+	{
+		Play play = new Play().ToCity().Do("wait 8");
+		CarBehaviour traffic = CityPlay.Active<CarBehaviour>()[0];
+		DexterCar car = DexterCarManager.GetActiveCar();
+		car.transform.position = traffic.transform.position;
+		car.rigidbody.velocity = new Vector3(0f, 0f, 20f);
+		play.Do("wait 1");
+		Assert.True(traffic.gameObject.activeInHierarchy && !traffic.navMeshAgent.enabled);
+
+		car.transform.position = traffic.transform.position + new Vector3(200f, 0f, 0f);
+		play.Do("wait 3.5");
+		Assert.False(traffic.gameObject.activeInHierarchy && !traffic.navMeshAgent.enabled);
+	}
+
+	[Fact]
 	public void AcceptingTheCallStartsACaseAndPointsTheCompassAtTheCrimeScene()
 	{
 		Play play = new Play().ToCity().AcceptCall();

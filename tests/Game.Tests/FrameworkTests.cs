@@ -106,6 +106,21 @@ public class FrameworkTests
 	}
 
 	[Fact]
+	public void ATweenThatIgnoresTheTimeScaleRunsWhileTheGameIsPaused()
+	{
+		EngineHost.Reset();
+		Time.timeScale = 0f;
+		float value = -1f, scaled = -1f;
+		ATween.FloatTo(0f, 10f, 0.5f, true, ATweenEase.Linear, 0f, (v) => value = v);
+		ATween.FloatTo(0f, 10f, 0.5f, (v) => scaled = v);
+
+		Frames(15);
+		Assert.InRange(value, 4.8f, 5.2f);
+		Frames(15);
+		Assert.Equal(new object[] { 10f, -1f }, new object[] { value, scaled });
+	}
+
+	[Fact]
 	public void TriggerDetectorsReportWhatEntersAndLeaves()
 	{
 		EngineHost.Reset();

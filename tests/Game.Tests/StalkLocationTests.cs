@@ -52,6 +52,18 @@ public class StalkLocationTests
 	}
 
 	[Fact]
+	public void AGuardHitAgainDuringHisReactionReactsToTheEndOfTheSecondHit()
+	{
+		Play play = new Play().ToStalkLocation().Do("key W 0.7").Until(() => dexter.IsActive(DexterBehaviour.Fight));
+		NPCGuard guard = StalkPlay.GuardNear(dexter.transform.position);
+		guard.Hit(ReactHitGuard.Left);
+		play.Do("wait 0.5");
+		guard.Hit(ReactHitGuard.Right);
+		play.Do("wait 0.5");
+		Assert.True(guard.IsActive(NPCBehaviourType.Hit));
+	}
+
+	[Fact]
 	public void DexterInjectsAGuardFromBehindAndBeatenRestartsWithTheGuardStillDown()
 	{
 		Play play = new Play().ToStalkLocation();
