@@ -71,7 +71,7 @@ public class GameAlerts
 	}
 	
 	/// <summary>
-	/// Mostra o alert na tela. O alerta é fechado com ESC, Enter ou o botao de fechar
+	/// Mostra o alert na tela. O alerta fecha sozinho apos timeToAutoClose, ou com ESC ou Enter
 	/// </summary>
 	/// <param name="alertToShow">Alert to show.</param>
 	/// <param name="timeToAutoClose">Time to auto close.</param>
