@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using Lormemex.Voxel;
-
 public class NPCGuard : NPCManager {
 
 	public LayerMask layerRaycast;

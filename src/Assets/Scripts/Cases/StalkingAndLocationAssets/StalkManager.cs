@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 
-using Lormemex.Voxel;
-
 using UnityEngine;
 
 public class StalkManager {

@@ -1,6 +1,0 @@
-namespace Lormemex.Voxel
-{
-	internal static class VoxelNamespace
-	{
-	}
-}
