@@ -65,11 +65,11 @@ public class CarEngine : MonoBehaviour
 		
 		for(int i=0; i < frontWheelsGraphic.Length; i++)
 		{
-			_frontWheelRotations[i] = (AVector3)frontWheelsGraphic[i].localEulerAngles;
+			_frontWheelRotations[i] = frontWheelsGraphic[i].localEulerAngles;
 		}
 		for(int i=0; i < rearWheelsGraphic.Length; i++)
 		{
-			_rearWheelRotations[i] = (AVector3)rearWheelsGraphic[i].localEulerAngles;
+			_rearWheelRotations[i] = rearWheelsGraphic[i].localEulerAngles;
 		}
 		
 		AudioClip _engineClip = new AudioClip();
@@ -264,14 +264,14 @@ public class CarEngine : MonoBehaviour
 			}
 			else
 			{
-				AVector3 _allTheWayUp = (AVector3)(frontWheels[i].transform.position - (frontWheels[i].transform.up * frontWheels[i].suspensionDistance));
+				AVector3 _allTheWayUp = frontWheels[i].transform.position - (frontWheels[i].transform.up * frontWheels[i].suspensionDistance);
 
 				frontWheelsGraphic[i].transform.position = Vector3.Lerp(frontWheelsGraphic[i].transform.position, _allTheWayUp, 15 * Time.deltaTime);
 			}
 			_frontWheelRotations[i].x += frontWheels[i].rpm * Time.deltaTime *6;
 			_frontWheelRotations[i].y = frontWheelsGraphic[i].localEulerAngles.y;
 
-			frontWheelsGraphic[i].localEulerAngles = (Vector3)_frontWheelRotations[i];
+			frontWheelsGraphic[i].localEulerAngles = _frontWheelRotations[i];
 			frontWheelsGraphic[i].transform.position = new Vector3(frontWheels[i].transform.position.x, frontWheelsGraphic[i].position.y, frontWheels[i].transform.position.z);
 		}
 		for (int i = 0; i < rearWheels.Length; i++)
@@ -285,20 +285,20 @@ public class CarEngine : MonoBehaviour
 			}
 			else
 			{
-				AVector3 _allTheWayUp = (AVector3)(rearWheels[i].transform.position - (rearWheels[i].transform.up * rearWheels[i].suspensionDistance));
+				AVector3 _allTheWayUp = rearWheels[i].transform.position - (rearWheels[i].transform.up * rearWheels[i].suspensionDistance);
 				
 				rearWheelsGraphic[i].transform.position = Vector3.Lerp(rearWheelsGraphic[i].transform.position, _allTheWayUp, 15 * Time.deltaTime);
 			}
 			if(!_handBrakeActive)
 			{
 				_rearWheelRotations[i].x += rearWheels[i].rpm * Time.deltaTime *6;
-				rearWheelsGraphic[i].localEulerAngles = (Vector3)_rearWheelRotations[i];
+				rearWheelsGraphic[i].localEulerAngles = _rearWheelRotations[i];
 
 			}
 			else
 			{
 				_rearWheelRotations[i].x += rearWheels[i].rpm * Time.deltaTime;
-				rearWheelsGraphic[i].localEulerAngles = (Vector3)_rearWheelRotations[i];
+				rearWheelsGraphic[i].localEulerAngles = _rearWheelRotations[i];
 			}
 			rearWheelsGraphic[i].transform.position = new Vector3(rearWheels[i].transform.position.x, rearWheelsGraphic[i].position.y, rearWheels[i].transform.position.z);
 		}

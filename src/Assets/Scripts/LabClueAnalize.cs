@@ -24,13 +24,13 @@ public class LabClueAnalize {
 		
 		public void AInitialize(Clue clue, string resourceImageName){
 			_clue = clue;
-			AImage texture = (AImage)ADataManager.GetTexture("Atlas/PoliceLab_02", true);
-			_confirm = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(texture,"analyze_confirmation");
-			_backgroundChange = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(texture,"analyze_backing_nomatch");
-			_backgroundChangeWhite = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(texture,"analyze_backing");
+			AImage texture = ADataManager.GetTexture("Atlas/PoliceLab_02", true);
+			_confirm = ADataManager.GetAImageFromAtlas(texture,"analyze_confirmation");
+			_backgroundChange = ADataManager.GetAImageFromAtlas(texture,"analyze_backing_nomatch");
+			_backgroundChangeWhite = ADataManager.GetAImageFromAtlas(texture,"analyze_backing");
 			_bottomAnalyze = new AStyle();
-			_bottomAnalyze.textureNormal = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(texture,"btn_analyze");
-			_bottomAnalyze.textureDown = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(texture,"btn_analyze_selected");
+			_bottomAnalyze.textureNormal = ADataManager.GetAImageFromAtlas(texture,"btn_analyze");
+			_bottomAnalyze.textureDown = ADataManager.GetAImageFromAtlas(texture,"btn_analyze_selected");
 			
 			
 			_textButtonStyle = new GUIStyle();
@@ -38,7 +38,7 @@ public class LabClueAnalize {
 			_textButtonStyle.font = ADataManager.GetFont("Fonts/ConduitHeaderLoadingText1", true);
 			_textButtonStyle.alignment = TextAnchor.MiddleRight;
 			
-			AImage textureIcon = (AImage)ADataManager.GetTexture("Atlas/PoliceLab_04", true);
+			AImage textureIcon = ADataManager.GetTexture("Atlas/PoliceLab_04", true);
 			
 			_textureClue = (TextureAtlas)ADataManager.GetAImageFromAtlas(textureIcon, resourceImageName);
 		}
@@ -161,23 +161,23 @@ public class LabClueAnalize {
 		_headerLoadStyle.font = ADataManager.GetFont("Fonts/ConduitHeaderLoading", true);
 		
 		//------------Image
-		AImage  texture = (AImage)ADataManager.GetTexture("Atlas/PoliceLab_02", true);
-		_windowBackground = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(texture,"anaylze_menu_backing");
+		AImage  texture = ADataManager.GetTexture("Atlas/PoliceLab_02", true);
+		_windowBackground = ADataManager.GetAImageFromAtlas(texture,"anaylze_menu_backing");
 		_bottomExit = new AStyle();
-		_bottomExit.textureNormal = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(texture,"btn_exit_sm");
-		_bottomExit.textureDown = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(texture,"btn_exit_selected_sm");
+		_bottomExit.textureNormal = ADataManager.GetAImageFromAtlas(texture,"btn_exit_sm");
+		_bottomExit.textureDown = ADataManager.GetAImageFromAtlas(texture,"btn_exit_selected_sm");
 		
-		_backgroundButtonChange = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(texture,"analyze_backing_nomatch");
+		_backgroundButtonChange = ADataManager.GetAImageFromAtlas(texture,"analyze_backing_nomatch");
 		_heightButton = _backgroundButtonChange.height;
 		
-		_windowLoadAnalyze = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(texture,"analyze_loading_backing");
-		_barBackground = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(texture,"loading_progress_bar_backing2");
+		_windowLoadAnalyze = ADataManager.GetAImageFromAtlas(texture,"analyze_loading_backing");
+		_barBackground = ADataManager.GetAImageFromAtlas(texture,"loading_progress_bar_backing2");
 		
-		_blackDot  = (AImage)ADataManager.GetTexture("blackdot");
+		_blackDot  = ADataManager.GetTexture("blackdot");
 		
-		_exit = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(texture,"btn_exit_sm");
+		_exit = ADataManager.GetAImageFromAtlas(texture,"btn_exit_sm");
 		
-		_bar = (Texture2D) ADataManager.GetTexture("bar");
+		_bar = ADataManager.GetTexture("bar");
 		
 		_barStyle = new  GUIStyle();
 		_barStyle.border = new RectOffset(10, 10,0, 0);

@@ -47,50 +47,50 @@ public class CharacterProfileManager
 		_descriptionStyle = new AStyle();
 		_descriptionStyle.font = ADataManager.GetFont("Fonts/Conduit_28", true);
 		
-		AImage inGameMenu = (AImage)ADataManager.GetTexture("Atlas/ActiveCase_01", true);
+		AImage inGameMenu = ADataManager.GetTexture("Atlas/ActiveCase_01", true);
 		
-		_windowBackground = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(inGameMenu, "active_case_bg");
+		_windowBackground = ADataManager.GetAImageFromAtlas(inGameMenu, "active_case_bg");
 		
 		_buttonMissionScore = new AStyle();
-		_missionScoreBtn = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(inGameMenu, "btn_mission_score");
-		_missionScoreBtnSelected = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(inGameMenu, "btn_mission_score_selected");
+		_missionScoreBtn = ADataManager.GetAImageFromAtlas(inGameMenu, "btn_mission_score");
+		_missionScoreBtnSelected = ADataManager.GetAImageFromAtlas(inGameMenu, "btn_mission_score_selected");
 		_buttonMissionScore.textureNormal = _missionScoreBtnSelected;
 		_buttonMissionScore.textureDown = _missionScoreBtnSelected;
 		
 		
 		_buttonCollectibles = new AStyle();
-		_collectiblesBtn = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(inGameMenu, "btn_collectibles");
-		_collectiblesBtnSelected = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(inGameMenu, "btn_collectibles_selected");
+		_collectiblesBtn = ADataManager.GetAImageFromAtlas(inGameMenu, "btn_collectibles");
+		_collectiblesBtnSelected = ADataManager.GetAImageFromAtlas(inGameMenu, "btn_collectibles_selected");
 		_buttonCollectibles.textureNormal = _collectiblesBtn;
 		_buttonCollectibles.textureDown = _collectiblesBtnSelected;
 		
 		_buttonLandmarks = new AStyle();
-		_landmarksBtn = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(inGameMenu, "btn_landmarks");
-		_landmarksBtnSelected = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(inGameMenu, "btn_landmarks_selected");
+		_landmarksBtn = ADataManager.GetAImageFromAtlas(inGameMenu, "btn_landmarks");
+		_landmarksBtnSelected = ADataManager.GetAImageFromAtlas(inGameMenu, "btn_landmarks_selected");
 		_buttonLandmarks.textureNormal = _landmarksBtn;
 		_buttonLandmarks.textureDown = _landmarksBtnSelected;
 		
 		_buttonVehicles = new AStyle();
-		_vehiclesBtn = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(inGameMenu, "btn_vehicles");
-		_vehiclesBtnSelected = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(inGameMenu, "btn_vehicles_selected");
+		_vehiclesBtn = ADataManager.GetAImageFromAtlas(inGameMenu, "btn_vehicles");
+		_vehiclesBtnSelected = ADataManager.GetAImageFromAtlas(inGameMenu, "btn_vehicles_selected");
 		_buttonVehicles.textureNormal = _vehiclesBtn;
 		_buttonVehicles.textureDown = _vehiclesBtnSelected;
 		
 		_buttonWeapons = new AStyle();
-		_weaponsBtn = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(inGameMenu, "btn_weapons");
-		_weaponsBtnSelected = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(inGameMenu, "btn_weapons_selected");
+		_weaponsBtn = ADataManager.GetAImageFromAtlas(inGameMenu, "btn_weapons");
+		_weaponsBtnSelected = ADataManager.GetAImageFromAtlas(inGameMenu, "btn_weapons_selected");
 		_buttonWeapons.textureNormal = _weaponsBtn;
 		_buttonWeapons.textureDown = _weaponsBtnSelected;
 		
 		_buttonBloodSlides = new AStyle();
-		_bloodslidesBtn = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(inGameMenu, "btn_bloodslides");
-		_bloodslidesBtnSelected = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(inGameMenu, "btn_bloodslides_selected");
+		_bloodslidesBtn = ADataManager.GetAImageFromAtlas(inGameMenu, "btn_bloodslides");
+		_bloodslidesBtnSelected = ADataManager.GetAImageFromAtlas(inGameMenu, "btn_bloodslides_selected");
 		_buttonBloodSlides.textureNormal = _bloodslidesBtn;
 		_buttonBloodSlides.textureDown = _bloodslidesBtnSelected;
 		
 		_buttonExit = new AStyle();
-		_buttonExit.textureNormal = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(inGameMenu, "btn_exit_sm");
-		_buttonExit.textureDown = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(inGameMenu, "btn_exit_selected_sm");
+		_buttonExit.textureNormal = ADataManager.GetAImageFromAtlas(inGameMenu, "btn_exit_sm");
+		_buttonExit.textureDown = ADataManager.GetAImageFromAtlas(inGameMenu, "btn_exit_selected_sm");
 		
 		_missionScoreString = "Complete Missions: " + 
 							  GameModel.Instance.GetListOfSavedCases().Length +
@@ -107,14 +107,14 @@ public class CharacterProfileManager
 		_bottomBorder = 390;
 		_missionScoreDescriptionRect = new Rect(_leftBorder, _upperBorder, _rightBorder, _bottomBorder);
 		
-		AImage menuImage = (AImage)ADataManager.GetTexture("Atlas/InGameMenu_01", true);
+		AImage menuImage = ADataManager.GetTexture("Atlas/InGameMenu_01", true);
 		_leftCarSelectArrow = new AStyle();
-		_leftCarSelectArrow.textureNormal = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(menuImage, "vehicle_arrow_right_disabled");
-		_leftCarSelectArrow.textureDown = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(menuImage, "vehicle_arrow_right_selected");
+		_leftCarSelectArrow.textureNormal = ADataManager.GetAImageFromAtlas(menuImage, "vehicle_arrow_right_disabled");
+		_leftCarSelectArrow.textureDown = ADataManager.GetAImageFromAtlas(menuImage, "vehicle_arrow_right_selected");
 		
 		_rightCarSelectArrow = new AStyle();
-		_rightCarSelectArrow.textureNormal = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(menuImage, "vehicle_arrow_left_disabled");
-		_rightCarSelectArrow.textureDown = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(menuImage, "vehicle_arrow_left_selected");
+		_rightCarSelectArrow.textureNormal = ADataManager.GetAImageFromAtlas(menuImage, "vehicle_arrow_left_disabled");
+		_rightCarSelectArrow.textureDown = ADataManager.GetAImageFromAtlas(menuImage, "vehicle_arrow_left_selected");
 		
 		_selectCarSelectedStyle = new GUIStyle();
 		_selectCarSelectedStyle.font = ADataManager.GetFont("Fonts/Conduit_40", true);

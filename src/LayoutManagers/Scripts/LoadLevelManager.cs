@@ -19,8 +19,8 @@ public class LoadLevelManager : MonoBehaviour
 
 		Texture2D atlas = ADataManager.GetTexture("Atlas/LoadingScene_01",true);
 
-		_background = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas,"Background01");
-		_redDot = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas,"RedDot");
+		_background = ADataManager.GetAImageFromAtlas(atlas,"Background01");
+		_redDot = ADataManager.GetAImageFromAtlas(atlas,"RedDot");
 
 		if(_levelToLoad!=string.Empty){
 			Application.LoadLevelAsync(_levelToLoad);

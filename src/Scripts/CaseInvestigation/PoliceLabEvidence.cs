@@ -121,25 +121,25 @@ public class PoliceLabEvidence {
 		_textMatchStyle.wordWrap = true;
 		_textMatchStyle.alignment = TextAnchor.UpperCenter;
 
-		AImage atlas = (AImage)ADataManager.GetTexture("Atlas/PoliceLabEvidence_01", true);
-		_windowBackground = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "police_lab_bg");
-		_backgroundLabResult = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "police_lab_popup");
+		AImage atlas = ADataManager.GetTexture("Atlas/PoliceLabEvidence_01", true);
+		_windowBackground = ADataManager.GetAImageFromAtlas(atlas, "police_lab_bg");
+		_backgroundLabResult = ADataManager.GetAImageFromAtlas(atlas, "police_lab_popup");
 						
-		_buttonHeight = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "clue_evidence_btn");
+		_buttonHeight = ADataManager.GetAImageFromAtlas(atlas, "clue_evidence_btn");
 
 		_heightButton = _buttonHeight.height;
 		
 		_buttonExit = new AStyle();
-		_buttonExit.textureNormal = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "btn_exit_sm");
-		_buttonExit.textureDown = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "btn_exit_selected_sm");
+		_buttonExit.textureNormal = ADataManager.GetAImageFromAtlas(atlas, "btn_exit_sm");
+		_buttonExit.textureDown = ADataManager.GetAImageFromAtlas(atlas, "btn_exit_selected_sm");
 		
 		_buttonOkay = new AStyle();
-		_buttonOkay.textureNormal = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "police_lab_okay_btn");
-		_buttonOkay.textureDown = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "police_lab_okay_btn_selected");
+		_buttonOkay.textureNormal = ADataManager.GetAImageFromAtlas(atlas, "police_lab_okay_btn");
+		_buttonOkay.textureDown = ADataManager.GetAImageFromAtlas(atlas, "police_lab_okay_btn_selected");
 		
 		_buttonRetry = new AStyle();
-		_buttonRetry.textureNormal = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "police_lab_retry_btn");
-		_buttonRetry.textureDown = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "police_lab_retry_btn_selected");
+		_buttonRetry.textureNormal = ADataManager.GetAImageFromAtlas(atlas, "police_lab_retry_btn");
+		_buttonRetry.textureDown = ADataManager.GetAImageFromAtlas(atlas, "police_lab_retry_btn_selected");
 
 		_sizeTextHeader = _headerStyle.CalcSize(new GUIContent(_textHeader)).x;
 
@@ -298,11 +298,11 @@ public class PoliceLabEvidence {
 		#region Public
 
 		public virtual void AInitialize() {
-			AImage atlas = (AImage)ADataManager.GetTexture("Atlas/PoliceLabEvidence_01", true);
+			AImage atlas = ADataManager.GetTexture("Atlas/PoliceLabEvidence_01", true);
 			_buttonAnalyze = new AStyle();
-			_buttonAnalyze.textureNormal = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "clue_evidence_btn");
-			_buttonAnalyze.textureDown = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "clue_evidence_btn");
-			_buttonAnalyzeDown = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "clue_evidence_btn_selected");
+			_buttonAnalyze.textureNormal = ADataManager.GetAImageFromAtlas(atlas, "clue_evidence_btn");
+			_buttonAnalyze.textureDown = ADataManager.GetAImageFromAtlas(atlas, "clue_evidence_btn");
+			_buttonAnalyzeDown = ADataManager.GetAImageFromAtlas(atlas, "clue_evidence_btn_selected");
 		}
 
 		public void OnWindowFinished()
@@ -342,8 +342,8 @@ public class PoliceLabEvidence {
 
 		public ButtonListA(Clue clue, string resourceImageName) {
 			_clue = clue;
-			AImage atlas = (AImage)ADataManager.GetTexture("Atlas/PoliceLab_04", true);
-			_textureClue = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, resourceImageName);
+			AImage atlas = ADataManager.GetTexture("Atlas/PoliceLab_04", true);
+			_textureClue = ADataManager.GetAImageFromAtlas(atlas, resourceImageName);
 		}
 
 		#region Public
@@ -376,8 +376,8 @@ public class PoliceLabEvidence {
 
 		public ButtonListB(SuspectLocationObject evidenceObject, string resourceImageName) {
 			_evidenceObject = evidenceObject;
-			AImage atlas = (AImage)ADataManager.GetTexture("Atlas/PoliceLab_03", true);
-			_textureObjectEvidence = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, resourceImageName);
+			AImage atlas = ADataManager.GetTexture("Atlas/PoliceLab_03", true);
+			_textureObjectEvidence = ADataManager.GetAImageFromAtlas(atlas, resourceImageName);
 		}
 
 		#region Public

@@ -153,8 +153,8 @@ public class HUDCaseManager : ABehaviour<HudBehaviour>
 
 
 		var atlasInGame = ADataManager.GetTexture("Atlas/HUDInGame_01");
-		_textureProtoCall =(AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlasInGame, "protoCall");
-		_textureCallerPortrait = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlasInGame, "caller_portrait");
+		_textureProtoCall =ADataManager.GetAImageFromAtlas(atlasInGame, "protoCall");
+		_textureCallerPortrait = ADataManager.GetAImageFromAtlas(atlasInGame, "caller_portrait");
 
 		_notificationMessageStyle 						= new AStyle();
 		_notificationMessageStyle.font 					= ADataManager.GetFont("Fonts/Conduit_32");

@@ -157,17 +157,17 @@ public class GameAlerts
 		_textStyle.wordWrap = true;
 		_textStyle.alignment = TextAnchor.MiddleCenter;
 		
-		AImage atlas = (AImage)ADataManager.GetTexture("Atlas/PersistentScenes_01");
+		AImage atlas = ADataManager.GetTexture("Atlas/PersistentScenes_01");
 		
 		_windowBG = new GUIStyle();
 		_windowBG.normal.background = ADataManager.GetTexture("Textures/game_alerts_backing_sm");
 		_windowBG.border = new RectOffset(49, 49, 92, 42);
 		
 		_buttonExit = new AStyle();
-		_buttonExit.textureNormal = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "btn_exit_sm");
-		_buttonExit.textureDown = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "btn_exit_selected_sm");
+		_buttonExit.textureNormal = ADataManager.GetAImageFromAtlas(atlas, "btn_exit_sm");
+		_buttonExit.textureDown = ADataManager.GetAImageFromAtlas(atlas, "btn_exit_selected_sm");
 		
-		_blood = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "blood");
+		_blood = ADataManager.GetAImageFromAtlas(atlas, "blood");
 		
 		_sizeHeaderGameAlert = _headerStyle.CalcSize(new GUIContent(_textGameAlertHeader)).x;
 	}

@@ -49,16 +49,16 @@ public class HUDMapManager {
 		_hudCar = carHud;
 		_hudCompass = hudCompass;
 		
-		AImage atlas = (AImage)ADataManager.GetTexture("Atlas/InGameMenu_01");
+		AImage atlas = ADataManager.GetTexture("Atlas/InGameMenu_01");
 
-		_mapImage = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "map");
-		_mapInfo = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "map_infos");
+		_mapImage = ADataManager.GetAImageFromAtlas(atlas, "map");
+		_mapInfo = ADataManager.GetAImageFromAtlas(atlas, "map_infos");
 		
-		_dexterMarker = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "DexterLocationMarker");
-		_dexterCarMarker = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "carLocationMarker");
-		_dexterHouseMaker = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "dexterHouseMarker");
-		_policeStationMarker = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "policeStationMarker");
-		_targetMarker = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "waypointMarker");
+		_dexterMarker = ADataManager.GetAImageFromAtlas(atlas, "DexterLocationMarker");
+		_dexterCarMarker = ADataManager.GetAImageFromAtlas(atlas, "carLocationMarker");
+		_dexterHouseMaker = ADataManager.GetAImageFromAtlas(atlas, "dexterHouseMarker");
+		_policeStationMarker = ADataManager.GetAImageFromAtlas(atlas, "policeStationMarker");
+		_targetMarker = ADataManager.GetAImageFromAtlas(atlas, "waypointMarker");
 		
 		if (_dexter == null)
 		{
@@ -66,8 +66,8 @@ public class HUDMapManager {
 		}
 		
 		_closeBtn = new AStyle();
-		_closeBtn.textureNormal = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "btn_exit_sm");
-		_closeBtn.textureDown = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "btn_exit_selected_sm");
+		_closeBtn.textureNormal = ADataManager.GetAImageFromAtlas(atlas, "btn_exit_sm");
+		_closeBtn.textureDown = ADataManager.GetAImageFromAtlas(atlas, "btn_exit_selected_sm");
 	}
 	
 	public void AOnGUI()

@@ -41,41 +41,41 @@ public class InGameMenuManager : AMonoBehaviour {
 		_textStyle.normal.textColor = Color.white;
 		_textStyle.font = ADataManager.GetFont("Fonts/ConduitHeaderLoadingText");
 		
-		AImage atlas = (AImage)ADataManager.GetTexture("Atlas/InGameMenu_01");
+		AImage atlas = ADataManager.GetTexture("Atlas/InGameMenu_01");
 		
-		_windowBackground =  (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "character_profile_bg");
+		_windowBackground =  ADataManager.GetAImageFromAtlas(atlas, "character_profile_bg");
 		
 		_buttomExit =  new AStyle();
-		_buttomExit.textureNormal =  (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "btn_exit_sm");
-		_buttomExit.textureDown =  (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "btn_exit_selected_sm");
+		_buttomExit.textureNormal =  ADataManager.GetAImageFromAtlas(atlas, "btn_exit_sm");
+		_buttomExit.textureDown =  ADataManager.GetAImageFromAtlas(atlas, "btn_exit_selected_sm");
 		
 		_buttomMissionScore = new AStyle();
-		_buttomMissionScore.textureNormal = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "mission_score_btn");
-		_buttomMissionScore.textureDown = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "mission_score_btn_selected");
+		_buttomMissionScore.textureNormal = ADataManager.GetAImageFromAtlas(atlas, "mission_score_btn");
+		_buttomMissionScore.textureDown = ADataManager.GetAImageFromAtlas(atlas, "mission_score_btn_selected");
 
 		_buttomCollectibles = new AStyle();
-		_buttomCollectibles.textureNormal = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "collectibles_btn");
-		_buttomCollectibles.textureDown = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "collectibles_btn_selected");
+		_buttomCollectibles.textureNormal = ADataManager.GetAImageFromAtlas(atlas, "collectibles_btn");
+		_buttomCollectibles.textureDown = ADataManager.GetAImageFromAtlas(atlas, "collectibles_btn_selected");
 
 		_buttomLandmarks = new AStyle();
-		_buttomLandmarks.textureNormal = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "landmarks_btn");
-		_buttomLandmarks.textureDown = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "landmarks_btn_selected");
+		_buttomLandmarks.textureNormal = ADataManager.GetAImageFromAtlas(atlas, "landmarks_btn");
+		_buttomLandmarks.textureDown = ADataManager.GetAImageFromAtlas(atlas, "landmarks_btn_selected");
 		
 		_buttomVehicle = new AStyle();
-		_buttomVehicle.textureNormal = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "vehicles_btn");
-		_buttomVehicle.textureDown = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "vehicles_btn_selected");
+		_buttomVehicle.textureNormal = ADataManager.GetAImageFromAtlas(atlas, "vehicles_btn");
+		_buttomVehicle.textureDown = ADataManager.GetAImageFromAtlas(atlas, "vehicles_btn_selected");
 
 		_buttomKillWeapons = new AStyle();
-		_buttomKillWeapons.textureNormal = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "kill_weapons_btn");
-		_buttomKillWeapons.textureDown = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "kill_weapons_btn_selected");
+		_buttomKillWeapons.textureNormal = ADataManager.GetAImageFromAtlas(atlas, "kill_weapons_btn");
+		_buttomKillWeapons.textureDown = ADataManager.GetAImageFromAtlas(atlas, "kill_weapons_btn_selected");
 
 		_buttomBloodSlides = new AStyle();
-		_buttomBloodSlides.textureNormal = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "bloodslides_btn");
-		_buttomBloodSlides.textureDown = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "bloodslides_btn_selected");
+		_buttomBloodSlides.textureNormal = ADataManager.GetAImageFromAtlas(atlas, "bloodslides_btn");
+		_buttomBloodSlides.textureDown = ADataManager.GetAImageFromAtlas(atlas, "bloodslides_btn_selected");
 		
 		_buttomChooseActiveCar = new AStyle();
-		_buttomChooseActiveCar.textureNormal = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "choose_car_btn");
-		_buttomChooseActiveCar.textureDown = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "choose_car_btn_selected");
+		_buttomChooseActiveCar.textureNormal = ADataManager.GetAImageFromAtlas(atlas, "choose_car_btn");
+		_buttomChooseActiveCar.textureDown = ADataManager.GetAImageFromAtlas(atlas, "choose_car_btn_selected");
 		
 	}
 	

@@ -45,7 +45,7 @@ public class LoadGameMenu : ABehaviour<MenuBehaviour>
 	public  override void AInitialize()
 	{
 		Texture2D mainAtlas = ADataManager.GetTexture("Atlas/MenuScene_01");
-		_texWindowBg = ADataManager.GetAImageFromAtlas(mainAtlas, "menu_loadgame_bg") as AImage.FromAtlas;
+		_texWindowBg = ADataManager.GetAImageFromAtlas(mainAtlas, "menu_loadgame_bg");
 		_textWindowBgRect = new Rect(0f, 0f, _texWindowBg.width, _texWindowBg.height);
 		
 		_guiGroupFinalRect = new Rect(AScreen.halfWidth - 	_texWindowBg.width * 0.5f, 
@@ -57,16 +57,16 @@ public class LoadGameMenu : ABehaviour<MenuBehaviour>
 		_guiGroupActualRect = _guiGroupInitialRect;
 		
 		_styleCloseBtn = new AStyle();
-		_styleCloseBtn.textureNormal = ADataManager.GetAImageFromAtlas(mainAtlas, "btn_exit_sm") as AImage.FromAtlas;
-		_styleCloseBtn.textureOver = ADataManager.GetAImageFromAtlas(mainAtlas, "btn_exit_selected_sm") as AImage.FromAtlas;
+		_styleCloseBtn.textureNormal = ADataManager.GetAImageFromAtlas(mainAtlas, "btn_exit_sm");
+		_styleCloseBtn.textureOver = ADataManager.GetAImageFromAtlas(mainAtlas, "btn_exit_selected_sm");
 		_styleCloseBtnRect = new Rect(713, 45, _styleCloseBtn.textureNormal.width, _styleCloseBtn.textureNormal.height);
 
 	
-		_scrollBarBg = ADataManager.GetAImageFromAtlas(mainAtlas, "loadgame_scrollbar") as AImage.FromAtlas;
+		_scrollBarBg = ADataManager.GetAImageFromAtlas(mainAtlas, "loadgame_scrollbar");
 		_scrollBarBgRect = new Rect(723, 172, _scrollBarBg.width, _scrollBarBg.height);
 
 		_scrollSlider = new AStyle();
-		_scrollSlider.textureNormal = ADataManager.GetAImageFromAtlas(mainAtlas, "loadgame_scrollbar_button") as AImage.FromAtlas;
+		_scrollSlider.textureNormal = ADataManager.GetAImageFromAtlas(mainAtlas, "loadgame_scrollbar_button");
 	
 		Case[] saveGamesData = GameModel.Instance.GetListOfSavedCases();
 		
@@ -88,7 +88,7 @@ public class LoadGameMenu : ABehaviour<MenuBehaviour>
 		
 		AStyle itemStyle = new AStyle();
 		itemStyle.textureNormal = null;
-		itemStyle.textureDown = ADataManager.GetAImageFromAtlas(mainAtlas, "loadgame_selection") as AImage.FromAtlas;
+		itemStyle.textureDown = ADataManager.GetAImageFromAtlas(mainAtlas, "loadgame_selection");
 		
 		if (saveGamesData != null)
 		{
@@ -135,10 +135,10 @@ public class LoadGameMenu : ABehaviour<MenuBehaviour>
 		_sliderBar.topOrLeftOffset = 1f;
 
 		_downSliderBtn = new AStyle();
-		_downSliderBtn.textureNormal = ADataManager.GetAImageFromAtlas(mainAtlas, "loadgame_scrollba_down") as AImage.FromAtlas;
+		_downSliderBtn.textureNormal = ADataManager.GetAImageFromAtlas(mainAtlas, "loadgame_scrollba_down");
 
 		_upSliderBtn = new AStyle();
-		_upSliderBtn.textureNormal = ADataManager.GetAImageFromAtlas(mainAtlas, "loadgame_scrollba_top") as AImage.FromAtlas;
+		_upSliderBtn.textureNormal = ADataManager.GetAImageFromAtlas(mainAtlas, "loadgame_scrollba_top");
 		
 		_sliderBar.bottomRightStyle = _downSliderBtn;
 		_sliderBar.topLeftStyle = _upSliderBtn;

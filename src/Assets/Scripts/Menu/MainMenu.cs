@@ -38,33 +38,33 @@ public class MainMenu : ABehaviour<MenuBehaviour>
 		//NEW GAME BTN
 		_texNewGameRect = new Rect();
 		_styleNewGame = new AStyle();
-		_styleNewGame.textureNormal = ADataManager.GetAImageFromAtlas(mainAtlas, "btn_newgame") as AImage.FromAtlas;
-		_styleNewGame.textureOver = ADataManager.GetAImageFromAtlas(mainAtlas, "btn_newgame_selected") as AImage.FromAtlas;
+		_styleNewGame.textureNormal = ADataManager.GetAImageFromAtlas(mainAtlas, "btn_newgame");
+		_styleNewGame.textureOver = ADataManager.GetAImageFromAtlas(mainAtlas, "btn_newgame_selected");
 
 		//Resume game
 		_texResumeRect = new Rect();
 		_styleResume = new AStyle();
-		_styleResume.textureNormal = ADataManager.GetAImageFromAtlas(mainAtlas, "btn_resume") as AImage.FromAtlas;
-		_styleResume.textureOver = ADataManager.GetAImageFromAtlas(mainAtlas, "btn_resume_selected") as AImage.FromAtlas;
-		_resumeDisabled = ADataManager.GetAImageFromAtlas(mainAtlas, "btn_resume_disabled") as AImage.FromAtlas;
+		_styleResume.textureNormal = ADataManager.GetAImageFromAtlas(mainAtlas, "btn_resume");
+		_styleResume.textureOver = ADataManager.GetAImageFromAtlas(mainAtlas, "btn_resume_selected");
+		_resumeDisabled = ADataManager.GetAImageFromAtlas(mainAtlas, "btn_resume_disabled");
         _enableResume = (GameModel.Instance.GetListOfSavedCases() != null) && (GameModel.Instance.GetListOfSavedCases().Length > 0);
 
 		_texLoadGameRect = new Rect();
 		_styleLoadGame = new AStyle();
-		_styleLoadGame.textureNormal = ADataManager.GetAImageFromAtlas(mainAtlas, "btn_loadgame") as AImage.FromAtlas;
-		_styleLoadGame.textureOver = ADataManager.GetAImageFromAtlas(mainAtlas, "btn_loadgame_selected") as AImage.FromAtlas;
+		_styleLoadGame.textureNormal = ADataManager.GetAImageFromAtlas(mainAtlas, "btn_loadgame");
+		_styleLoadGame.textureOver = ADataManager.GetAImageFromAtlas(mainAtlas, "btn_loadgame_selected");
 
 
 
 		_texOptionsRect = new Rect();
 		_styleOptions = new AStyle();
-		_styleOptions.textureNormal = ADataManager.GetAImageFromAtlas(mainAtlas, "btn_options") as AImage.FromAtlas;
-		_styleOptions.textureOver = ADataManager.GetAImageFromAtlas(mainAtlas, "btn_options_selected") as AImage.FromAtlas;
+		_styleOptions.textureNormal = ADataManager.GetAImageFromAtlas(mainAtlas, "btn_options");
+		_styleOptions.textureOver = ADataManager.GetAImageFromAtlas(mainAtlas, "btn_options_selected");
 		
 		_helpRect = new Rect();
 		_styleHelp = new AStyle();
-		_styleHelp.textureNormal = ADataManager.GetAImageFromAtlas(mainAtlas, "btn_help") as AImage.FromAtlas;
-		_styleHelp.textureOver = ADataManager.GetAImageFromAtlas(mainAtlas, "btn_help_pressed") as AImage.FromAtlas;
+		_styleHelp.textureNormal = ADataManager.GetAImageFromAtlas(mainAtlas, "btn_help");
+		_styleHelp.textureOver = ADataManager.GetAImageFromAtlas(mainAtlas, "btn_help_pressed");
 	}
 
 	public override void AOnEnable()

@@ -15,7 +15,7 @@ public class Treasure : InteractiveObject {
 	
 	public void DexterFound(){
 		onDexterFound();	
-		OnTriggerExit((Collider)null);
+		OnTriggerExit(null);
 	}
 	public override void AUpdate ()
 	{

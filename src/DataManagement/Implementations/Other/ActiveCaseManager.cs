@@ -44,38 +44,38 @@ public class ActiveCaseManager
 		_descriptionStyle.textColor = Color.white;
 		
 		
-		AImage activeCaseAtlas = (AImage)ADataManager.GetTexture("Atlas/ActiveCase_01");
+		AImage activeCaseAtlas = ADataManager.GetTexture("Atlas/ActiveCase_01");
 		
-		_windowBackground = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(activeCaseAtlas, "active_case_bg");
-		_evidenceBack = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(activeCaseAtlas, "evidence_found");
+		_windowBackground = ADataManager.GetAImageFromAtlas(activeCaseAtlas, "active_case_bg");
+		_evidenceBack = ADataManager.GetAImageFromAtlas(activeCaseAtlas, "evidence_found");
 		
 		_buttonCurrentTask = new AStyle();
-		_currentTaskBtn = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(activeCaseAtlas, "current_task_btn");
-		_currentTaskBtnSelected = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(activeCaseAtlas, "current_task_btn_selected");
+		_currentTaskBtn = ADataManager.GetAImageFromAtlas(activeCaseAtlas, "current_task_btn");
+		_currentTaskBtnSelected = ADataManager.GetAImageFromAtlas(activeCaseAtlas, "current_task_btn_selected");
 		_buttonCurrentTask.textureNormal = _currentTaskBtnSelected;
 		_buttonCurrentTask.textureDown = _currentTaskBtnSelected;
 		
 		_buttonCluesFound = new AStyle();
-		_cluesFoundBtn = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(activeCaseAtlas, "clues_found_btn");
-		_cluesFoundBtnSelected = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(activeCaseAtlas, "clues_found_btn_selected");
+		_cluesFoundBtn = ADataManager.GetAImageFromAtlas(activeCaseAtlas, "clues_found_btn");
+		_cluesFoundBtnSelected = ADataManager.GetAImageFromAtlas(activeCaseAtlas, "clues_found_btn_selected");
 		_buttonCluesFound.textureNormal = _cluesFoundBtn;
 		_buttonCluesFound.textureDown = _cluesFoundBtnSelected;
 		
 		_buttonEvidenceFound = new AStyle();
-		_evidenceFoundBtn = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(activeCaseAtlas, "evidence_found_btn");
-		_evidenceFoundBtnSelected = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(activeCaseAtlas, "evidence_found_btn_selected");
+		_evidenceFoundBtn = ADataManager.GetAImageFromAtlas(activeCaseAtlas, "evidence_found_btn");
+		_evidenceFoundBtnSelected = ADataManager.GetAImageFromAtlas(activeCaseAtlas, "evidence_found_btn_selected");
 		_buttonEvidenceFound.textureNormal = _evidenceFoundBtn;
 		_buttonEvidenceFound.textureDown = _evidenceFoundBtnSelected;
 		
 		_buttonCaseInfo = new AStyle();
-		_caseInfoBtn = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(activeCaseAtlas, "case_info_btn");
-		_caseInfoBtnSelected = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(activeCaseAtlas, "case_info_btn_selected");
+		_caseInfoBtn = ADataManager.GetAImageFromAtlas(activeCaseAtlas, "case_info_btn");
+		_caseInfoBtnSelected = ADataManager.GetAImageFromAtlas(activeCaseAtlas, "case_info_btn_selected");
 		_buttonCaseInfo.textureNormal = _caseInfoBtn;
 		_buttonCaseInfo.textureDown = _caseInfoBtnSelected;
 		
 		_buttonExit = new AStyle();
-		_buttonExit.textureNormal = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(activeCaseAtlas, "btn_exit_sm");
-		_buttonExit.textureDown = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(activeCaseAtlas, "btn_exit_selected_sm");
+		_buttonExit.textureNormal = ADataManager.GetAImageFromAtlas(activeCaseAtlas, "btn_exit_sm");
+		_buttonExit.textureDown = ADataManager.GetAImageFromAtlas(activeCaseAtlas, "btn_exit_selected_sm");
 		
 		GetActiveCaseInfo();
 	}

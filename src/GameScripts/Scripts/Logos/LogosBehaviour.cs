@@ -54,11 +54,11 @@ public class LogosBehaviour : ABehaviour<LogoBehaviour>
 			return;
 		
 		GUI.color = new Color(1,1,1,_alphaShowtime);
-		GUI.DrawTexture(new Rect(AScreen.width * 0.5f - _texLogoShowtime.width * 0.5f, AScreen.height * 0.5f - _texLogoShowtime.height * 0.5f, _texLogoShowtime.width, _texLogoShowtime.height), (Texture2D)_texLogoShowtime);
+		GUI.DrawTexture(new Rect(AScreen.width * 0.5f - _texLogoShowtime.width * 0.5f, AScreen.height * 0.5f - _texLogoShowtime.height * 0.5f, _texLogoShowtime.width, _texLogoShowtime.height), _texLogoShowtime);
 		GUI.color = new Color(1,1,1,_alphaZalrator);
-		GUI.DrawTexture(new Rect(AScreen.width * 0.5f -_texLogoZalrator.width * 0.5f,AScreen.height * 0.5f -_texLogoZalrator.height*0.5f,_texLogoZalrator.width,_texLogoZalrator.height), (Texture2D)_texLogoZalrator);
+		GUI.DrawTexture(new Rect(AScreen.width * 0.5f -_texLogoZalrator.width * 0.5f,AScreen.height * 0.5f -_texLogoZalrator.height*0.5f,_texLogoZalrator.width,_texLogoZalrator.height), _texLogoZalrator);
 		GUI.color = new Color(1,1,1,_alphaDexter);
-		GUI.DrawTexture(new Rect(AScreen.width * 0.5f - _texLogoDexter.width * 0.5f, AScreen.height * 0.5f - _texLogoDexter.height * 0.5f, _texLogoDexter.width, _texLogoDexter.height), (Texture2D)_texLogoDexter);
+		GUI.DrawTexture(new Rect(AScreen.width * 0.5f - _texLogoDexter.width * 0.5f, AScreen.height * 0.5f - _texLogoDexter.height * 0.5f, _texLogoDexter.width, _texLogoDexter.height), _texLogoDexter);
 	}
 
 	protected IEnumerator CheckDownload()
@@ -109,9 +109,9 @@ public class LogosBehaviour : ABehaviour<LogoBehaviour>
 		
 		
 		// Load Textures
-		_texLogoShowtime = (AImage)ADataManager.GetTexture("Textures/sho_960",true);
-		_texLogoZalrator = (AImage)ADataManager.GetTexture("Textures/zalrator_960",true);
-		_texLogoDexter = (AImage)ADataManager.GetTexture("Textures/dtg2_960",true);
+		_texLogoShowtime = ADataManager.GetTexture("Textures/sho_960",true);
+		_texLogoZalrator = ADataManager.GetTexture("Textures/zalrator_960",true);
+		_texLogoDexter = ADataManager.GetTexture("Textures/dtg2_960",true);
 		
 		_alphaShowtime = 0;
 		_alphaZalrator = 0;

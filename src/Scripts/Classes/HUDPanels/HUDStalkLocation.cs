@@ -62,34 +62,34 @@ public class HUDStalkLocation : ABehaviour<HudBehaviour>
 			
 			//Crouch button
 			_crouchStyle = new AStyle();
-			_crouchNormal = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(textureAtlas, "btn_crouch");
-			_crouchOver = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(textureAtlas, "btn_crouch_selected");
+			_crouchNormal = ADataManager.GetAImageFromAtlas(textureAtlas, "btn_crouch");
+			_crouchOver = ADataManager.GetAImageFromAtlas(textureAtlas, "btn_crouch_selected");
 			_crouchStyle.textureNormal = _crouchNormal;
 			_crouchStyle.textureOver = _crouchOver;
 			
 			//Block button
 			_blockStyle = new AStyle();
-			_blockNormal = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(textureAtlas, "btn_block");
-			_blockOver = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(textureAtlas, "btn_block_selected");
+			_blockNormal = ADataManager.GetAImageFromAtlas(textureAtlas, "btn_block");
+			_blockOver = ADataManager.GetAImageFromAtlas(textureAtlas, "btn_block_selected");
 			_blockStyle.textureNormal = _blockNormal;
 			_blockStyle.textureOver = _blockOver;
 			
 			//Fight button
 			_fightStyle = new AStyle();
-			_fightNormal = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(textureAtlas, "btn_fight");
-			_fightOver = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(textureAtlas, "btn_fight_selected");
+			_fightNormal = ADataManager.GetAImageFromAtlas(textureAtlas, "btn_fight");
+			_fightOver = ADataManager.GetAImageFromAtlas(textureAtlas, "btn_fight_selected");
 			_fightStyle.textureNormal = _fightNormal;
 			_fightStyle.textureOver = _fightOver;
 			
 			_counterStyle = new AStyle();
-			_counterNormal = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(textureAtlas, "btn_counter");
-			_counterOver = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(textureAtlas, "btn_counter_selected");
+			_counterNormal = ADataManager.GetAImageFromAtlas(textureAtlas, "btn_counter");
+			_counterOver = ADataManager.GetAImageFromAtlas(textureAtlas, "btn_counter_selected");
 			_counterStyle.textureNormal = _counterNormal;
 			_counterStyle.textureDown = _counterOver;
 			
 			
 			//Blood
-			_texBlood = (AImage)ADataManager.GetTexture("Textures/img_redhealthmeter", true);
+			_texBlood = ADataManager.GetTexture("Textures/img_redhealthmeter", true);
 			
 			//Hide counter attack
 			_counterAttackEnabled = false;

@@ -88,42 +88,42 @@ public class HUDSuspectLocation : ABehaviour<HudBehaviour>
 		
 		
 		//Textures
-		_textureWheelAnalyzeEvidences = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(textureAtlas, "inspect_menu");
+		_textureWheelAnalyzeEvidences = ADataManager.GetAImageFromAtlas(textureAtlas, "inspect_menu");
 		
 		//Close analyze menu (Cancel action btn)
 		_analyzeWheelCloseBtn = new AStyle();
-		_analyzeWheelCloseBtn.textureNormal = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(textureAtlas, "btn_cancel");
-		_analyzeWheelCloseBtn.textureDown = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(textureAtlas, "btn_cancel_selected");
+		_analyzeWheelCloseBtn.textureNormal = ADataManager.GetAImageFromAtlas(textureAtlas, "btn_cancel");
+		_analyzeWheelCloseBtn.textureDown = ADataManager.GetAImageFromAtlas(textureAtlas, "btn_cancel_selected");
 		_analyzeWheelCloseBtnRect = new Rect(288f, 280f, _analyzeWheelCloseBtn.textureNormal.width, _analyzeWheelCloseBtn.textureNormal.height);
 		
 		//Ballistics button
 		_balisticsBtn = new AStyle();
-		_balisticsBtn.textureNormal = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(textureAtlas, "btn_ballistics");
-		_balisticsBtn.textureDown = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(textureAtlas, "btn_ballistics_selected");
+		_balisticsBtn.textureNormal = ADataManager.GetAImageFromAtlas(textureAtlas, "btn_ballistics");
+		_balisticsBtn.textureDown = ADataManager.GetAImageFromAtlas(textureAtlas, "btn_ballistics_selected");
 		_balisticsBtnRect = new Rect(448f, 374f, _balisticsBtn.textureNormal.width, _balisticsBtn.textureNormal.height);
 		
 		//Picture button
 		_pictureBtn = new AStyle();
-		_pictureBtn.textureNormal = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(textureAtlas, "btn_camera");
-		_pictureBtn.textureDown = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(textureAtlas, "btn_camera_selected");
+		_pictureBtn.textureNormal = ADataManager.GetAImageFromAtlas(textureAtlas, "btn_camera");
+		_pictureBtn.textureDown = ADataManager.GetAImageFromAtlas(textureAtlas, "btn_camera_selected");
 		_pictureBtnRect = new Rect(450f, 187f, _pictureBtn.textureNormal.width, _pictureBtn.textureNormal.height);
 		
 		//Duster button
 		_dusterBtn = new AStyle();
-		_dusterBtn.textureNormal = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(textureAtlas, "btn_duster");
-		_dusterBtn.textureDown = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(textureAtlas, "btn_duster_selected");
+		_dusterBtn.textureNormal = ADataManager.GetAImageFromAtlas(textureAtlas, "btn_duster");
+		_dusterBtn.textureDown = ADataManager.GetAImageFromAtlas(textureAtlas, "btn_duster_selected");
 		_dusterBtnRect = new Rect(285f, 91f, _dusterBtn.textureNormal.width, _dusterBtn.textureNormal.height);
 		
 		//DNA button
 		_dnaBtn = new AStyle();
-		_dnaBtn.textureNormal = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(textureAtlas, "btn_dna");
-		_dnaBtn.textureDown = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(textureAtlas, "btn_dna_selected");
+		_dnaBtn.textureNormal = ADataManager.GetAImageFromAtlas(textureAtlas, "btn_dna");
+		_dnaBtn.textureDown = ADataManager.GetAImageFromAtlas(textureAtlas, "btn_dna_selected");
 		_dnaBtnRect = new Rect(117f, 193f, _dnaBtn.textureNormal.width, _dnaBtn.textureNormal.height);
 		
 		//Pickup button
 		_pickUpBtn = new AStyle();
-		_pickUpBtn.textureNormal = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(textureAtlas, "btn_pickup");
-		_pickUpBtn.textureDown = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(textureAtlas, "btn_pickup_selected");
+		_pickUpBtn.textureNormal = ADataManager.GetAImageFromAtlas(textureAtlas, "btn_pickup");
+		_pickUpBtn.textureDown = ADataManager.GetAImageFromAtlas(textureAtlas, "btn_pickup_selected");
 		_pickUpBtnRect = new Rect(127f, 363f, _pickUpBtn.textureNormal.width, _pickUpBtn.textureNormal.height);
 		
 		

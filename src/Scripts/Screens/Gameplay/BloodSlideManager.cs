@@ -22,8 +22,8 @@ public class BloodSlideManager
 			_nameTextStyle.wordWrap = true;
 			_nameTextStyle.alignment = TextAnchor.MiddleCenter;
 			
-			AImage hudInGameAtlas = (AImage)ADataManager.GetTexture("Atlas/HUDInGame_01");
-			_background = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(hudInGameAtlas, "bloodslide");
+			AImage hudInGameAtlas = ADataManager.GetTexture("Atlas/HUDInGame_01");
+			_background = ADataManager.GetAImageFromAtlas(hudInGameAtlas, "bloodslide");
 		}
 		
 		public void Draw(int i)
@@ -48,11 +48,11 @@ public class BloodSlideManager
 	{
 		_groupRect		= new Rect(AScreen.halfWidth - 180, AScreen.halfHeight - 200f, 595, 440);
 		
-		AImage atlas = (AImage)ADataManager.GetTexture("Atlas/HUDInGame_01");
+		AImage atlas = ADataManager.GetTexture("Atlas/HUDInGame_01");
 		
 		AStyle barStyle = new AStyle();
-		barStyle.textureNormal = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "slider_bar");
-		_sliderBar = new AGUI.SliderBar(AGuiOrientation.Vertical, 175f, barStyle, (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas, "bg_slider"));
+		barStyle.textureNormal = ADataManager.GetAImageFromAtlas(atlas, "slider_bar");
+		_sliderBar = new AGUI.SliderBar(AGuiOrientation.Vertical, 175f, barStyle, ADataManager.GetAImageFromAtlas(atlas, "bg_slider"));
 		_sliderBar.topOrLeftOffset = 35f;
 		
 		_sliderContainer = new AGUI.SliderContainer(new Vector2(0f, 0f), new Vector2(_groupRect.width, _groupRect.height), _groupRect.height, _sliderBar);

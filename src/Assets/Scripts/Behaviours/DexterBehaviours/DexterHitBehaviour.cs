@@ -6,8 +6,8 @@ public class DexterHitBehaviour : ABehaviour<DexterBehaviour> {
 	{
 		base.AOnEnable ();
 
-		((DexterManager)this.manager).animation.CrossFade( "ReactHeadF" );
-		ATimer.TimedFunction ( ((DexterManager)this.manager).animation[ "ReactHeadF" ].length, delegate {
+		this.manager.animation.CrossFade( "ReactHeadF" );
+		ATimer.TimedFunction ( this.manager.animation[ "ReactHeadF" ].length, delegate {
 			
 			this.manager.ChangeToBehaviour( DexterBehaviour.Fight );
 		});

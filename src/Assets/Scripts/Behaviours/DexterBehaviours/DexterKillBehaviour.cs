@@ -26,9 +26,9 @@ public class DexterKillBehaviour : ABehaviour<DexterBehaviour> {
 		string[] animationOfCurrentWeapon = animationDictionary[ ((DexterManager)this.manager).currentWeapon.type ];
 		string animationToPlay = animationOfCurrentWeapon[ UnityEngine.Random.Range( 0, animationOfCurrentWeapon.Length) ]; 
 					 
-		((DexterManager)this.manager).animation.CrossFade( animationToPlay );
+		this.manager.animation.CrossFade( animationToPlay );
 		
-		ATimer.TimedFunction ( ((DexterManager)this.manager).animation[animationToPlay].length, delegate {
+		ATimer.TimedFunction ( this.manager.animation[animationToPlay].length, delegate {
 
 			((DexterManager)this.manager).EnableMoviment();
 			this.manager.ChangeToBehaviour( DexterBehaviour.Idle );

@@ -60,8 +60,8 @@ public class NPCGuard : NPCManager {
 
 		Texture2D tt = ADataManager.GetTexture("Atlas/PersistentScenes_01", true);
 		_injectBtn = new AStyle();
-		_injectBtn.textureNormal = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(tt, "btn_inject");
-		_injectBtn.textureDown = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(tt, "btn_inject_selected");
+		_injectBtn.textureNormal = ADataManager.GetAImageFromAtlas(tt, "btn_inject");
+		_injectBtn.textureDown = ADataManager.GetAImageFromAtlas(tt, "btn_inject_selected");
 
 		#region FightingBehavior
 		GuardCombatAction fightBehavior = (GuardCombatAction)GetBehaviour(NPCBehaviourType.Fighting);

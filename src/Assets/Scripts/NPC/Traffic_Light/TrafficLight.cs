@@ -14,8 +14,7 @@ public class TrafficLight : MonoBehaviour {
 	public MeshRenderer green {
 		get {
 			if(_green==null){
-				GameObject tempGO = (GameObject)transform.FindChild("sema").FindChild("LShapedTrafficLights").FindChild("LightGreen").gameObject;
-				_green = tempGO.GetComponent<MeshRenderer>();
+				_green = transform.FindChild("sema").FindChild("LShapedTrafficLights").FindChild("LightGreen").gameObject.GetComponent<MeshRenderer>();
 			}
 			return _green;
 		}
@@ -24,8 +23,7 @@ public class TrafficLight : MonoBehaviour {
 	public MeshRenderer yellow {
 		get {
 			if(_yellow==null){
-				GameObject tempGO = (GameObject)transform.FindChild("sema").FindChild("LShapedTrafficLights").FindChild("LightYellow").gameObject;
-				_yellow = tempGO.GetComponent<MeshRenderer>();
+				_yellow = transform.FindChild("sema").FindChild("LShapedTrafficLights").FindChild("LightYellow").gameObject.GetComponent<MeshRenderer>();
 			}
 			return _yellow;
 		}
@@ -34,8 +32,7 @@ public class TrafficLight : MonoBehaviour {
 	public MeshRenderer red {
 		get {
 			if(_red==null){
-				GameObject tempGO = (GameObject)transform.FindChild("sema").FindChild("LShapedTrafficLights").FindChild("LightRed").gameObject;
-				_red = tempGO.GetComponent<MeshRenderer>();
+				_red = transform.FindChild("sema").FindChild("LShapedTrafficLights").FindChild("LightRed").gameObject.GetComponent<MeshRenderer>();
 			}
 			return _red;
 		}

@@ -94,16 +94,16 @@ public class NPCCop : MonoBehaviour
 
 		//BTN TALK
 		_talkBtnStyle = new AStyle();
-		_talkBtnStyle.textureNormal = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas (atlasSelect, "btn_chat");
-		_talkBtnStyle.textureDown = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas (atlasSelect, "btn_chat_selected");
+		_talkBtnStyle.textureNormal = ADataManager.GetAImageFromAtlas (atlasSelect, "btn_chat");
+		_talkBtnStyle.textureDown = ADataManager.GetAImageFromAtlas (atlasSelect, "btn_chat_selected");
 
 		//WINDOW SPEACH BG
-		_windowBg = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas (atlasSelect, "chat_window");
+		_windowBg = ADataManager.GetAImageFromAtlas (atlasSelect, "chat_window");
 
 		//BTN OKAY
 		_btnOkay = new AStyle();
-		_btnOkay.textureNormal = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas (atlasSelect, "btn_okay");
-		_btnOkay.textureDown = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas (atlasSelect, "btn_okay_selected");
+		_btnOkay.textureNormal = ADataManager.GetAImageFromAtlas (atlasSelect, "btn_okay");
+		_btnOkay.textureDown = ADataManager.GetAImageFromAtlas (atlasSelect, "btn_okay_selected");
 
 		//-> Style View
 		_headerTextStyle = new GUIStyle ();

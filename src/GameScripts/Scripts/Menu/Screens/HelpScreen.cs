@@ -20,11 +20,11 @@
 		{
 			Texture2D atlas = ADataManager.GetTexture("Atlas/MenuScene_01",true);
 			
-			_helpBg = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas,"helpscreen");
+			_helpBg = ADataManager.GetAImageFromAtlas(atlas,"helpscreen");
 			
 			_closeBtn = new AStyle();
-			_closeBtn.textureNormal = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas,"btn_exit_sm");
-			_closeBtn.textureDown = (AImage.FromAtlas)ADataManager.GetAImageFromAtlas(atlas,"btn_exit_selected_sm");
+			_closeBtn.textureNormal = ADataManager.GetAImageFromAtlas(atlas,"btn_exit_sm");
+			_closeBtn.textureDown = ADataManager.GetAImageFromAtlas(atlas,"btn_exit_selected_sm");
 			
 			_rectFreeToResize = false;
 			
