@@ -10,7 +10,7 @@ public class Clue
 	public AcceptedEvidence acceptedEvidence;
 	public string name;
 	public string analyzeText;
-	public bool analyze;
+	public bool analyzed;
 	public bool isMatched;
 
 	public Clue(ClueType type)
@@ -54,7 +54,7 @@ public class Clue
 
 	public void Analyze()
 	{
-		analyze = true;
+		analyzed = true;
 	}
 
 	public void Match()

@@ -189,7 +189,7 @@ public class GameModelPlayerPrefs{
 			for (int i =0; i < GameModel.Instance.crimeSceneModelData.listCollectedClues.Count; i++) {
 				PlayerPrefs.SetInt (caseIDKey + "CRIME_SCENE_COLLECTED_CLUES_TYPE_" + i.ToString (), (int)GameModel.Instance.crimeSceneModelData.listCollectedClues [i].type);
 				PlayerPrefs.SetInt (caseIDKey + "CRIME_SCENE_COLLECTED_CLUES_GROUPTYPE_" + i.ToString (), (int)GameModel.Instance.crimeSceneModelData.listCollectedClues [i].groupType);
-				PlayerPrefs.SetInt (caseIDKey + "CRIME_SCENE_COLLECTED_CLUES_ANALYZED_" + i.ToString (), GameModel.Instance.crimeSceneModelData.listCollectedClues[i].analyze ? 1 : 0);
+				PlayerPrefs.SetInt (caseIDKey + "CRIME_SCENE_COLLECTED_CLUES_ANALYZED_" + i.ToString (), GameModel.Instance.crimeSceneModelData.listCollectedClues[i].analyzed ? 1 : 0);
 				PlayerPrefs.SetInt (caseIDKey + "CRIME_SCENE_COLLECTED_CLUES_MATCHED_" + i.ToString (), GameModel.Instance.crimeSceneModelData.listCollectedClues[i].isMatched ? 1 : 0);
 				PlayerPrefs.SetInt (caseIDKey + "CRIME_SCENE_COLLECTED_CLUES_ACCEPTED_EVIDENCE_" + i.ToString (), (int)GameModel.Instance.crimeSceneModelData.listCollectedClues[i].acceptedEvidence);
 				PlayerPrefs.SetInt (caseIDKey + "CRIME_SCENE_COLLECTED_CLUES_ACTION_TYPE_" + i.ToString (), (int)GameModel.Instance.crimeSceneModelData.listCollectedClues [i].actionType);
@@ -349,10 +349,10 @@ public class GameModelPlayerPrefs{
 			//Load Crime Scene
 		
 		if (PlayerPrefs.HasKey(caseIDKey + "CRIME_SCENE_OBJECTS_NUMBER")) {
-			CrimeSceneModelData cameSceneModelData = new CrimeSceneModelData ();
+			CrimeSceneModelData crimeSceneModelData = new CrimeSceneModelData ();
 			
-			cameSceneModelData.objectsData = new CrimeSceneObjectModelData[PlayerPrefs.GetInt (caseIDKey + "CRIME_SCENE_OBJECTS_NUMBER")];
-			for (int i = 0; i < cameSceneModelData.objectsData.Length; i++) {
+			crimeSceneModelData.objectsData = new CrimeSceneObjectModelData[PlayerPrefs.GetInt (caseIDKey + "CRIME_SCENE_OBJECTS_NUMBER")];
+			for (int i = 0; i < crimeSceneModelData.objectsData.Length; i++) {
 				CrimeSceneObjectType sceneObjectType = (CrimeSceneObjectType)PlayerPrefs.GetInt (caseIDKey + "CRIME_SCENE_OBJECT_TYPE_" + i.ToString ());
 				string resourceObjectName = PlayerPrefs.GetString (caseIDKey + "CRIME_SCENE_OBJECT_RESOURCENAME_" + i.ToString ()); 
 				Vector3 objectPosition = GetVector3 (caseIDKey + "CRIME_SCENE_OBJECT_POSITION_" + i.ToString ());
@@ -368,25 +368,25 @@ public class GameModelPlayerPrefs{
 				clue.name = PlayerPrefs.GetString (caseIDKey + "CRIME_SCENE_OBJECT_CLUE_NAME" + i.ToString ());
 				clue.analyzeText = PlayerPrefs.GetString (caseIDKey + "CRIME_SCENE_OBJECT_CLUE_ANALYZE_TEXT" + i.ToString ());
 				
-				cameSceneModelData.objectsData[i] = new CrimeSceneObjectModelData (sceneObjectType, resourceObjectName, objectPosition, objectRotation, objectScale, clue);
+				crimeSceneModelData.objectsData[i] = new CrimeSceneObjectModelData (sceneObjectType, resourceObjectName, objectPosition, objectRotation, objectScale, clue);
 			}
 			
-			cameSceneModelData.listCollectedClues = new List<Clue>();
+			crimeSceneModelData.listCollectedClues = new List<Clue>();
 			for (int i = 0; i < PlayerPrefs.GetInt (caseIDKey + "CRIME_SCENE_COLLECTED_CLUES_NUMBER"); i++) {
 				ClueType clueType =  (ClueType)PlayerPrefs.GetInt (caseIDKey + "CRIME_SCENE_COLLECTED_CLUES_TYPE_" + i.ToString ());
 				Clue clue = new Clue(clueType);
 				clue.groupType = (ClueGroupType)PlayerPrefs.GetInt (caseIDKey + "CRIME_SCENE_COLLECTED_CLUES_GROUPTYPE_" + i.ToString ());
-				clue.analyze = (PlayerPrefs.GetInt (caseIDKey + "CRIME_SCENE_COLLECTED_CLUES_ANALYZED_" + i.ToString()) == 1)?true:false;
+				clue.analyzed = (PlayerPrefs.GetInt (caseIDKey + "CRIME_SCENE_COLLECTED_CLUES_ANALYZED_" + i.ToString()) == 1)?true:false;
 				clue.isMatched = (PlayerPrefs.GetInt (caseIDKey + "CRIME_SCENE_COLLECTED_CLUES_MATCHED_" + i.ToString()) == 1)?true:false;
 				clue.acceptedEvidence = (AcceptedEvidence)PlayerPrefs.GetInt (caseIDKey + "CRIME_SCENE_COLLECTED_CLUES_ACCEPTED_EVIDENCE_" + i.ToString ());
 				clue.actionType = (ActionType)PlayerPrefs.GetInt (caseIDKey + "CRIME_SCENE_COLLECTED_CLUES_ACTION_TYPE_" + i.ToString ());
 				clue.analyseTextType = (ClueAnalyseTextType)PlayerPrefs.GetInt (caseIDKey + "CRIME_SCENE_COLLECTED_CLUES_ANALYZE_TEXT_TYPE_" + i.ToString ());
 				clue.name = PlayerPrefs.GetString (caseIDKey + "CRIME_SCENE_COLLECTED_CLUES_NAME_" + i.ToString ());
 				clue.analyzeText = PlayerPrefs.GetString (caseIDKey + "CRIME_SCENE_COLLECTED_CLUES_ANALYZE_TEXT_" + i.ToString ());
-				cameSceneModelData.listCollectedClues.Add(clue);
+				crimeSceneModelData.listCollectedClues.Add(clue);
 			}
 			
-			GameModel.Instance.crimeSceneModelData = cameSceneModelData;
+			GameModel.Instance.crimeSceneModelData = crimeSceneModelData;
 		}
 		
 			//Load Suspect Location

@@ -16,7 +16,7 @@ public class LaboratoryTests
 		List<Clue> clues = GameModel.Instance.crimeSceneModelData.listCollectedClues;
 		for (int i = 0; i < clues.Count; i++)
 			play.TapAnalyze(0).Do("wait 3.1");
-		Assert.True(clues.TrueForAll((clue) => clue.analyze));
+		Assert.True(clues.TrueForAll((clue) => clue.analyzed));
 
 		Case found = GameModel.Instance.currentCase;
 		play.WaitFor("All the evidence leads to " + found.killerFirstName + " " + found.killerLastName + ".");
@@ -66,8 +66,8 @@ public class LaboratoryTests
 
 		play.Do("wait 3");
 		List<Clue> clues = GameModel.Instance.crimeSceneModelData.listCollectedClues;
-		Assert.True(clues[0].analyze);
-		Assert.False(clues[1].analyze);
+		Assert.True(clues[0].analyzed);
+		Assert.False(clues[1].analyzed);
 		Assert.False(play.Shows("label \"Analyzing...\""));
 	}
 }

@@ -26,34 +26,34 @@ public class InGamePauseMenu {
 	}
 	
 	public void AInitialize(){
-		AImage temp = ADataManager.GetTexture("Atlas/InGamePauseMenu_01", true);
-		_windowBackground = ADataManager.GetAImageFromAtlas(temp, "pause_menu_backing");
+		AImage atlas = ADataManager.GetTexture("Atlas/InGamePauseMenu_01", true);
+		_windowBackground = ADataManager.GetAImageFromAtlas(atlas, "pause_menu_backing");
 		
 		_buttonResume = new AStyle(); 
-		_buttonResume.textureNormal = ADataManager.GetAImageFromAtlas(temp, "resume_btn");
-		_buttonResume.textureDown = ADataManager.GetAImageFromAtlas(temp, "resume_btn_selected");
+		_buttonResume.textureNormal = ADataManager.GetAImageFromAtlas(atlas, "resume_btn");
+		_buttonResume.textureDown = ADataManager.GetAImageFromAtlas(atlas, "resume_btn_selected");
 		
 		_buttonProfile = new AStyle(); 
-		_buttonProfile.textureNormal = ADataManager.GetAImageFromAtlas(temp, "profile_btn");
-		_buttonProfile.textureDown = ADataManager.GetAImageFromAtlas(temp, "profile_btn_selected");
+		_buttonProfile.textureNormal = ADataManager.GetAImageFromAtlas(atlas, "profile_btn");
+		_buttonProfile.textureDown = ADataManager.GetAImageFromAtlas(atlas, "profile_btn_selected");
 		
 		_buttonCase = new AStyle(); 
-		_buttonCase.textureNormal = ADataManager.GetAImageFromAtlas(temp, "case_btn");
-		_buttonCase.textureDown = ADataManager.GetAImageFromAtlas(temp, "case_btn_selected");
-		_caseDisabledBtn = ADataManager.GetAImageFromAtlas(temp, "case_btn_disabled");
+		_buttonCase.textureNormal = ADataManager.GetAImageFromAtlas(atlas, "case_btn");
+		_buttonCase.textureDown = ADataManager.GetAImageFromAtlas(atlas, "case_btn_selected");
+		_caseDisabledBtn = ADataManager.GetAImageFromAtlas(atlas, "case_btn_disabled");
 		
 		
 		_buttonSettings = new AStyle(); 
-		_buttonSettings.textureNormal = ADataManager.GetAImageFromAtlas(temp, "settings_btn");
-		_buttonSettings.textureDown = ADataManager.GetAImageFromAtlas(temp, "settings_btn_selected");
+		_buttonSettings.textureNormal = ADataManager.GetAImageFromAtlas(atlas, "settings_btn");
+		_buttonSettings.textureDown = ADataManager.GetAImageFromAtlas(atlas, "settings_btn_selected");
 		
 		_buttonExit = new AStyle(); 
-		_buttonExit.textureNormal = ADataManager.GetAImageFromAtlas(temp, "btn_exit_sm");
-		_buttonExit.textureDown = ADataManager.GetAImageFromAtlas(temp, "btn_exit_selected_sm");
+		_buttonExit.textureNormal = ADataManager.GetAImageFromAtlas(atlas, "btn_exit_sm");
+		_buttonExit.textureDown = ADataManager.GetAImageFromAtlas(atlas, "btn_exit_selected_sm");
 		
 		_buttonMainMenu = new AStyle(); 
-		_buttonMainMenu.textureNormal = ADataManager.GetAImageFromAtlas(temp, "main_menu_512x128");
-		_buttonMainMenu.textureDown = ADataManager.GetAImageFromAtlas(temp, "main_menu_active_512x128");
+		_buttonMainMenu.textureNormal = ADataManager.GetAImageFromAtlas(atlas, "main_menu_512x128");
+		_buttonMainMenu.textureDown = ADataManager.GetAImageFromAtlas(atlas, "main_menu_active_512x128");
 		
 		_activeCase = new ActiveCaseManager();
 		_activeCase.AInitialize();

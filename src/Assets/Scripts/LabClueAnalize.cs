@@ -48,12 +48,12 @@ public class LabClueAnalize {
 		}
 		
 		public void Draw(int x, float y){
-			if(!_clue.analyze){
+			if(!_clue.analyzed){
 				AGUI.DrawTexture(new Rect(AScreen.width/2 + x, AScreen.height/2 + y, _backgroundChange.width, _backgroundChange.height), (TextureAtlas)_backgroundChange);
 			}else{
 				AGUI.DrawTexture(new Rect(AScreen.width/2 + x, AScreen.height/2 + y, _backgroundChangeWhite.width, _backgroundChangeWhite.height), (TextureAtlas)_backgroundChangeWhite);
 			}
-			if(!_clue.analyze){
+			if(!_clue.analyzed){
 				AGUI.Label(new Rect(AScreen.width/2 + 150f, AScreen.height/2 + (y - 25f),200,200),_textButton,_textButtonStyle);
 				
 				if(AGUI.Button(new Rect(AScreen.width/2 + (x + 267),AScreen.height/2 + (y + 20f), _bottomAnalyze.textureNormal.width, _bottomAnalyze.textureNormal.height), _bottomAnalyze))
@@ -127,12 +127,12 @@ public class LabClueAnalize {
 		{
 			_buttons[i] = new LabAnalyzeNode();
 			_buttons[i].AInitialize(collectedClues[i], _dictClueImages[collectedClues[i].type]);
-			LabAnalyzeNode temp = _buttons[i];
+			LabAnalyzeNode node = _buttons[i];
 			_buttons[i].onAnalyzeButtonClicked+= (()=>{
 				if(_openWindowLoading == true){
 					return;
 				}
-				StartLoading(temp);
+				StartLoading(node);
 				
 			});
 			

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class CharacterProfileManager
 {
-	private static string _headerActiveCase = "Character Profile";
+	private static string _headerCharacterProfile = "Character Profile";
 	public bool activated;
 	bool _activatedMissionScore, _activatedCollectibles, _activatedLandmarks, _activatedVehicles, _activatedWeapons, _activatedBloodslides;
 	private GUIStyle _headerStyle;
@@ -25,7 +25,7 @@ public class CharacterProfileManager
 	private string _collectiblesString;
 	
 	private Rect _missionScoreDescriptionRect;
-	private float _leftBorder, _rightBorder, _upperBorder, _bottomBorder;
+	private float _leftBorder, _contentWidth, _upperBorder, _contentHeight;
 	
 	private CarModelType _activeCarModel;
 	private BloodSlideManager _bloodSlideManager;
@@ -47,50 +47,50 @@ public class CharacterProfileManager
 		_descriptionStyle = new AStyle();
 		_descriptionStyle.font = ADataManager.GetFont("Fonts/Conduit_28", true);
 		
-		AImage inGameMenu = ADataManager.GetTexture("Atlas/ActiveCase_01", true);
+		AImage activeCaseAtlas = ADataManager.GetTexture("Atlas/ActiveCase_01", true);
 		
-		_windowBackground = ADataManager.GetAImageFromAtlas(inGameMenu, "active_case_bg");
+		_windowBackground = ADataManager.GetAImageFromAtlas(activeCaseAtlas, "active_case_bg");
 		
 		_buttonMissionScore = new AStyle();
-		_missionScoreBtn = ADataManager.GetAImageFromAtlas(inGameMenu, "btn_mission_score");
-		_missionScoreBtnSelected = ADataManager.GetAImageFromAtlas(inGameMenu, "btn_mission_score_selected");
+		_missionScoreBtn = ADataManager.GetAImageFromAtlas(activeCaseAtlas, "btn_mission_score");
+		_missionScoreBtnSelected = ADataManager.GetAImageFromAtlas(activeCaseAtlas, "btn_mission_score_selected");
 		_buttonMissionScore.textureNormal = _missionScoreBtnSelected;
 		_buttonMissionScore.textureDown = _missionScoreBtnSelected;
 		
 		
 		_buttonCollectibles = new AStyle();
-		_collectiblesBtn = ADataManager.GetAImageFromAtlas(inGameMenu, "btn_collectibles");
-		_collectiblesBtnSelected = ADataManager.GetAImageFromAtlas(inGameMenu, "btn_collectibles_selected");
+		_collectiblesBtn = ADataManager.GetAImageFromAtlas(activeCaseAtlas, "btn_collectibles");
+		_collectiblesBtnSelected = ADataManager.GetAImageFromAtlas(activeCaseAtlas, "btn_collectibles_selected");
 		_buttonCollectibles.textureNormal = _collectiblesBtn;
 		_buttonCollectibles.textureDown = _collectiblesBtnSelected;
 		
 		_buttonLandmarks = new AStyle();
-		_landmarksBtn = ADataManager.GetAImageFromAtlas(inGameMenu, "btn_landmarks");
-		_landmarksBtnSelected = ADataManager.GetAImageFromAtlas(inGameMenu, "btn_landmarks_selected");
+		_landmarksBtn = ADataManager.GetAImageFromAtlas(activeCaseAtlas, "btn_landmarks");
+		_landmarksBtnSelected = ADataManager.GetAImageFromAtlas(activeCaseAtlas, "btn_landmarks_selected");
 		_buttonLandmarks.textureNormal = _landmarksBtn;
 		_buttonLandmarks.textureDown = _landmarksBtnSelected;
 		
 		_buttonVehicles = new AStyle();
-		_vehiclesBtn = ADataManager.GetAImageFromAtlas(inGameMenu, "btn_vehicles");
-		_vehiclesBtnSelected = ADataManager.GetAImageFromAtlas(inGameMenu, "btn_vehicles_selected");
+		_vehiclesBtn = ADataManager.GetAImageFromAtlas(activeCaseAtlas, "btn_vehicles");
+		_vehiclesBtnSelected = ADataManager.GetAImageFromAtlas(activeCaseAtlas, "btn_vehicles_selected");
 		_buttonVehicles.textureNormal = _vehiclesBtn;
 		_buttonVehicles.textureDown = _vehiclesBtnSelected;
 		
 		_buttonWeapons = new AStyle();
-		_weaponsBtn = ADataManager.GetAImageFromAtlas(inGameMenu, "btn_weapons");
-		_weaponsBtnSelected = ADataManager.GetAImageFromAtlas(inGameMenu, "btn_weapons_selected");
+		_weaponsBtn = ADataManager.GetAImageFromAtlas(activeCaseAtlas, "btn_weapons");
+		_weaponsBtnSelected = ADataManager.GetAImageFromAtlas(activeCaseAtlas, "btn_weapons_selected");
 		_buttonWeapons.textureNormal = _weaponsBtn;
 		_buttonWeapons.textureDown = _weaponsBtnSelected;
 		
 		_buttonBloodSlides = new AStyle();
-		_bloodslidesBtn = ADataManager.GetAImageFromAtlas(inGameMenu, "btn_bloodslides");
-		_bloodslidesBtnSelected = ADataManager.GetAImageFromAtlas(inGameMenu, "btn_bloodslides_selected");
+		_bloodslidesBtn = ADataManager.GetAImageFromAtlas(activeCaseAtlas, "btn_bloodslides");
+		_bloodslidesBtnSelected = ADataManager.GetAImageFromAtlas(activeCaseAtlas, "btn_bloodslides_selected");
 		_buttonBloodSlides.textureNormal = _bloodslidesBtn;
 		_buttonBloodSlides.textureDown = _bloodslidesBtnSelected;
 		
 		_buttonExit = new AStyle();
-		_buttonExit.textureNormal = ADataManager.GetAImageFromAtlas(inGameMenu, "btn_exit_sm");
-		_buttonExit.textureDown = ADataManager.GetAImageFromAtlas(inGameMenu, "btn_exit_selected_sm");
+		_buttonExit.textureNormal = ADataManager.GetAImageFromAtlas(activeCaseAtlas, "btn_exit_sm");
+		_buttonExit.textureDown = ADataManager.GetAImageFromAtlas(activeCaseAtlas, "btn_exit_selected_sm");
 		
 		_missionScoreString = "Complete Missions: " + 
 							  GameModel.Instance.GetListOfSavedCases().Length +
@@ -103,18 +103,18 @@ public class CharacterProfileManager
 							  "\n\n";
 		_leftBorder = AScreen.halfWidth - 159;
 		_upperBorder = AScreen.halfHeight - 155;
-		_rightBorder = 538;
-		_bottomBorder = 390;
-		_missionScoreDescriptionRect = new Rect(_leftBorder, _upperBorder, _rightBorder, _bottomBorder);
+		_contentWidth = 538;
+		_contentHeight = 390;
+		_missionScoreDescriptionRect = new Rect(_leftBorder, _upperBorder, _contentWidth, _contentHeight);
 		
-		AImage menuImage = ADataManager.GetTexture("Atlas/InGameMenu_01", true);
+		AImage inGameMenuAtlas = ADataManager.GetTexture("Atlas/InGameMenu_01", true);
 		_leftCarSelectArrow = new AStyle();
-		_leftCarSelectArrow.textureNormal = ADataManager.GetAImageFromAtlas(menuImage, "vehicle_arrow_right_disabled");
-		_leftCarSelectArrow.textureDown = ADataManager.GetAImageFromAtlas(menuImage, "vehicle_arrow_right_selected");
+		_leftCarSelectArrow.textureNormal = ADataManager.GetAImageFromAtlas(inGameMenuAtlas, "vehicle_arrow_right_disabled");
+		_leftCarSelectArrow.textureDown = ADataManager.GetAImageFromAtlas(inGameMenuAtlas, "vehicle_arrow_right_selected");
 		
 		_rightCarSelectArrow = new AStyle();
-		_rightCarSelectArrow.textureNormal = ADataManager.GetAImageFromAtlas(menuImage, "vehicle_arrow_left_disabled");
-		_rightCarSelectArrow.textureDown = ADataManager.GetAImageFromAtlas(menuImage, "vehicle_arrow_left_selected");
+		_rightCarSelectArrow.textureNormal = ADataManager.GetAImageFromAtlas(inGameMenuAtlas, "vehicle_arrow_left_disabled");
+		_rightCarSelectArrow.textureDown = ADataManager.GetAImageFromAtlas(inGameMenuAtlas, "vehicle_arrow_left_selected");
 		
 		_selectCarSelectedStyle = new GUIStyle();
 		_selectCarSelectedStyle.font = ADataManager.GetFont("Fonts/Conduit_40", true);
@@ -135,7 +135,7 @@ public class CharacterProfileManager
 		
 		AGUI.DrawTexture( new Rect(AScreen.halfWidth-_windowBackground.width*0.5f,AScreen.halfHeight-_windowBackground.height*0.5f + 20,_windowBackground.width,_windowBackground.height - 40),_windowBackground );
 		
-		AGUI.Label(new Rect(AScreen.halfWidth-197, AScreen.halfHeight-250,500,200),_headerActiveCase,_headerStyle);
+		AGUI.Label(new Rect(AScreen.halfWidth-197, AScreen.halfHeight-250,500,200),_headerCharacterProfile,_headerStyle);
 		
 		if(AGUI.Button( new Rect(AScreen.halfWidth + 399,AScreen.halfHeight-270,_buttonExit.textureNormal.width ,_buttonExit.textureNormal.height ),_buttonExit, 60))
 		{
@@ -208,9 +208,9 @@ public class CharacterProfileManager
 		{
 			_leftBorder = AScreen.halfWidth - 159;
 			_upperBorder = AScreen.halfHeight - 170;
-			_rightBorder = 538;
-			_bottomBorder = 440;
-			_missionScoreDescriptionRect = new Rect(_leftBorder, _upperBorder, _rightBorder, _bottomBorder);
+			_contentWidth = 538;
+			_contentHeight = 440;
+			_missionScoreDescriptionRect = new Rect(_leftBorder, _upperBorder, _contentWidth, _contentHeight);
 			
 			AGUI.TextButton (_missionScoreDescriptionRect, _missionScoreString, _descriptionStyle);
 		}
@@ -220,9 +220,9 @@ public class CharacterProfileManager
 			
 			_leftBorder = AScreen.halfWidth - 159;
 			_upperBorder = AScreen.halfHeight - 155;
-			_rightBorder = 538;
-			_bottomBorder = 390;
-			_missionScoreDescriptionRect = new Rect(_leftBorder, _upperBorder, _rightBorder, _bottomBorder);
+			_contentWidth = 538;
+			_contentHeight = 390;
+			_missionScoreDescriptionRect = new Rect(_leftBorder, _upperBorder, _contentWidth, _contentHeight);
 			for( int i=0; i<8; i++ )
 			{
 				AGUI.TextButton(new Rect(_missionScoreDescriptionRect.x, _missionScoreDescriptionRect.y + i * 52, _missionScoreDescriptionRect.width, _missionScoreDescriptionRect.height), "Find Stuff "+(i+1)+": "+((i+1)*100)+"pts", _descriptionStyle);
@@ -233,9 +233,9 @@ public class CharacterProfileManager
 		{
 			_leftBorder = AScreen.halfWidth - 159;
 			_upperBorder = AScreen.halfHeight - 165;
-			_rightBorder = 555;
-			_bottomBorder = 440;
-			_missionScoreDescriptionRect = new Rect(_leftBorder, _upperBorder, _rightBorder, _bottomBorder);
+			_contentWidth = 555;
+			_contentHeight = 440;
+			_missionScoreDescriptionRect = new Rect(_leftBorder, _upperBorder, _contentWidth, _contentHeight);
 			
 			string texto = "Escape available.";
 			AGUI.TextButton(_missionScoreDescriptionRect, texto, _descriptionStyle);

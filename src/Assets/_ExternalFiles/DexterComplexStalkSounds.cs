@@ -10,8 +10,7 @@ public class DexterComplexStalkSounds
             return;
         _alreadyPlayedFirstGuardSeenSound = true;
 
-        string killerName1 = GameModel.Instance.currentCase.killerFirstName;
-        string killerName2 = GameModel.Instance.currentCase.killerLastName;
+        string killerFirstName = GameModel.Instance.currentCase.killerFirstName;
 
         AudioClip[] lines = new AudioClip[10];
         int lineCount = 0;
@@ -22,14 +21,14 @@ public class DexterComplexStalkSounds
         {
             case 0:
 				lines[0] = ADataManager.GetAudio("Audio/VOs/303/Seems that", true);
-                lines[1] = ADataManager.GetAudio("Audio/VOs/Names/" + killerName1, true);
+                lines[1] = ADataManager.GetAudio("Audio/VOs/Names/" + killerFirstName, true);
 				lines[2] = ADataManager.GetAudio("Audio/VOs/303/isn't alone", true);
                 lineCount = 3;
                 break;
 
             case 1:
                 //("%KILLERNAME% has friends, I have to be careful and avoid them");
-                lines[0] = ADataManager.GetAudio("Audio/VOs/Names/" + killerName1, true);
+                lines[0] = ADataManager.GetAudio("Audio/VOs/Names/" + killerFirstName, true);
 				lines[1] = ADataManager.GetAudio("Audio/VOs/303/has friends, I have to be careful and avoid them", true);
                 lineCount=2;
                 break;

@@ -23,7 +23,7 @@ public class PoliceLabEvidence {
 
 	// Textures
 	private AImage.FromAtlas _windowBackground;
-	private AImage.FromAtlas _buttonHeight;
+	private AImage.FromAtlas _buttonImage;
 	private AImage.FromAtlas _backgroundLabResult;
 
 	// Buttons
@@ -125,9 +125,9 @@ public class PoliceLabEvidence {
 		_windowBackground = ADataManager.GetAImageFromAtlas(atlas, "police_lab_bg");
 		_backgroundLabResult = ADataManager.GetAImageFromAtlas(atlas, "police_lab_popup");
 						
-		_buttonHeight = ADataManager.GetAImageFromAtlas(atlas, "clue_evidence_btn");
+		_buttonImage = ADataManager.GetAImageFromAtlas(atlas, "clue_evidence_btn");
 
-		_heightButton = _buttonHeight.height;
+		_heightButton = _buttonImage.height;
 		
 		_buttonExit = new AStyle();
 		_buttonExit.textureNormal = ADataManager.GetAImageFromAtlas(atlas, "btn_exit_sm");

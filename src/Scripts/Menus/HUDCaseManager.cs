@@ -432,13 +432,13 @@ public class HUDCaseManager : ABehaviour<HudBehaviour>
 		infoCase 	+= "Case Number Of Clue/Evidences: " + GameModel.Instance.currentCase.totalCluesEvidences + " \n";
 		infoCase 	+= "Case Number Of Guards: " + GameModel.Instance.currentCase.numberOfGuards + " \n";
 		infoCase 	+= "Case Number Of Cops: " + GameModel.Instance.currentCase.listOfCops.Count + " ( ";
-		for (int cops = 0; cops < GameModel.Instance.currentCase.listOfCops.Count; cops++)
+		for (int i = 0; i < GameModel.Instance.currentCase.listOfCops.Count; i++)
 		{
-			if (cops > 0)
+			if (i > 0)
 			{
 				infoCase += ", ";
 			}
-			infoCase += GameModel.Instance.currentCase.listOfCops[cops].ToString() + " ";
+			infoCase += GameModel.Instance.currentCase.listOfCops[i].ToString() + " ";
 		}
 		infoCase += ")\n\n";
 

@@ -232,17 +232,17 @@ public class HUDCrimeScene : ABehaviour<HudBehaviour>
 
 		if (rightActionOnClue)
 		{
-			bool alreadyCollectedClue = true;
+			bool isNewClue = true;
 			foreach (Clue c in GameModel.Instance.crimeSceneModelData.listCollectedClues)
 			{
 				if (crimeObject.placedClue.type == c.type)
 				{
-					alreadyCollectedClue = false;
+					isNewClue = false;
 					break;
 				}
 			}
 
-			if (alreadyCollectedClue)
+			if (isNewClue)
 			{
 				PlayFoundClueVO(crimeObject.objectType);
 

@@ -175,7 +175,7 @@ public class GameAlerts
 	public void AOnGUI()
 	{
 		_sizeTextGameAlert = Mathf.Clamp(_textStyle.CalcSize(new GUIContent(_textGameAlert)).x, _sizeHeaderGameAlert + 150, 650);
-		float _textSizeUp = _textStyle.CalcHeight(new GUIContent(_textGameAlert), _sizeTextGameAlert);
+		float textHeight = _textStyle.CalcHeight(new GUIContent(_textGameAlert), _sizeTextGameAlert);
 		
 		if (!activated)
 		{
@@ -193,7 +193,7 @@ public class GameAlerts
 			}
 		}
 		
-		Vector2 size = new Vector2(_sizeTextGameAlert, Mathf.Clamp(_textSizeUp + 30, 100, 500));
+		Vector2 size = new Vector2(_sizeTextGameAlert, Mathf.Clamp(textHeight + 30, 100, 500));
 		Rect backGround = new Rect(AScreen.halfWidth - size.x*0.5f - _windowBG.border.left, AScreen.halfHeight - size.y*0.5f - _windowBG.border.top, size.x + _windowBG.border.left + _windowBG.border.right, size.y + _windowBG.border.bottom + _windowBG.border.top);
 
 		GUI.Label(backGround, string.Empty, _windowBG);

@@ -114,7 +114,7 @@ public class LoadGameMenu : ABehaviour<MenuBehaviour>
 			{
 				if (_currentSelectedItem == indentifier)
 				{
-					SaveSelected(_saveGames[indentifier].id);
+					SaveSelected(_saveGames[indentifier].caseID);
 				}
 				else
 				{
@@ -267,9 +267,9 @@ public class LoadGameMenu : ABehaviour<MenuBehaviour>
 		
 	    public event System.Action<int> onSelected;
 	    public bool selected = false;
-		public int ID;
+		public int index;
 		public string name;
-		public int id;
+		public int caseID;
 		
 		public string saveDate;
 		public string saveTime;
@@ -283,16 +283,16 @@ public class LoadGameMenu : ABehaviour<MenuBehaviour>
 		
 		public MenuListItem(int p_ID, GUIStyle p_textStyle)
 		{
-			ID = p_ID;
+			index = p_ID;
 			textStyle = p_textStyle;
 			activated = false;
 		}
 		
-		public MenuListItem(int p_ID, string p_name, int p_level, string p_saveDate, string p_saveTime, AStyle p_style, GUIStyle p_textStyle)
+		public MenuListItem(int p_ID, string p_name, int p_caseID, string p_saveDate, string p_saveTime, AStyle p_style, GUIStyle p_textStyle)
 		{
-			ID = p_ID;
+			index = p_ID;
 			name = p_name;
-			id = p_level;
+			caseID = p_caseID;
 			saveDate = p_saveDate;
 			saveTime = p_saveTime;
 			
@@ -304,7 +304,7 @@ public class LoadGameMenu : ABehaviour<MenuBehaviour>
 		
 		public void Draw(float roolBase)
 		{
-			Rect drawRect = new Rect(5, (height * ID) + roolBase, width, height);
+			Rect drawRect = new Rect(5, (height * index) + roolBase, width, height);
 			
 			
 			if (style != null)
@@ -327,7 +327,7 @@ public class LoadGameMenu : ABehaviour<MenuBehaviour>
 					
 					if(onSelected != null)
 					{
-						onSelected(ID);
+						onSelected(index);
 					}
 				}
 				
@@ -342,7 +342,7 @@ public class LoadGameMenu : ABehaviour<MenuBehaviour>
 			
 			if (activated)
 			{
-				textToDraw += id + ".";
+				textToDraw += caseID + ".";
 				textToDraw += "   " + name;
 				textToDraw += "   " + saveDate;
 				textToDraw += "   " + saveTime;

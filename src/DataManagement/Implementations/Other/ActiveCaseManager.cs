@@ -12,7 +12,7 @@ public class ActiveCaseManager
 	AImage.FromAtlas 	_windowBackground, _evidenceBack;
 	AStyle _buttonCurrentTask, _buttonCluesFound, _buttonEvidenceFound, _buttonCaseInfo, _buttonExit;
 	
-	float _leftBorder, _rightBorder, _upperBorder, _bottomBorder;
+	float _leftBorder, _descriptionWidth, _upperBorder, _descriptionHeight;
 	
 	GUIStyle 	_headerStyle;
 	AStyle 		_descriptionStyle;
@@ -84,10 +84,10 @@ public class ActiveCaseManager
 	
 	  _leftBorder = AScreen.halfWidth - 159f;
 	  _upperBorder = AScreen.halfHeight - 155f;
-	  _rightBorder = 538f;
-	  _bottomBorder = 390f;
+	  _descriptionWidth = 538f;
+	  _descriptionHeight = 390f;
 	 
-	 	_caseDescriptionRect = new Rect(_leftBorder, _upperBorder, _rightBorder, _bottomBorder);
+	 	_caseDescriptionRect = new Rect(_leftBorder, _upperBorder, _descriptionWidth, _descriptionHeight);
 	}
 	
 	public float offsetX, offsetY, sizeX, sizeY;
@@ -157,10 +157,10 @@ public class ActiveCaseManager
 		{
 			_leftBorder = AScreen.halfWidth - 159f;
 	  	_upperBorder = AScreen.halfHeight - 155f;
-	  	_rightBorder = 538f;
-	 		_bottomBorder = 390f;
+	  	_descriptionWidth = 538f;
+	 		_descriptionHeight = 390f;
 	 		
-	 		_caseDescriptionRect = new Rect(_leftBorder, _upperBorder, _rightBorder, _bottomBorder);
+	 		_caseDescriptionRect = new Rect(_leftBorder, _upperBorder, _descriptionWidth, _descriptionHeight);
 	  	
 	  	AGUI.TextButton(_caseDescriptionRect, GameModel.Instance.currentCase.currentTask, _descriptionStyle);
 	  	
@@ -171,9 +171,9 @@ public class ActiveCaseManager
 	  {
 	      _leftBorder = AScreen.halfWidth - 159f;
 			  _upperBorder = AScreen.halfHeight - 155f;
-			  _rightBorder = 538f;
-			  _bottomBorder = 390f;
-			  _caseDescriptionRect = new Rect(_leftBorder, _upperBorder, _rightBorder, _bottomBorder);
+			  _descriptionWidth = 538f;
+			  _descriptionHeight = 390f;
+			  _caseDescriptionRect = new Rect(_leftBorder, _upperBorder, _descriptionWidth, _descriptionHeight);
 	  		AGUI.TextButton(_caseDescriptionRect, GameModel.Instance.currentCase.caseInfo, _descriptionStyle);
 	  	return;
 	  }
@@ -205,7 +205,7 @@ public class ActiveCaseManager
 				
 				string analyzeText = string.Empty;
 				
-				if(GameModel.Instance.crimeSceneModelData.listCollectedClues[i].analyze == false)
+				if(GameModel.Instance.crimeSceneModelData.listCollectedClues[i].analyzed == false)
 				{
 					analyzeText="Not analyzed";
 				}

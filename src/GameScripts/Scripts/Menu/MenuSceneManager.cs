@@ -13,7 +13,7 @@ public class MenuSceneManager : AScene<MenuBehaviour>
 			ATimer.TimedFunction(3,()=>{AScreen.FadeIn(0.5f);});
 		}
 		
-		AGameCenter.Authenticate((erg)=>{});
+		AGameCenter.Authenticate((success)=>{});
 	}
 	
 	public override void OnGUI ()

@@ -83,11 +83,11 @@ public class SoundManager : AMonoBehaviour {
 		case SoundLayer.BackgroundMusic: case SoundLayer.CarBackgroundMusic: 
 
 			if(layer == SoundLayer.BackgroundMusic) {
-				instance._backgroundSoundNodule = ASound.PlayBackgroundMusic(clip, 4, ATweenEase.Linear, 4);
+				instance._backgroundSoundNodule = ASound.PlayBackgroundMusic(clip, 4, ATweenEase.Linear, (int)SoundLayer.BackgroundMusic);
 				return _instance._backgroundSoundNodule;
 			}
 			else if(layer == SoundLayer.CarBackgroundMusic) {
-				instance._carSoundNodule = ASound.Play2D(clip, 5);
+				instance._carSoundNodule = ASound.Play2D(clip, (int)SoundLayer.CarBackgroundMusic);
 				return instance._carSoundNodule;
 			}
 			break;

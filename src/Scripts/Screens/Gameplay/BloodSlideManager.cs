@@ -87,7 +87,7 @@ public class BloodSlideManager
 		
 		AGUI.BeginGroup(new Rect(_groupRect.x, _groupRect.y, _groupRect.width + 100, _groupRect.height + 100));
 		{
-			_sliderContainer.Open(_bloodSlides.Length * 150);
+			_sliderContainer.Open(_bloodSlides.Length * BloodSlide.Height);
 			
 			DrawSlides();
 			

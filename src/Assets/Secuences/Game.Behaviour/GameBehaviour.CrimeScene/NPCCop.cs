@@ -237,8 +237,8 @@ public class NPCCop : MonoBehaviour
 			}
 			
 			//Header
-			Vector2 requeriments = _headerTextStyle.CalcSize (new GUIContent(npcName));
-			AGUI.Label (new Rect(250-requeriments.x*0.5f, 22, requeriments.x, 100), npcName, _headerTextStyle);
+			Vector2 headerSize = _headerTextStyle.CalcSize (new GUIContent(npcName));
+			AGUI.Label (new Rect(250-headerSize.x*0.5f, 22, headerSize.x, 100), npcName, _headerTextStyle);
 			
 			//Description
 			AGUI.Label (new Rect(35, 75, 420, 165), _textToShow, _contentTextStyle);

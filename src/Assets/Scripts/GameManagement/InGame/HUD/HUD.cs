@@ -73,7 +73,7 @@ public class HUD : ABehaviourManager<HudBehaviour>
 	{
 		if(focused)
 		{
-			AGameCenter.Authenticate(delegate(bool erg){});
+			AGameCenter.Authenticate(delegate(bool success){});
 		}
 	}
 

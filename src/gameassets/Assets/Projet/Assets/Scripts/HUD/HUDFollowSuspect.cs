@@ -109,7 +109,7 @@ public class HUDFollowSuspect : ABehaviour<HudBehaviour>
     string fn = GameModel.Instance.currentCase.killerFirstName;
     string ln = GameModel.Instance.currentCase.killerLastName;
 
-    AudioClip[] a = new AudioClip[10];
+    AudioClip[] clips = new AudioClip[10];
     int count = 0;
 
     if (Random.Range(0, 10) < 5)
@@ -117,19 +117,19 @@ public class HUDFollowSuspect : ABehaviour<HudBehaviour>
       switch (Random.Range(0, 3))
       {
         case 0:
-          a[0] = ADataManager.GetAudio("Audio/VOs/202/Following");
-          a[1] = ADataManager.GetAudio("Audio/VOs/Names/" + fn);
-          a[2] = ADataManager.GetAudio("Audio/VOs/202/shouldn't be too difficult");
+          clips[0] = ADataManager.GetAudio("Audio/VOs/202/Following");
+          clips[1] = ADataManager.GetAudio("Audio/VOs/Names/" + fn);
+          clips[2] = ADataManager.GetAudio("Audio/VOs/202/shouldn't be too difficult");
           count += 3;
           break;
         case 1:
-          a[0] = ADataManager.GetAudio("Audio/VOs/202/Following someone is an art form");
+          clips[0] = ADataManager.GetAudio("Audio/VOs/202/Following someone is an art form");
           count += 1;
           break;
         case 2:
-          a[0] = ADataManager.GetAudio("Audio/VOs/202/This is my favorite part");
-          a[1] = ADataManager.GetAudio("Audio/VOs/Names/" + fn);
-          a[2] = ADataManager.GetAudio("Audio/VOs/202/lead me");
+          clips[0] = ADataManager.GetAudio("Audio/VOs/202/This is my favorite part");
+          clips[1] = ADataManager.GetAudio("Audio/VOs/Names/" + fn);
+          clips[2] = ADataManager.GetAudio("Audio/VOs/202/lead me");
           count += 3;
           break;
       }
@@ -138,10 +138,10 @@ public class HUDFollowSuspect : ABehaviour<HudBehaviour>
     {
       if (GameModel.Instance.currentCase.killerBody.gender == NPCGender.Male)
       {
-        a[0] = ADataManager.GetAudio("Audio/VOs/202/There he is");
-        a[1] = ADataManager.GetAudio("Audio/VOs/Names/" + fn);
-        a[2] = ADataManager.GetAudio("Audio/VOs/Names/" + ln);
-        a[3] = ADataManager.GetAudio("Audio/VOs/202/I have to follow him carefully");
+        clips[0] = ADataManager.GetAudio("Audio/VOs/202/There he is");
+        clips[1] = ADataManager.GetAudio("Audio/VOs/Names/" + fn);
+        clips[2] = ADataManager.GetAudio("Audio/VOs/Names/" + ln);
+        clips[3] = ADataManager.GetAudio("Audio/VOs/202/I have to follow him carefully");
         count += 4;
       }
       else
@@ -149,16 +149,16 @@ public class HUDFollowSuspect : ABehaviour<HudBehaviour>
         switch (Random.Range(0, 2))
         {
           case 0:
-            a[0] = ADataManager.GetAudio("Audio/VOs/202/There she is");
-            a[1] = ADataManager.GetAudio("Audio/VOs/Names/" + fn);
-            a[2] = ADataManager.GetAudio("Audio/VOs/Names/" + ln);
-            a[3] = ADataManager.GetAudio("Audio/VOs/202/I have to follow her carefully");
+            clips[0] = ADataManager.GetAudio("Audio/VOs/202/There she is");
+            clips[1] = ADataManager.GetAudio("Audio/VOs/Names/" + fn);
+            clips[2] = ADataManager.GetAudio("Audio/VOs/Names/" + ln);
+            clips[3] = ADataManager.GetAudio("Audio/VOs/202/I have to follow her carefully");
             count += 4;
             break;
           case 1:
-            a[0] = ADataManager.GetAudio("Audio/VOs/Names/" + fn);
-            a[1] = ADataManager.GetAudio("Audio/VOs/Names/" + ln);
-            a[2] = ADataManager.GetAudio("Audio/VOs/202/I need to blend in");
+            clips[0] = ADataManager.GetAudio("Audio/VOs/Names/" + fn);
+            clips[1] = ADataManager.GetAudio("Audio/VOs/Names/" + ln);
+            clips[2] = ADataManager.GetAudio("Audio/VOs/202/I need to blend in");
             count += 3;
             break;
         }
@@ -167,7 +167,7 @@ public class HUDFollowSuspect : ABehaviour<HudBehaviour>
 
     if (count != 0)
     {
-      SoundManager.PlaySoundSequence(a, count, SoundLayer.DexterImportant);
+      SoundManager.PlaySoundSequence(clips, count, SoundLayer.DexterImportant);
     }
   }
 
@@ -176,35 +176,35 @@ public class HUDFollowSuspect : ABehaviour<HudBehaviour>
     string fn = GameModel.Instance.currentCase.killerFirstName;
     string ln = GameModel.Instance.currentCase.killerLastName; 
 
-    AudioClip[] a = new AudioClip[10];
+    AudioClip[] clips = new AudioClip[10];
     int count = 0;
 
     switch (Random.Range(0, 4))
     {
       case 0:
-        a[0] = ADataManager.GetAudio("Audio/VOs/205/My Dark Passenger is starting to whisper wicked thoughts");
+        clips[0] = ADataManager.GetAudio("Audio/VOs/205/My Dark Passenger is starting to whisper wicked thoughts");
         count += 1;
         break;
       case 1:
-        a[0] = ADataManager.GetAudio("Audio/VOs/205/A momentary pause to be absolutely");
+        clips[0] = ADataManager.GetAudio("Audio/VOs/205/A momentary pause to be absolutely");
         count += 1;
         break;
       case 2:
-        a[0] = ADataManager.GetAudio("Audio/VOs/205/This is it");
-        a[1] = ADataManager.GetAudio("Audio/VOs/Names/" + fn);
-        a[2] = ADataManager.GetAudio("Audio/VOs/Names/" + ln);
-        a[3] = ADataManager.GetAudio("Audio/VOs/205/secret little hide away");
+        clips[0] = ADataManager.GetAudio("Audio/VOs/205/This is it");
+        clips[1] = ADataManager.GetAudio("Audio/VOs/Names/" + fn);
+        clips[2] = ADataManager.GetAudio("Audio/VOs/Names/" + ln);
+        clips[3] = ADataManager.GetAudio("Audio/VOs/205/secret little hide away");
         count += 4;
         break;
       case 3:
-        a[0] = ADataManager.GetAudio("Audio/VOs/205/Harry taught me what I needed to stay alive");
+        clips[0] = ADataManager.GetAudio("Audio/VOs/205/Harry taught me what I needed to stay alive");
         count += 1;
         break;
     }
 
     if (count != 0) 
     {
-      SoundManager.PlaySoundSequence(a, count, SoundLayer.DexterImportant);
+      SoundManager.PlaySoundSequence(clips, count, SoundLayer.DexterImportant);
     }
   }
 

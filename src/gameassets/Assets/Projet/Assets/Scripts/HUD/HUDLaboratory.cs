@@ -107,30 +107,30 @@ public class HUDLaboratory : ABehaviour<HudBehaviour>
   {
     if (GameModel.Instance.currentGameState == CaseState.AnalyzingClues)
     {
-      bool clueAnalyzed = true;
+      bool noClueAnalyzed = true;
       for (int i = 0; i < GameModel.Instance.crimeSceneModelData.listCollectedClues.Count; i++)
       {
-        if (GameModel.Instance.crimeSceneModelData.listCollectedClues[i].analyze)
+        if (GameModel.Instance.crimeSceneModelData.listCollectedClues[i].analyzed)
         {
-          clueAnalyzed = false;
+          noClueAnalyzed = false;
         }
       }
-      if (clueAnalyzed)
+      if (noClueAnalyzed)
       {
         GameAlerts.ShowAlert("You need to get to the lab and see what you can find.", 4f);
       }
     }
     else if (GameModel.Instance.currentGameState == CaseState.MatchingEvidences)
     {
-      bool evidenceMatched = true;
+      bool noEvidenceMatched = true;
       for (int i = 0; i < GameModel.Instance.suspectLocationModelData.listCollectedEvidencesObject.Count; i++)
       {
         if (GameModel.Instance.suspectLocationModelData.listCollectedEvidencesObject[i].isMatched)
         {
-          evidenceMatched = false;
+          noEvidenceMatched = false;
         }
       }
-      if (evidenceMatched)
+      if (noEvidenceMatched)
       {
         GameModel.Instance.SetCurrentTask("Go to the lab to match the collected evidence.");
         GameAlerts.ShowAlert("Let's see…is " + GameModel.Instance.currentCase.killerFirstName + " the one?", 3f);
@@ -225,15 +225,15 @@ public class HUDLaboratory : ABehaviour<HudBehaviour>
 
   public void ShowMatchEvidences()
   {
-    bool evidenceMatched = true;
+    bool allEvidenceMatched = true;
     for (int i = 0; i < GameModel.Instance.suspectLocationModelData.listCollectedEvidencesObject.Count; i++)
     {
       if (!GameModel.Instance.suspectLocationModelData.listCollectedEvidencesObject[i].isMatched)
       {
-        evidenceMatched = false;
+        allEvidenceMatched = false;
       }
     }
-    if (evidenceMatched)
+    if (allEvidenceMatched)
     {
       GameAlerts.ShowAlert("You have already found the killer.", false);
     }
@@ -261,7 +261,7 @@ public class HUDLaboratory : ABehaviour<HudBehaviour>
 
     for (int i = 0; i < GameModel.Instance.crimeSceneModelData.listCollectedClues.Count; i++)
     {
-      if (GameModel.Instance.crimeSceneModelData.listCollectedClues[i].analyze)
+      if (GameModel.Instance.crimeSceneModelData.listCollectedClues[i].analyzed)
       {
         nClueAnalyzed++;
       }
@@ -278,46 +278,46 @@ public class HUDLaboratory : ABehaviour<HudBehaviour>
         string fn = GameModel.Instance.currentCase.killerFirstName;
         string ln = GameModel.Instance.currentCase.killerLastName;
 
-        AudioClip[] a = new AudioClip[10];
+        AudioClip[] clips = new AudioClip[10];
         int count = 0;
 
         switch (UnityEngine.Random.Range(0, 5))
         {
           case 0:
-            a[0] = ADataManager.GetAudio("Audio/VOs/109/Killing");
-            a[1] = ADataManager.GetAudio("Audio/VOs/Names/" + fn);
-            a[2] = ADataManager.GetAudio("Audio/VOs/109/will bring peace to my world");
+            clips[0] = ADataManager.GetAudio("Audio/VOs/109/Killing");
+            clips[1] = ADataManager.GetAudio("Audio/VOs/Names/" + fn);
+            clips[2] = ADataManager.GetAudio("Audio/VOs/109/will bring peace to my world");
             count += 3;
             break;
           case 1:
-            a[0] = ADataManager.GetAudio("Audio/VOs/Names/" + fn);
-            a[1] = ADataManager.GetAudio("Audio/VOs/Names/" + ln);
-            a[2] = ADataManager.GetAudio("Audio/VOs/109/what secrets are you hiding");
+            clips[0] = ADataManager.GetAudio("Audio/VOs/Names/" + fn);
+            clips[1] = ADataManager.GetAudio("Audio/VOs/Names/" + ln);
+            clips[2] = ADataManager.GetAudio("Audio/VOs/109/what secrets are you hiding");
             count += 3;
             break;
           case 2:
-            a[0] = ADataManager.GetAudio("Audio/VOs/109/Soon");
-            a[1] = ADataManager.GetAudio("Audio/VOs/Names/" + fn);
-            a[2] = ADataManager.GetAudio("Audio/VOs/109/we will know exactly who you are");
+            clips[0] = ADataManager.GetAudio("Audio/VOs/109/Soon");
+            clips[1] = ADataManager.GetAudio("Audio/VOs/Names/" + fn);
+            clips[2] = ADataManager.GetAudio("Audio/VOs/109/we will know exactly who you are");
             count += 3;
             break;
           case 3:
-            a[0] = ADataManager.GetAudio("Audio/VOs/Names/" + fn);
-            a[1] = ADataManager.GetAudio("Audio/VOs/Names/" + ln);
-            a[2] = ADataManager.GetAudio("Audio/VOs/109/No record at all");
+            clips[0] = ADataManager.GetAudio("Audio/VOs/Names/" + fn);
+            clips[1] = ADataManager.GetAudio("Audio/VOs/Names/" + ln);
+            clips[2] = ADataManager.GetAudio("Audio/VOs/109/No record at all");
             count += 3;
             break;
           case 4:
-            a[0] = ADataManager.GetAudio("Audio/VOs/Names/" + fn);
-            a[1] = ADataManager.GetAudio("Audio/VOs/Names/" + ln);
-            a[2] = ADataManager.GetAudio("Audio/VOs/109/Looks guilty, but looks can be deceiving");
+            clips[0] = ADataManager.GetAudio("Audio/VOs/Names/" + fn);
+            clips[1] = ADataManager.GetAudio("Audio/VOs/Names/" + ln);
+            clips[2] = ADataManager.GetAudio("Audio/VOs/109/Looks guilty, but looks can be deceiving");
             count += 3;
             break;
         }
 
         if (count != 0)
         {
-          SoundManager.PlaySoundSequence(a, count, SoundLayer.DexterExposable);
+          SoundManager.PlaySoundSequence(clips, count, SoundLayer.DexterExposable);
         }
 
         GameModel.Instance.SetCurrentTask(
@@ -338,7 +338,7 @@ public class HUDLaboratory : ABehaviour<HudBehaviour>
     string fn = GameModel.Instance.currentCase.killerFirstName;
     string ln = GameModel.Instance.currentCase.killerLastName;
 
-    AudioClip[] a = new AudioClip[10];
+    AudioClip[] clips = new AudioClip[10];
     int count = 0;
 
     if (UnityEngine.Random.Range(0, 3) < 2)
@@ -346,22 +346,22 @@ public class HUDLaboratory : ABehaviour<HudBehaviour>
       switch (UnityEngine.Random.Range(0, 3))
       {
         case 0:
-          a[0] = ADataManager.GetAudio("Audio/VOs/301/All the evidence matches the clues found at the crime scene");
-          a[1] = ADataManager.GetAudio("Audio/VOs/Names/" + fn);
-          a[2] = ADataManager.GetAudio("Audio/VOs/Names/" + ln);
-          a[3] = ADataManager.GetAudio("Audio/VOs/301/congratulations");
+          clips[0] = ADataManager.GetAudio("Audio/VOs/301/All the evidence matches the clues found at the crime scene");
+          clips[1] = ADataManager.GetAudio("Audio/VOs/Names/" + fn);
+          clips[2] = ADataManager.GetAudio("Audio/VOs/Names/" + ln);
+          clips[3] = ADataManager.GetAudio("Audio/VOs/301/congratulations");
           count += 4;
           break;
         case 1:
-          a[0] = ADataManager.GetAudio("Audio/VOs/Names/" + fn);
-          a[1] = ADataManager.GetAudio("Audio/VOs/Names/" + ln);
-          a[2] = ADataManager.GetAudio("Audio/VOs/301/everything matches, the code of Harry has been satisfied… see you soon");
+          clips[0] = ADataManager.GetAudio("Audio/VOs/Names/" + fn);
+          clips[1] = ADataManager.GetAudio("Audio/VOs/Names/" + ln);
+          clips[2] = ADataManager.GetAudio("Audio/VOs/301/everything matches, the code of Harry has been satisfied… see you soon");
           count += 3;
           break;
         case 2:
-          a[0] = ADataManager.GetAudio("Audio/VOs/Names/" + fn);
-          a[1] = ADataManager.GetAudio("Audio/VOs/Names/" + ln);
-          a[2] = ADataManager.GetAudio("Audio/VOs/301/is guilty the Code of Harry is satisfied, soon so will my Dark Passenger");
+          clips[0] = ADataManager.GetAudio("Audio/VOs/Names/" + fn);
+          clips[1] = ADataManager.GetAudio("Audio/VOs/Names/" + ln);
+          clips[2] = ADataManager.GetAudio("Audio/VOs/301/is guilty the Code of Harry is satisfied, soon so will my Dark Passenger");
           count += 3;
           break;
       }
@@ -370,19 +370,19 @@ public class HUDLaboratory : ABehaviour<HudBehaviour>
     {
       if (GameModel.Instance.currentCase.killerBody.gender == NPCGender.Male)
       {
-        a[0] = ADataManager.GetAudio("Audio/VOs/301/He's the one, the code has been satisfied");
+        clips[0] = ADataManager.GetAudio("Audio/VOs/301/He's the one, the code has been satisfied");
         count += 1;
       }
       else
       {
-        a[0] = ADataManager.GetAudio("Audio/VOs/301/She's the one, the code has been satisfied");
+        clips[0] = ADataManager.GetAudio("Audio/VOs/301/She's the one, the code has been satisfied");
         count += 1;
       }
     }
 
     if (count != 0)
     {
-      SoundManager.PlaySoundSequence(a, count, SoundLayer.DexterImportant);
+      SoundManager.PlaySoundSequence(clips, count, SoundLayer.DexterImportant);
     }
   }
   #endregion
