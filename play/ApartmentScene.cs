@@ -19,7 +19,7 @@ public static partial class Scenes
 		CaseGenerator caseGenerator = Create("CaseGenerator").AddComponent<CaseGenerator>();
 		GameObject exit = Box("TriggerExit", null, new Vector3(5f, 1f, 0f), new Vector3(1f, 2f, 2f), true);
 
-		DexterApartmentBehaviour location = BuildLocation<DexterApartmentBehaviour>(LocationType.DexterApartment, dexter, hud, caseGenerator, cameraManager, exit);
+		BuildLocation<DexterApartmentBehaviour>(LocationType.DexterApartment, dexter, hud, caseGenerator, cameraManager, exit);
 		Activate();
 	}
 

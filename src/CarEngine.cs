@@ -36,7 +36,7 @@ public class CarEngine : MonoBehaviour
 	private bool _handBrakeActive;
 	private ATweenNodule _handBrakeTween;
 	
-	private float _horizontalAxis, _verticalAxis;
+	private float _verticalAxis, _horizontalAxis;
 	private bool _handBrakePressed;
 	
 	private ASoundNodule _engineSound;
@@ -134,10 +134,10 @@ public class CarEngine : MonoBehaviour
 			_handBrakeTween.Stop();
 			_handBrakeTween = ATween.FloatTo(HandBrakeStiffnes, _originalRearWheelsStiffnes, 3,
 			                                 false, ATweenEase.CubicOut, 0,
-			     (newSpeed) =>
+			     (newStiffness) =>
 				{
 					WheelFrictionCurve _specialFriction = rearWheels[0].sidewaysFriction;
-					_specialFriction.stiffness = newSpeed;
+					_specialFriction.stiffness = newStiffness;
 					foreach(var wheel in rearWheels)
 					{
 						wheel.sidewaysFriction = _specialFriction;
@@ -160,10 +160,10 @@ public class CarEngine : MonoBehaviour
 		}
 	}
 	
-	public void ReceiveInput(float horizontalAxis, float verticalAxis, bool handbrakeActive)
+	public void ReceiveInput(float verticalAxis, float horizontalAxis, bool handbrakeActive)
 	{
-		_verticalAxis = verticalAxis;
 		_horizontalAxis = horizontalAxis;
+		_verticalAxis = verticalAxis;
 		_handBrakePressed = handbrakeActive;
 	}
 	
@@ -186,8 +186,8 @@ public class CarEngine : MonoBehaviour
 		
 		ClearCarBuffers();
 		ManageGear();
-		ManageAcceleration(_horizontalAxis);
-		ManageDirection(_verticalAxis);
+		ManageAcceleration(_verticalAxis);
+		ManageDirection(_horizontalAxis);
 		ManageWheelGraphics();
 		ManageHandBrake(_handBrakePressed);
 		ManageFlipAvoidance();
@@ -345,18 +345,18 @@ public class CarEngine : MonoBehaviour
 			wheel.brakeTorque = brakeTorque;
 		}
 	}
-	private void StepInTheAccelerator(float currentGear)
+	private void StepInTheAccelerator(float torque)
 	{
 		foreach(var wheel in frontWheels)
 		{
-			wheel.motorTorque = currentGear;
+			wheel.motorTorque = torque;
 		}
 		
 		if(!_handBrakeActive)
 		{
 			foreach(var wheel in rearWheels)
 			{
-				wheel.motorTorque = currentGear;
+				wheel.motorTorque = torque;
 			}
 		}
 	}

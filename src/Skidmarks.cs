@@ -44,25 +44,25 @@ public class Skidmarks : MonoBehaviour
 			if (intensity < 0)
 				return -1;
 			
-			MarkSection _skidmarks0 = _skidmarks[_numMarks % maxMarks];
+			MarkSection currentSection = _skidmarks[_numMarks % maxMarks];
 			
-			_skidmarks0.pos = pos + normal * groundOffset;
-			_skidmarks0.normal = normal;
-			_skidmarks0.intensity = intensity;
-			_skidmarks0.lastIndex = lastIndex;
+			currentSection.pos = pos + normal * groundOffset;
+			currentSection.normal = normal;
+			currentSection.intensity = intensity;
+			currentSection.lastIndex = lastIndex;
 			
 			if (lastIndex != -1) {
-				MarkSection _skidmarks1 = _skidmarks[lastIndex % maxMarks];
-				Vector3 dir = _skidmarks0.pos - _skidmarks1.pos;
+				MarkSection lastSection = _skidmarks[lastIndex % maxMarks];
+				Vector3 dir = currentSection.pos - lastSection.pos;
 				Vector3 sideDir = Vector3.Cross(dir, normal).normalized;
-				_skidmarks0.posl = (_skidmarks0.pos + sideDir * markWidth*0.5f);
-				_skidmarks0.posr = (_skidmarks0.pos - sideDir * markWidth*0.5f);
+				currentSection.posl = (currentSection.pos + sideDir * markWidth*0.5f);
+				currentSection.posr = (currentSection.pos - sideDir * markWidth*0.5f);
 				
-				_skidmarks0.tangent = new Vector4(sideDir.x, sideDir.y, sideDir.z, 1);
-				if (_skidmarks1.lastIndex == -1) {
-					_skidmarks1.tangent = _skidmarks0.tangent;
-					_skidmarks1.posl = (_skidmarks0.pos + sideDir * markWidth*0.5f);
-					_skidmarks1.posr = (_skidmarks0.pos - sideDir * markWidth*0.5f);
+				currentSection.tangent = new Vector4(sideDir.x, sideDir.y, sideDir.z, 1);
+				if (lastSection.lastIndex == -1) {
+					lastSection.tangent = currentSection.tangent;
+					lastSection.posl = (currentSection.pos + sideDir * markWidth*0.5f);
+					lastSection.posr = (currentSection.pos - sideDir * markWidth*0.5f);
 				}
 			}		
 			

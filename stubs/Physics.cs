@@ -201,9 +201,9 @@ namespace UnityEngine
 				else if (!stays)
 				{
 					Vector3 va = Velocity(pair.a), vb = Velocity(pair.b);
-					Bounds x = pair.a.bounds, y = pair.b.bounds;
-					Vector3 lo = x.min, hi = x.max, olo = y.min, ohi = y.max;
-					Vector3 point = new Vector3(Mathf.Max(lo.x, olo.x) + Mathf.Min(hi.x, ohi.x), Mathf.Max(lo.y, olo.y) + Mathf.Min(hi.y, ohi.y), Mathf.Max(lo.z, olo.z) + Mathf.Min(hi.z, ohi.z)) * 0.5f;
+					Bounds boundsA = pair.a.bounds, boundsB = pair.b.bounds;
+					Vector3 aMin = boundsA.min, aMax = boundsA.max, bMin = boundsB.min, bMax = boundsB.max;
+					Vector3 point = new Vector3(Mathf.Max(aMin.x, bMin.x) + Mathf.Min(aMax.x, bMax.x), Mathf.Max(aMin.y, bMin.y) + Mathf.Min(aMax.y, bMax.y), Mathf.Max(aMin.z, bMin.z) + Mathf.Min(aMax.z, bMax.z)) * 0.5f;
 					Send(pair.a, "OnCollisionEnter", new Collision(pair.b, vb - va, point));
 					Send(pair.b, "OnCollisionEnter", new Collision(pair.a, va - vb, point));
 				}

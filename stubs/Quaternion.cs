@@ -40,7 +40,7 @@ namespace UnityEngine
 				}
 				else
 				{
-					ax = m12 < 0f ? (float)Math.PI / 2f : -(float)Math.PI / 2f;
+					ax = m12 < 0f ? Mathf.PI / 2f : -Mathf.PI / 2f;
 					ay = (float)Math.Atan2(-m20, m00);
 					az = 0f;
 				}

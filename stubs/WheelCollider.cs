@@ -28,7 +28,7 @@ namespace UnityEngine
 
 		internal void Roll(float speed)
 		{
-			_rpm = radius > 0f ? speed / (2f * (float)Math.PI * radius) * 60f : 0f;
+			_rpm = radius > 0f ? speed / (2f * Mathf.PI * radius) * 60f : 0f;
 		}
 	}
 }

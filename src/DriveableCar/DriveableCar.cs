@@ -68,9 +68,9 @@ public abstract class DriveableCar : InteractiveObject
 		};
 	}
 	
-	public virtual void ReceiveInputs(float steer, float throttle, bool handbreakActive)
+	public virtual void ReceiveInputs(float throttle, float steer, bool handbreakActive)
 	{
-		engine.ReceiveInput(steer, throttle, handbreakActive);
+		engine.ReceiveInput(throttle, steer, handbreakActive);
 	}
 	
 	public virtual void ClearDoorListeners()

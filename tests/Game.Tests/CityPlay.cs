@@ -4,23 +4,23 @@ using UnityEngine;
 
 public static class CityPlay
 {
-	public const int Accept = 86;
-	public const int Decline = 268;
+	public const int AcceptX = 86;
+	public const int DeclineX = 268;
 
 	public static Play ToCity(this Play play)
 	{
 		return play.ToApartment().WaitFor("Welcome to Miami").Do("key Return", "key W+LeftShift 1", "wait 3");
 	}
 
-	public static Play AnswerCall(this Play play, int button)
+	public static Play AnswerCall(this Play play, int buttonX)
 	{
 		play.Do("wait 14").WaitFor("Calling...").WaitFor("Calling...").Do("wait 1");
-		return play.Do("tap " + (play.Rect("texture protoCall")[0] + button) + " 646");
+		return play.Do("tap " + (play.Rect("texture protoCall")[0] + buttonX) + " 646");
 	}
 
 	public static Play AcceptCall(this Play play)
 	{
-		return play.AnswerCall(Accept).Do("tap " + (play.Rect("texture protoCall")[0] + Accept) + " 646", "wait 1");
+		return play.AnswerCall(AcceptX).Do("tap " + (play.Rect("texture protoCall")[0] + AcceptX) + " 646", "wait 1");
 	}
 
 	public static Play Reenter(this Play play, CaseState state, LocationType from)

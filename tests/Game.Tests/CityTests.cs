@@ -79,11 +79,11 @@ public class CityTests
 	[Fact]
 	public void DecliningTheCallMakesThePhoneRingAgainLater()
 	{
-		Play play = new Play().ToCity().AnswerCall(CityPlay.Decline).Do("wait 1");
+		Play play = new Play().ToCity().AnswerCall(CityPlay.DeclineX).Do("wait 1");
 		Assert.Equal(CaseState.WaitingACall, GameModel.Instance.currentGameState);
 		Assert.Null(GameModel.Instance.currentCase);
 		Assert.False(play.Shows("protoCall"));
-		play.AnswerCall(CityPlay.Accept);
+		play.AnswerCall(CityPlay.AcceptX);
 		Assert.True(play.Shows("texture protoCall"));
 	}
 

@@ -34,13 +34,13 @@ public class DexterCar : DriveableCar
 		base.AFixedUpdate();
 	}
 	
-	private void OnCollisionEnter(Collision collisionPoint)
+	private void OnCollisionEnter(Collision collision)
 	{
-		if(collisionPoint.transform.tag == "Car"
-		   || collisionPoint.transform.tag == "DynamicPhysicObjects")
+		if(collision.transform.tag == "Car"
+		   || collision.transform.tag == "DynamicPhysicObjects")
 		{
 			GameModel.Instance.RegisterPerfectDrivingFail();
-			Instantiate(sparklesParticle, collisionPoint.contacts[0].point, sparklesParticle.transform.rotation);
+			Instantiate(sparklesParticle, collision.contacts[0].point, sparklesParticle.transform.rotation);
 		}
 	}
 }

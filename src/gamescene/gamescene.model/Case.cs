@@ -473,26 +473,26 @@ public class Case
     private void SelectCrimeSceneLocation()
     {
 
-        List<CrimeSceneType> foo = new List<CrimeSceneType>();
-        foo.Add(CrimeSceneType.InteriorApartment);
-        foo.Add(CrimeSceneType.InteriorWarehouse);
-        foo.Add(CrimeSceneType.InteriorRunDownApartment);
-        foo.Add(CrimeSceneType.BaskteballArena);
-        foo.Add(CrimeSceneType.InteriorLuxuryApartment);
-        foo.Add(CrimeSceneType.Warehouse);
+        List<CrimeSceneType> crimeSceneTypes = new List<CrimeSceneType>();
+        crimeSceneTypes.Add(CrimeSceneType.InteriorApartment);
+        crimeSceneTypes.Add(CrimeSceneType.InteriorWarehouse);
+        crimeSceneTypes.Add(CrimeSceneType.InteriorRunDownApartment);
+        crimeSceneTypes.Add(CrimeSceneType.BaskteballArena);
+        crimeSceneTypes.Add(CrimeSceneType.InteriorLuxuryApartment);
+        crimeSceneTypes.Add(CrimeSceneType.Warehouse);
 
-        if (foo.Count > 1 && _caseID > 0)
+        if (crimeSceneTypes.Count > 1 && _caseID > 0)
         {
             Case _lastCase = GameModel.Instance.GetSavedCase(_caseID - 1);
 
             if (_lastCase != null)
             {
-                if (foo.Contains(_lastCase.crimeSceneLocationType))
-                    foo.Remove(_lastCase.crimeSceneLocationType);
+                if (crimeSceneTypes.Contains(_lastCase.crimeSceneLocationType))
+                    crimeSceneTypes.Remove(_lastCase.crimeSceneLocationType);
             }
         }
 
-        _crimeSceneLocationType = foo[UnityEngine.Random.Range(0, foo.Count)];
+        _crimeSceneLocationType = crimeSceneTypes[UnityEngine.Random.Range(0, crimeSceneTypes.Count)];
     }
 
     /// <summary>
@@ -500,26 +500,26 @@ public class Case
     /// </summary>
     private void SelectSuspectLocation()
     {
-        List<SuspectLocationType> foo = new List<SuspectLocationType>();
+        List<SuspectLocationType> suspectLocationTypes = new List<SuspectLocationType>();
 
-        foo.Add(SuspectLocationType.InteriorChurchBasement);
-        foo.Add(SuspectLocationType.InteriorTruckKillerApartment);
-        foo.Add(SuspectLocationType.InteriorTravisApartment);
-        foo.Add(SuspectLocationType.InteriorAbandonedBoxingGim);
-        foo.Add(SuspectLocationType.Aquarium);
+        suspectLocationTypes.Add(SuspectLocationType.InteriorChurchBasement);
+        suspectLocationTypes.Add(SuspectLocationType.InteriorTruckKillerApartment);
+        suspectLocationTypes.Add(SuspectLocationType.InteriorTravisApartment);
+        suspectLocationTypes.Add(SuspectLocationType.InteriorAbandonedBoxingGim);
+        suspectLocationTypes.Add(SuspectLocationType.Aquarium);
 
-        if (foo.Count > 1 && _caseID > 0)
+        if (suspectLocationTypes.Count > 1 && _caseID > 0)
         {
             Case _lastCase = GameModel.Instance.GetSavedCase(_caseID - 1);
 
             if (_lastCase != null)
             {
-                if (foo.Contains(_lastCase.suspectLocationType))
-                    foo.Remove(_lastCase.suspectLocationType);
+                if (suspectLocationTypes.Contains(_lastCase.suspectLocationType))
+                    suspectLocationTypes.Remove(_lastCase.suspectLocationType);
             }
         }
 
-        _suspectLocationType = foo[UnityEngine.Random.Range(0, foo.Count)];
+        _suspectLocationType = suspectLocationTypes[UnityEngine.Random.Range(0, suspectLocationTypes.Count)];
     }
 
     /// <summary>
@@ -527,24 +527,24 @@ public class Case
     /// </summary>
     private void SelectStalkLocation()
     {
-        System.Collections.Generic.List<StalkLocationType> foo = new System.Collections.Generic.List<StalkLocationType>();
+        System.Collections.Generic.List<StalkLocationType> stalkLocationTypes = new System.Collections.Generic.List<StalkLocationType>();
 
-        foo.Add(StalkLocationType.Club);
-        foo.Add(StalkLocationType.Bank);
-        foo.Add(StalkLocationType.CubanRestaurant);
+        stalkLocationTypes.Add(StalkLocationType.Club);
+        stalkLocationTypes.Add(StalkLocationType.Bank);
+        stalkLocationTypes.Add(StalkLocationType.CubanRestaurant);
 
-        if (foo.Count > 1 && _caseID > 0)
+        if (stalkLocationTypes.Count > 1 && _caseID > 0)
         {
             Case _lastCase = GameModel.Instance.GetSavedCase(_caseID - 1);
 
             if (_lastCase != null)
             {
-                if (foo.Contains(_lastCase.stalkLocationType))
-                    foo.Remove(_lastCase.stalkLocationType);
+                if (stalkLocationTypes.Contains(_lastCase.stalkLocationType))
+                    stalkLocationTypes.Remove(_lastCase.stalkLocationType);
             }
         }
 
-        _stalkLocationType = foo[UnityEngine.Random.Range(0, foo.Count)];
+        _stalkLocationType = stalkLocationTypes[UnityEngine.Random.Range(0, stalkLocationTypes.Count)];
 
         if (Application.isEditor)
         {

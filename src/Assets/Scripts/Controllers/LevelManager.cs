@@ -4,7 +4,7 @@ using System;
 
 /// <summary>
 /// Resposible to control the level (spawn NPC in level, spawn cars, define timers, etc). You can set the maximum number of NPCs and cars to be spawned
-/// using the MaxNPCNumber and MaxCarsNumber. Also, the area to be spawned is defined by the location of the paths (carPaths and citizenPaths).
+/// using the MaxCitizensInSceneNumber and MaxCarsInSceneNumber. Also, the area to be spawned is defined by the location of the paths (carPaths and citizenPaths).
 /// 
 /// Cars and NPCs live around 250 units away from Dexter. When they get to this distance, the level manager deactivate them and put on the unactive list (_carsInactiveOnScene and _citizensInactivesOnScene),
 /// i.e, it removes one car or citizen from the scene to get one that is closer to Dexter. So, as soon Dexter gets closer to its unactive list, the unactive objects are re-activated.
@@ -384,15 +384,15 @@ public class LevelManager : MonoBehaviour
                     //Limitation for a more stable scene
                     if (ValidateNodule(pathTemp.pathNodes[random]))
                     {
-                        NPCManager tempList = _citizensInactivesOnScene[0];
-                        _citizensInactivesOnScene.Remove(tempList);
-                        tempList.transform.position = pathTemp.pathNodes[random].position;
-                        tempList.transform.eulerAngles = AVector3.SetVar(tempList.transform.eulerAngles, 'y', pathTemp.pathNodes[random].eulerAngles.y);
-                        tempList.gameObject.SetActiveRecursively(true);
-                        tempList.pathToFollow = pathTemp;
-                        tempList.GetBehaviour(NPCBehaviourType.Walking).GetComponent<NPCWalkBehaviour>().currentNode = random;
-                        tempList.GenerateAppearance();
-                        _citizensInScene.Add(tempList);
+                        NPCManager citizen = _citizensInactivesOnScene[0];
+                        _citizensInactivesOnScene.Remove(citizen);
+                        citizen.transform.position = pathTemp.pathNodes[random].position;
+                        citizen.transform.eulerAngles = AVector3.SetVar(citizen.transform.eulerAngles, 'y', pathTemp.pathNodes[random].eulerAngles.y);
+                        citizen.gameObject.SetActiveRecursively(true);
+                        citizen.pathToFollow = pathTemp;
+                        citizen.GetBehaviour(NPCBehaviourType.Walking).GetComponent<NPCWalkBehaviour>().currentNode = random;
+                        citizen.GenerateAppearance();
+                        _citizensInScene.Add(citizen);
                     }
                 }
             }
@@ -445,18 +445,18 @@ public class LevelManager : MonoBehaviour
                     if (ValidateNodule(pathTemp.pathNodes[random]))
                     {
                         Vector3 pos = pathTemp.pathNodes[random].position;
-                        CarBehaviour tempList = _carsInactiveOnScene[0];
-                        _carsInactiveOnScene.Remove(tempList);
-                        tempList.navMeshAgent.enabled = false;
-                        tempList.transform.position = pos;
-                        tempList.transform.eulerAngles = AVector3.SetVar(tempList.transform.eulerAngles, 'y', pathTemp.pathNodes[random].eulerAngles.y);
-                        tempList.gameObject.SetActiveRecursively(true);
-                        tempList.SetAppearance();
-                        tempList.currentNodeScript = pathTemp.pathNodes[random].GetComponent<PathsNode>().nodeAfterMe.GetComponent<PathsNode>();
-                        tempList.navMeshAgent.enabled = true;
-                        tempList.pathToFollow = pathTemp;
+                        CarBehaviour car = _carsInactiveOnScene[0];
+                        _carsInactiveOnScene.Remove(car);
+                        car.navMeshAgent.enabled = false;
+                        car.transform.position = pos;
+                        car.transform.eulerAngles = AVector3.SetVar(car.transform.eulerAngles, 'y', pathTemp.pathNodes[random].eulerAngles.y);
+                        car.gameObject.SetActiveRecursively(true);
+                        car.SetAppearance();
+                        car.currentNodeScript = pathTemp.pathNodes[random].GetComponent<PathsNode>().nodeAfterMe.GetComponent<PathsNode>();
+                        car.navMeshAgent.enabled = true;
+                        car.pathToFollow = pathTemp;
 
-                        _carsInScene.Add(tempList);
+                        _carsInScene.Add(car);
                     }
                 }
             }

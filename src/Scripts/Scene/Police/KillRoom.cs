@@ -178,8 +178,6 @@ public class KillRoom : LocationGameBehaviour {
 			return;
 		}
 		
-		State oldState = _currentState;
-		
 		_currentState = newState;
 		
 		switch(newState) {

@@ -58,10 +58,10 @@ public class NPCGuard : NPCManager {
 
 		_dexter = dexterLinker;
 
-		Texture2D tt = ADataManager.GetTexture("Atlas/PersistentScenes_01", true);
+		Texture2D atlas = ADataManager.GetTexture("Atlas/PersistentScenes_01", true);
 		_injectBtn = new AStyle();
-		_injectBtn.textureNormal = ADataManager.GetAImageFromAtlas(tt, "btn_inject");
-		_injectBtn.textureDown = ADataManager.GetAImageFromAtlas(tt, "btn_inject_selected");
+		_injectBtn.textureNormal = ADataManager.GetAImageFromAtlas(atlas, "btn_inject");
+		_injectBtn.textureDown = ADataManager.GetAImageFromAtlas(atlas, "btn_inject_selected");
 
 		#region FightingBehavior
 		GuardCombatAction fightBehavior = (GuardCombatAction)GetBehaviour(NPCBehaviourType.Fighting);
@@ -120,15 +120,15 @@ public class NPCGuard : NPCManager {
 			
 				foreach(Collider collider in detector.collidersInside) {
 					if(collider.tag == "Player") {
-						Vector3 dexterPosition;
+						Vector3 dexterHeightOffset;
 
 						if(_dexter.currentState == DexterState.Stealth) {
-							dexterPosition = new Vector3(0, 1.8f, 0);
+							dexterHeightOffset = new Vector3(0, 1.8f, 0);
 						} else {
-							dexterPosition = new Vector3(0, 0.4f, 0);
+							dexterHeightOffset = new Vector3(0, 0.4f, 0);
 						}
 
-						if(Physics.Raycast(new Ray(transform.position, _dexter.transform.position + dexterPosition - transform.position), out _raycastHit, float.PositiveInfinity, layerRaycast)) {
+						if(Physics.Raycast(new Ray(transform.position, _dexter.transform.position + dexterHeightOffset - transform.position), out _raycastHit, float.PositiveInfinity, layerRaycast)) {
 							
 							if(_raycastHit.collider.tag == "Player") {
 								
@@ -194,9 +194,9 @@ public class NPCGuard : NPCManager {
 	public void Hit(ReactHitGuard reactType) {
 
 		_lifePoints -= 0.4f;
-		AudioClip a = ADataManager.GetAudio (_pathToPunchSounds.GetRandom<string>(), true);
-		if (a != null) {
-			SoundManager.PlaySound(a, SoundLayer.SFX);
+		AudioClip hitClip = ADataManager.GetAudio (_pathToPunchSounds.GetRandom<string>(), true);
+		if (hitClip != null) {
+			SoundManager.PlaySound(hitClip, SoundLayer.SFX);
 		}
 
 

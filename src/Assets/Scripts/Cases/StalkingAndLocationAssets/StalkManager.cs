@@ -30,7 +30,7 @@ public class StalkManager {
 
 	private DexterComplexStalkSounds _complexStalkSounds;
 
-	private const float DamageTakenByEnemyHook = 0.2f;
+	private const float TimeToEnableMovement = 0.2f;
 
 	public void AInitialize(DexterManager dexterManager, SuspectManager suspectManager, NPCGuard[] arrayGuards) {
 		_complexStalkSounds = dexterManager.complexStalkSounds;
@@ -113,7 +113,7 @@ public class StalkManager {
 				if(_guardsAtackingDexter.Count == 0) {
 					
 					
-					_timerEnableMoviement = ATimer.TimedFunction(DamageTakenByEnemyHook, () => {
+					_timerEnableMoviement = ATimer.TimedFunction(TimeToEnableMovement, () => {
 						dexterManager.EnableMoviment();
 
 						if(OnChangeStalkState != null) {
@@ -172,16 +172,15 @@ public class StalkManager {
 			Debug.LogError("No guards atacking dexter, cant get the nearest one");
 			return null;
 		}
-		NPCGuard a = _guardsAtackingDexter[0];
+		NPCGuard nearest = _guardsAtackingDexter[0];
 		foreach(NPCGuard g in _guardsAtackingDexter) {
-			NPCGuard b = g;
-			if (Vector3.Distance (_dexterManager.transform.position, b.transform.position) < 
-			    Vector3.Distance(_dexterManager.transform.position, a.transform.position)) {
+			if (Vector3.Distance (_dexterManager.transform.position, g.transform.position) < 
+			    Vector3.Distance(_dexterManager.transform.position, nearest.transform.position)) {
 				
-				a = b;
+				nearest = g;
 			}
 		}
-		return a;
+		return nearest;
 	}
 
 	#region CombatControl

@@ -196,12 +196,12 @@ public class CrimeSceneBehaviour : LocationGameBehaviour
 		//Random creation
 		for (int i = 0; i < GameModel.Instance.currentCase.listOfCops.Count; i++) 
 		{
-			GameObject resourceCrimeScene = (GameObject)Resources.Load (pathParentCopResource + dictCops [GameModel.Instance.currentCase.listOfCops [i]]);
+			GameObject resourceCop = (GameObject)Resources.Load (pathParentCopResource + dictCops [GameModel.Instance.currentCase.listOfCops [i]]);
 
 			int newPosIndex = placementComparer[Random.Range(0, placementComparer.Count)];
 			placementComparer.Remove(newPosIndex);			
 
-			NPCCop cop = ((GameObject)GameObject.Instantiate (resourceCrimeScene, _copsPlacement[newPosIndex].transform.position, _copsPlacement[newPosIndex].transform.rotation)).GetComponent<NPCCop> ();
+			NPCCop cop = ((GameObject)GameObject.Instantiate (resourceCop, _copsPlacement[newPosIndex].transform.position, _copsPlacement[newPosIndex].transform.rotation)).GetComponent<NPCCop> ();
 			cop.AInitialize(hud, dexter);
 		}
 	}

@@ -7,7 +7,7 @@ public class GuardCombatAction : ABehaviour <NPCBehaviourType> {
 	
 	public static float HookMaxDistance = 1.8f;
 	
-	private ATimerNodule 			_timerChangeIdle;
+	private ATimerNodule 			_timerDisableCollider;
 	private NPCGuard				_managerScript;
 	private ATimerNodule			_timerEnableCollider = null;
 	private ATimerNodule			_timerDisableCounterAttack;
@@ -22,7 +22,7 @@ public class GuardCombatAction : ABehaviour <NPCBehaviourType> {
 
 	public override void AInitialize ()
 	{
-		_timerChangeIdle = new ATimerNodule();
+		_timerDisableCollider = new ATimerNodule();
 		_managerScript = manager.GetComponent<NPCGuard>();
 
 		foreach (Hand hand in rightHand) {
@@ -134,7 +134,7 @@ public class GuardCombatAction : ABehaviour <NPCBehaviourType> {
 		});
 		
 		
-		_timerChangeIdle = ATimer.TimedFunction(_managerScript.npcAnimation[p_name].length - p_cutTime, ()=>{
+		_timerDisableCollider = ATimer.TimedFunction(_managerScript.npcAnimation[p_name].length - p_cutTime, ()=>{
 			if(isRightHand){
 				foreach(Hand hand in rightHand){
 					hand.DisableCollider();
@@ -167,8 +167,8 @@ public class GuardCombatAction : ABehaviour <NPCBehaviourType> {
 		
 		_managerScript.navMeshAgent.enabled = true;	
 		
-		if(_timerChangeIdle != null)
-			_timerChangeIdle.Stop();
+		if(_timerDisableCollider != null)
+			_timerDisableCollider.Stop();
 		
 		if(_timerEnableCollider != null)
 			_timerEnableCollider.Stop();

@@ -4,17 +4,17 @@ public enum ReactHitGuard  {
 
 public class GuardHitBehaviour : ABehaviour <NPCBehaviourType> {
 	
-	private string _reactType;
+	private string _reactAnimation;
 	private float _crossfadeTime;
-	private float _speedTime;
+	private float _animationSpeed;
 	private ATimerNodule _timerReaction;
 	
 	public override void AOnEnable ()
 	{
-		((NPCGuard)manager).npcAnimation[_reactType].speed = _speedTime;
-		((NPCGuard)manager).npcAnimation.CrossFade(_reactType, _crossfadeTime);
+		((NPCGuard)manager).npcAnimation[_reactAnimation].speed = _animationSpeed;
+		((NPCGuard)manager).npcAnimation.CrossFade(_reactAnimation, _crossfadeTime);
 		
-		_timerReaction = ATimer.TimedFunction(((NPCGuard)manager).npcAnimation[_reactType].length - 0.2f, ()=>{
+		_timerReaction = ATimer.TimedFunction(((NPCGuard)manager).npcAnimation[_reactAnimation].length - 0.2f, ()=>{
 			if(((NPCGuard)manager).state != GuardState.Dead)
 				manager.ChangeToBehaviour( NPCBehaviourType.WalkingIdle,true );
 		});
@@ -28,14 +28,14 @@ public class GuardHitBehaviour : ABehaviour <NPCBehaviourType> {
 	public void SetReactType(ReactHitGuard p_reactHit){
 		switch (p_reactHit) {
 			case ReactHitGuard.Left:
-				_reactType ="ReactHeadF";
+				_reactAnimation ="ReactHeadF";
 				_crossfadeTime = 0.15f;
-				_speedTime = 0.7f;
+				_animationSpeed = 0.7f;
 				break;
 			case ReactHitGuard.Right:
-				_reactType ="ReactHeadF";
+				_reactAnimation ="ReactHeadF";
 				_crossfadeTime = 0.15f;
-				_speedTime = 0.7f;
+				_animationSpeed = 0.7f;
 				break;
 		}
 	}

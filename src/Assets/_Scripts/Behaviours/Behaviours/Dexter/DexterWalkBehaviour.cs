@@ -58,13 +58,13 @@ public class DexterWalkBehaviour : ABehaviour<DexterBehaviour>
 		Vector3 normalVectorVertical = new Vector3 (cameraTransform.forward.x, 0, cameraTransform.forward.z).normalized * movementPosition.y;
 		Vector3 normalVectorHorizontal = new Vector3 (cameraTransform.right.x, 0, cameraTransform.right.z).normalized * movementPosition.x;
 		
-		Vector3 pos = (normalVectorVertical * movementPosition.magnitude) * Time.deltaTime;
-		Vector3 pos2 = (normalVectorHorizontal * movementPosition.magnitude) * Time.deltaTime;
-		manager.rigidbody.MovePosition (_dexterRigidbody.position + (pos + pos2) * movimentSpeed); 
+		Vector3 forwardStep = (normalVectorVertical * movementPosition.magnitude) * Time.deltaTime;
+		Vector3 sideStep = (normalVectorHorizontal * movementPosition.magnitude) * Time.deltaTime;
+		manager.rigidbody.MovePosition (_dexterRigidbody.position + (forwardStep + sideStep) * movimentSpeed); 
 
 		if(movementPosition.magnitude > 0)
 		{
-			manager.transform.rotation = Quaternion.Lerp(manager.transform.rotation, Quaternion.LookRotation(pos + pos2), 8 * Time.deltaTime);
+			manager.transform.rotation = Quaternion.Lerp(manager.transform.rotation, Quaternion.LookRotation(forwardStep + sideStep), 8 * Time.deltaTime);
 		}
 	}
 }
