@@ -16,10 +16,10 @@ public class PoliceLabEvidence {
 	private Dictionary<ClueType, string> _dictClueImages;
 
 	// Button Lists
-	private ButtonListA[] _buttonsA;
-	private ButtonListB[] _buttonsB;
-	private ButtonListA _selectedButtonA;
-	private ButtonListB _selectedButtonB;
+	private ClueButton[] _clueButtons;
+	private EvidenceButton[] _evidenceButtons;
+	private ClueButton _selectedClueButton;
+	private EvidenceButton _selectedEvidenceButton;
 
 	// Textures
 	private AImage.FromAtlas _windowBackground;
@@ -145,25 +145,25 @@ public class PoliceLabEvidence {
 
 		_sizetextHeaderLab = _headerStyle.CalcSize(new GUIContent(_textLabResult)).x * 0.5f;
 
-		_buttonsA = new ButtonListA[GameModel.Instance.crimeSceneModelData.listCollectedClues.Count];
+		_clueButtons = new ClueButton[GameModel.Instance.crimeSceneModelData.listCollectedClues.Count];
 
-		for (int index = 0; index < _buttonsA.Length; index++) {
-			_buttonsA[index] = new ButtonListA(GameModel.Instance.crimeSceneModelData.listCollectedClues[index], _dictClueImages[GameModel.Instance.crimeSceneModelData.listCollectedClues[index].type]);
-			_buttonsA[index].AInitialize();
-			ButtonListA tempButton = _buttonsA[index];
-			_buttonsA[index].onButtonListClicked += delegate {
-				_selectedButtonA = tempButton;
+		for (int index = 0; index < _clueButtons.Length; index++) {
+			_clueButtons[index] = new ClueButton(GameModel.Instance.crimeSceneModelData.listCollectedClues[index], _dictClueImages[GameModel.Instance.crimeSceneModelData.listCollectedClues[index].type]);
+			_clueButtons[index].AInitialize();
+			ClueButton tempButton = _clueButtons[index];
+			_clueButtons[index].onButtonListClicked += delegate {
+				_selectedClueButton = tempButton;
 			};
 		}
 
-		_buttonsB = new ButtonListB[GameModel.Instance.suspectLocationModelData.listCollectedEvidencesObject.Count];
+		_evidenceButtons = new EvidenceButton[GameModel.Instance.suspectLocationModelData.listCollectedEvidencesObject.Count];
 
-		for (int index = 0; index < _buttonsB.Length; index++) {
-			_buttonsB[index] = new ButtonListB(GameModel.Instance.suspectLocationModelData.listCollectedEvidencesObject[index], _dictSuspectLocationImages[GameModel.Instance.suspectLocationModelData.listCollectedEvidencesObject[index].objectType]);
-			_buttonsB[index].AInitialize();
-			ButtonListB tempButton = _buttonsB[index];
-			_buttonsB[index].onButtonListClicked += delegate {
-				_selectedButtonB = tempButton;
+		for (int index = 0; index < _evidenceButtons.Length; index++) {
+			_evidenceButtons[index] = new EvidenceButton(GameModel.Instance.suspectLocationModelData.listCollectedEvidencesObject[index], _dictSuspectLocationImages[GameModel.Instance.suspectLocationModelData.listCollectedEvidencesObject[index].objectType]);
+			_evidenceButtons[index].AInitialize();
+			EvidenceButton tempButton = _evidenceButtons[index];
+			_evidenceButtons[index].onButtonListClicked += delegate {
+				_selectedEvidenceButton = tempButton;
 			};
 		}
 	}
@@ -187,16 +187,16 @@ public class PoliceLabEvidence {
 
 		AGUI.BeginGroup(new Rect(AScreen.width * 0.5f - 386, AScreen.height * 0.5f - 210f, 313, 480));
 
-		for (int loopIndex = 0; loopIndex < _buttonsA.Length; loopIndex++) {
-			_buttonsA[loopIndex].Draw(-100 + _heightButton * loopIndex, _buttonsA[loopIndex] == _selectedButtonA);
+		for (int loopIndex = 0; loopIndex < _clueButtons.Length; loopIndex++) {
+			_clueButtons[loopIndex].Draw(-100 + _heightButton * loopIndex, _clueButtons[loopIndex] == _selectedClueButton);
 		}
 
 		AGUI.EndGroup();
 
 		AGUI.BeginGroup(new Rect(AScreen.width * 0.5f + 53, AScreen.height * 0.5f - 210f, 313, 480));
 
-		for (int loopIndex = 0; loopIndex < _buttonsB.Length; loopIndex++) {
-			_buttonsB[loopIndex].Draw(-100 + _heightButton * loopIndex, _buttonsB[loopIndex] == _selectedButtonB);
+		for (int loopIndex = 0; loopIndex < _evidenceButtons.Length; loopIndex++) {
+			_evidenceButtons[loopIndex].Draw(-100 + _heightButton * loopIndex, _evidenceButtons[loopIndex] == _selectedEvidenceButton);
 		}
 
 		AGUI.EndGroup();
@@ -206,8 +206,8 @@ public class PoliceLabEvidence {
 		}
 
 
-		if (_selectedButtonA != null && _selectedButtonB != null) {
-			Analyze(_selectedButtonA.GetClue(), _selectedButtonB.GetEvidenceObject());
+		if (_selectedClueButton != null && _selectedEvidenceButton != null) {
+			Analyze(_selectedClueButton.GetClue(), _selectedEvidenceButton.GetEvidenceObject());
 		}
 	}
 	
@@ -218,7 +218,7 @@ public class PoliceLabEvidence {
 	private bool IsAllMatched ()
 	{
 		bool matched = true;
-		foreach (ButtonListA item in _buttonsA) {
+		foreach (ClueButton item in _clueButtons) {
 			if (!item.GetClue().isMatched) {
 				matched = false;
 			}
@@ -239,8 +239,8 @@ public class PoliceLabEvidence {
 		_clueName = clue.name;
 		_evidenceObjectName = evidenceObject.objectName;
 
-		_selectedButtonA = null;
-		_selectedButtonB = null;
+		_selectedClueButton = null;
+		_selectedEvidenceButton = null;
 		_drawResult = true;
 
 		if (_matchFound) {
@@ -334,13 +334,13 @@ public class PoliceLabEvidence {
 
 	}
 
-	private class ButtonListA : ButtonBase {
+	private class ClueButton : ButtonBase {
 		#region Private variables
 		private AImage.FromAtlas _textureClue;
 		private Clue _clue;
 		#endregion
 
-		public ButtonListA(Clue clue, string resourceImageName) {
+		public ClueButton(Clue clue, string resourceImageName) {
 			_clue = clue;
 			AImage atlas = ADataManager.GetTexture("Atlas/PoliceLab_04", true);
 			_textureClue = ADataManager.GetAImageFromAtlas(atlas, resourceImageName);
@@ -368,13 +368,13 @@ public class PoliceLabEvidence {
 		}
 	}
 
-	private class ButtonListB : ButtonBase {
+	private class EvidenceButton : ButtonBase {
 		#region Private variables
 		private SuspectLocationObject _evidenceObject;
 		private AImage.FromAtlas _textureObjectEvidence;
 		#endregion
 
-		public ButtonListB(SuspectLocationObject evidenceObject, string resourceImageName) {
+		public EvidenceButton(SuspectLocationObject evidenceObject, string resourceImageName) {
 			_evidenceObject = evidenceObject;
 			AImage atlas = ADataManager.GetTexture("Atlas/PoliceLab_03", true);
 			_textureObjectEvidence = ADataManager.GetAImageFromAtlas(atlas, resourceImageName);
